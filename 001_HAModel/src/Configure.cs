@@ -1,0 +1,4 @@
+public class Configure
+{
+	public const float NetStatusCheckInterval = 5f;
+}

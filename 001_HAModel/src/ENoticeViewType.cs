@@ -1,0 +1,9 @@
+public enum ENoticeViewType
+{
+    /// <summary>
+    /// Loading shows no buttons.
+    /// </summary>
+    Loading,
+    SingleButton,
+    DoubleButton
+}

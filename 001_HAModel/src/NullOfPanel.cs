@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This is a panel that adds nothing to AudioComponent.
+/// </summary>
+public class NullOfPanel : AudioComponent
+{
+}

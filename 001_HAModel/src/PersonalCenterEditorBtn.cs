@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds no behaviour to TextButtonItem.
+/// </summary>
+public class PersonalCenterEditorBtn : TextButtonItem
+{
+}
