@@ -1,4 +1,3 @@
-using HWMSP.Services;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HTC.UnityPlugin.VRUGUI;
 
 [RequireComponent(typeof(UITexture))]
 [System.Serializable]

@@ -3,14 +3,15 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using Model;
-using AlvoviaModel;
+using LanroVel;
+using AlvoviaModel = LanroVel;
 using HAModel;
 /// <summary>
 /// This presenter drives the catalogue screen. It handles category and column lists, poster paging,
 /// recommended and local video lists, history, account details and analytics. Server responses are
 /// matched to requests by call index.
 /// </summary>
-public class AlvoviaEPGViewPresenter : ViewPresenterBase<IEPGView, IAlvoviaEPGModel>
+public class AlvoviaEPGViewPresenter : ViewPresenterBase<IEPGView, IHviEPGModel>
 {
 	[HideInInspector]
 	public const string RECOMMEND_CATALOG_ID = "CatalogRecommend";
@@ -1312,7 +1313,7 @@ public class AlvoviaEPGViewPresenter : ViewPresenterBase<IEPGView, IAlvoviaEPGMo
         EventDispatcher.Instance.DispatchEvent(MyEventType.AccountUpdate);
         HistoryPresenter.QueryMulBookmarkFirst();
 		VRLogger.Log(TAG + " OnNetWorkRetry QueryMulCollection  ");
-        CollectionPresenter.QueryMulCollection();
+        CollectionPresenter.QueryCollectionForCache();
         EventDispatcher.Instance.DispatchEvent(MyEventType.PersonalCenterLoginSuccess);
     }
     #endregion

@@ -1,6 +1,4 @@
-using HwVR;
 using System;
-using HVR.VRLOG;
 
 
 /// <summary>

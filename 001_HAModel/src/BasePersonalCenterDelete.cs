@@ -1,4 +1,3 @@
-using HwVR;
 using System;
 using System.Collections.Generic;
 

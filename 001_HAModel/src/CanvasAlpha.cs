@@ -1,5 +1,3 @@
-using HWVR_DLL;
-using LightDict;
 using UnityEngine;
 
 /// <summary>

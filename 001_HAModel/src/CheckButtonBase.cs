@@ -1,8 +1,6 @@
-using HWUnityTween;
 using PluginsTools;
 using UnityEngine;
 using UnityEngine.UI;
-using VRLOGER;
 
 /// <summary>
 /// Base toggle button: the sprite follows buttonChecked, it scales up on hover, and it can fade its

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine.SceneManagement;
 using LanroVel;
-using Xml;
 using PluginsTools;
 
 public class CollectionModel : ICollectionModel

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using HviApiData;
-using VRCommonView;
 using LanroVel;
 using Model;
-using VRCommonInterface;
-using Plugins;
 /// <summary>
 /// Static presenter that sits over the collection model: adds and removes favourites, pages the
 /// list and decides when to refresh. All state is static and shared by every caller.
@@ -228,17 +224,17 @@ public class CollectionPresenter {
     /// </summary>    
     private static long QueryMulCollection (System.Action<string, long> callEnd, int offset = 0, int pageCount = 0)
 	{
-		return GetInstance ().QueryMulCollection (offset, pageCount, Model.QueryDataType.Default, callEnd);
+		return GetInstance ().QueryMulCollection (offset, pageCount, QueryDataType.Default, callEnd);
 	}
 
     public static long QueryMulCollection (System.Action<string, long> callEnd)
 	{
-        return GetInstance().QueryMulCollection(0, DEFAULT_REQUEST_COLLECTION_DATA_NUM, Model.QueryDataType.Default, callEnd);
+        return GetInstance().QueryMulCollection(0, DEFAULT_REQUEST_COLLECTION_DATA_NUM, QueryDataType.Default, callEnd);
 	}
 
     private static long QueryMaxCollection(System.Action<string, long> callEnd)
     {
-        return GetInstance().QueryMulCollection(0, MAX_COLLECTION_NUM, Model.QueryDataType.Default, callEnd);
+        return GetInstance().QueryMulCollection(0, MAX_COLLECTION_NUM, QueryDataType.Default, callEnd);
     }
 
     private static long QueryRemainCollection(System.Action<string, long> callEnd)

@@ -506,7 +506,7 @@ public class ColumnDetailView : ViewBase, IColumnDetailView
     /// <summary>
     /// 显示网络缺省页
     /// </summary>
-    public void ShowNoNetTip(string btnText, Action<object, PageItemData> callback, object sender, PageItemData args, string tip = null)
+    public void ShowNoNetTip(string btnText, Action<object, PageItemData> callback, object sender = null, PageItemData args = null, string tip = null)
     {
         if (tip == null)
         {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HWUGUtils;
 /// <summary>
 /// The hvi column detail view back button.
 /// </summary>

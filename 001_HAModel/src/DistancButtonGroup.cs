@@ -1,9 +1,7 @@
 using System;
 using HAModel;
-using HWUnityTween;
 using PluginsTools;
 using UnityEngine;
-using VRLOGER;
 
 /// <summary>
 /// Radio group for the near, middle, far and free screen distances. It moves the screen, saves the

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using VRLOGER;
 
 public class DmpMsgListener : DmpMsgListenerBase
 {
@@ -173,12 +172,9 @@ public class DmpMsgListener : DmpMsgListenerBase
     private void OnError(int arg0)
     {
 		string errMsg = ErrorCodes.Instance.GetDmpPlayerError(arg0.ToString());
-		// Replay switches to the current PlayView; Exit and the 20-second timeout both return to
-		// the previous view.
+		// Replay switches to the current PlayView; Exit returns to the previous view.
 		NoticeParams np = new NoticeParams("PlayFailed", errMsg, DealWithErrorId, RetrunToPrevious,
-										   OkButtonText: "Replay", CancelButtonText: "Exit",
-										   CircleSliderBar: true, OkButtonState: null, cancelButtonState: null,
-										   TipsTimeout:20, TimeOutButtonFun: RetrunToPrevious);
+										   okBtnTextCode: "Replay", cancelBtnTextCode: "Exit");
 		UIMgr.Instance.OpenView(AllView.NoticeView, np);
 
 		EventDispatcher.Instance.DispatchEvent(MyEventType.OnError);

@@ -460,7 +460,7 @@ public class EPGView : ViewBase, IEPGView, ILoginResult
 	/// When tip is null, the text depends on connectivity: "NoNet" when unreachable, otherwise
 	/// "NetErrorRetry".
 	/// </summary>
-	public void ShowNoNetTip(string btnText, Action<object, PageItemData> callback, object sender, PageItemData args, string tip = null)
+	public void ShowNoNetTip(string btnText, Action<object, PageItemData> callback, object sender = null, PageItemData args = null, string tip = null)
 	{
 		if (tip == null)
 		{

@@ -1,4 +1,3 @@
-using HVRCORE.Event;
 using LanroVel;
 using System;
 using System.Collections.Generic;

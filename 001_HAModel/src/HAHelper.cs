@@ -98,19 +98,19 @@ public class HAHelper : MonoBehaviour
 	{
 		switch (type)
 		{
-		case RateButtonType.Standard:
+		case RateButtonType.ButtonAutomatic:
 			return "1";
-		case RateButtonType.High:
+		case RateButtonType.ButtonFluent:
 			return "2";
-		case RateButtonType.Super:
+		case RateButtonType.ButtonSD:
 			return "3";
-		case RateButtonType.Blue:
+		case RateButtonType.ButtonHD:
 			return "4";
-		case RateButtonType.Ultra:
+		case RateButtonType.ButtonSuperD:
 			return "5";
-		case RateButtonType.Penta:
+		case RateButtonType.Button2K:
 			return "6";
-		case RateButtonType.Enhance:
+		case RateButtonType.Button4K:
 			return "7";
 		default:
 			VRLogger.Log("HA TransClarity error: not found RateButtonType");

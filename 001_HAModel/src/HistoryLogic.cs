@@ -1,5 +1,4 @@
 using LanroVel;
-using HwmspPlay;
 using Model;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using com.melritra.VideoSDKUtil;
 using PluginsTools;
 using System;
 

@@ -1,4 +1,3 @@
-using HwmspPlay;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using HVR.VRLOG;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Openapi.Constant;
-using Openapi.EPSModel;
 using UnityEngine;
-using Utility;
 
 public class HviColumnDetailPresenter : ViewPresenterBase<IColumnDetailView, IHviColumnViewModel>
 {

@@ -1,15 +1,7 @@
 using UnityEngine;
-using VRCore;
-using VRCore.VRPlayer;
-using VRLOGER;
 using System;
 using System.Collections.Generic;
-using VideoSDKEngine;
-using HiVRUtil;
-using VideoSDKEngine.Bookmark;
-using fastJSON;
 using PluginsTools;
-using VideoSDKEngine.LocalBookmark;
 
 #region PlayViewModel
 /// <summary>
@@ -572,13 +564,13 @@ public class HviPlayViewModel : ModelBase, IHviPlayViewModel
 
     public bool CanNotPlayHDR()
     {
-        VRLogger.LogDebug("isDeviceSupportHDR:" + PluginsTools.AbstractPlatformUtils.GetPlatformUtils().isDeviceSupportHDR()
+        VRLogger.LogDebug("isDeviceSupportHDR:" + AbstractPlatformUtils.GetPlatformUtils().isDeviceSupportHDR()
             + "; vod stationTag : " + (data.HviVodBriefInfo != null ? data.HviVodBriefInfo.stationTag : "null == data.HviVodBriefInfo"));
         // True only when the brief info is HDR-tagged and the device lacks HDR support; with no
         // brief info, HDR is never blocked.
         return data.HviVodBriefInfo != null
              && HDR.Equals(data.HviVodBriefInfo.stationTag)
-             && !PluginsTools.AbstractPlatformUtils.GetPlatformUtils().isDeviceSupportHDR();
+             && !AbstractPlatformUtils.GetPlatformUtils().isDeviceSupportHDR();
     }
 
     /// <summary>

@@ -3,12 +3,10 @@ using UnityEngine;
 using System.Linq;
 using PluginsTools;
 using LanroVel;
-using PluginInterface;
+using static PluginInterface;
 using HVRCORE;
 using System.Collections;
 using Model;
-using System.Runtime.Remoting.Messaging;
-using HiVRPluginManager;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml.Linq;
@@ -1348,47 +1346,47 @@ public class HviPlayViewPresenter : ViewPresenterBase<IPlayView, IHviPlayViewMod
             case VideoFormat.V_PLANE:
                 mView.SetVideoFormat(VideoMode.Video2D, local);
 
-                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.MOVIE_NORMAL);
+                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.Type_2D);
                 break;
             case VideoFormat.V_PLANE_SBS:
                 mView.SetVideoFormat(VideoMode.Video2D, local);
 
-                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.SBS_2D);
+                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.Type_3DLR);
                 break;
             case VideoFormat.V_PLANE_TB:
                 mView.SetVideoFormat(VideoMode.Video2D, local);
 
-                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.TB_2D);
+                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.Type_3DTB);
                 break;
             case VideoFormat.V_360:
                 mView.SetVideoFormat(VideoMode.Video360, local);
 
-                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.MOVIE_NORMAL);
+                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.Type_2D);
                 break;
             case VideoFormat.V_360_TB:
                 mView.SetVideoFormat(VideoMode.Video360, local);
 
-                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.TB_2D);
+                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.Type_3DTB);
                 break;
             case VideoFormat.V_360_SBS:
                 mView.SetVideoFormat(VideoMode.Video360, local);
 
-                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.SBS_2D);
+                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.Type_3DLR);
                 break;
             case VideoFormat.V_180:
                 mView.SetVideoFormat(VideoMode.Video2D, local);
 
-                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.MOVIE_NORMAL);
+                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.Type_2D);
                 break;
             case VideoFormat.V_180_SBS:
                 mView.SetVideoFormat(VideoMode.Video2D, local);
 
-                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.MOVIE_NORMAL);
+                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.Type_2D);
                 break;
             case VideoFormat.V_180_TB:
                 mView.SetVideoFormat(VideoMode.Video2D, local);
 
-                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.MOVIE_NORMAL);
+                PluginsVideoPlayerManager.OnChangeMovieType(MovieType.Type_2D);
                 break;
             default:
                 break;
@@ -1546,7 +1544,7 @@ public class HviPlayViewPresenter : ViewPresenterBase<IPlayView, IHviPlayViewMod
     /// </summary>
     private void Resume()
     {
-        EventDispatcher.Instance.DispatchEvent(MyEventType.PlayEventActionScene, new IntEventParam((int)HAModel.ActionScene.To_Play));
+        EventDispatcher.Instance.DispatchEvent(MyEventType.PlayEventActionScene, new IntEventParam((int)PlayEventActionScene.click));
         PluginsVideoPlayerManager.OnPlay();
         mView.CurrentVideoPlayBtn.SetSelected();
         EventDispatcher.Instance.DispatchEvent(MyEventType.SetSysTimeOnPlay, new StringEventParam(System.DateTime.Now.ToString("HH:mm:ss")));

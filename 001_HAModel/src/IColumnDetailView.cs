@@ -42,7 +42,7 @@ public interface IColumnDetailView
     /// <summary>
     /// callback gets sender and args back so the failed request can be retried.
     /// </summary>
-    void ShowNoNetTip(string btnText, Action<System.Object, PageItemData> callback, System.Object sender, PageItemData args, string tip = null);
+    void ShowNoNetTip(string btnText, Action<System.Object, PageItemData> callback, System.Object sender = null, PageItemData args = null, string tip = null);
     void ShowNoContentTip(string tip);
     void ShowPageFailToast();
     void SetCanSwitch(bool cSwitch);

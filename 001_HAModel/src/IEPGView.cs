@@ -74,7 +74,7 @@ public interface IEPGView
     /// <summary>
     /// Passes sender and args back to callback so the caller can retry.
     /// </summary>
-    void ShowNoNetTip(string btnText, Action<System.Object, PageItemData> callback, System.Object sender, PageItemData args, string tip = null);
+    void ShowNoNetTip(string btnText, Action<System.Object, PageItemData> callback, System.Object sender = null, PageItemData args = null, string tip = null);
     void ShowNoContentTip(string tip);
     void ShowPageFailToast();
     void SetCanSwitch(bool cSwitch);

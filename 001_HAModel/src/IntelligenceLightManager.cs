@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.VR;
-using VRLOGER;
 
 /// <summary>
 /// 无操作一段时间后自动隐藏UI并关灯
@@ -246,11 +245,11 @@ public class IntelligenceLightManager : MonoBehaviour
             }
             // The button state is updated through the fade callbacks, so GetLightBtnState reflects
             // the light only once the fade has run.
-            UIFadeInOut.instance.SetInOut(in_Out.In, Show, null, 1f, handleUnityChange: true);
+            UIFadeInOut.instance.SetInOut(in_Out.In, Show, null, 1f, setBackgroudRun: true);
         }
         else
         {
-            UIFadeInOut.instance.SetInOut(in_Out.Out, Hide, CloseLightAction, 1f, handleUnityChange: true);
+            UIFadeInOut.instance.SetInOut(in_Out.Out, Hide, CloseLightAction, 1f, setBackgroudRun: true);
         }
     }
 
@@ -263,9 +262,9 @@ public class IntelligenceLightManager : MonoBehaviour
 
     private void HideCinemaLightImmediately()
     {
-        // A zero-length fade without handleUnityChange avoids a visible flash when switching
+        // A zero-length fade without background running avoids a visible flash when switching
         // episodes.
-        UIFadeInOut.instance.SetInOut(in_Out.Out, Hide, CloseLightAction, 0, handleUnityChange: false);
+        UIFadeInOut.instance.SetInOut(in_Out.Out, Hide, CloseLightAction, 0, setBackgroudRun: false);
     }
 
     private void HideCinemaUIImmediately()

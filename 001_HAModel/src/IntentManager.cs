@@ -1,7 +1,4 @@
 using System;
-using HiveView;
-using Galvorio.Hvi.Model;
-using Galvorio.Hvi.Request;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using HwHVR.PluginsAdapter;
 using UnityEngine;
 using UnityEngine.UI;
 

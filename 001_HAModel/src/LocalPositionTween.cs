@@ -1,4 +1,3 @@
-using HVR.LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using System;
-using HWMSP;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using PluginsTools;
-using HwHAManager;
 using HAModel;
 using LanroVel;
 

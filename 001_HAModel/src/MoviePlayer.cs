@@ -1,5 +1,4 @@
 using System;
-using components;
 using UnityEngine;
 using VRControler;
 

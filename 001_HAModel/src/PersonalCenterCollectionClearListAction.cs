@@ -1,5 +1,3 @@
-using HwVR;
-using HVR.VRLOG;
 
 public class PersonalCenterCollectionClearListAction : BasePersonalCenterClearListAction
 {

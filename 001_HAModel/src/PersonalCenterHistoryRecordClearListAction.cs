@@ -1,4 +1,3 @@
-using HVR.VRLOG;
 
 
 /// <summary>

@@ -1,5 +1,3 @@
-using HVR.VRLOG;
-using HwVR;
 using System.Collections.Generic;
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using HVR.VRLOG;
 
 
 public class PersonalCenterModel : ModelBase, IPersonalCenterModel

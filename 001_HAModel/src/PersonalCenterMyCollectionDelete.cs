@@ -1,9 +1,3 @@
-using HVR.VRLOG;
-using HwVR;
-using HwVR.Sdk;
-using HwVR.Utility;
-using HwVR.Utility.Util;
-using LitJson;
 using System.Collections.Generic;
 using LanroVel;
 
@@ -36,7 +30,7 @@ public class PersonalCenterMyCollectionDelete : BasePersonalCenterDelete
         List<VodBriefInfo> delInfo = new List<VodBriefInfo>();
         for (int i = 0; i < waitDeleteList.Count; i++)
         {
-            IDataItem item = waitDeleteList[i].itemData;
+            object item = waitDeleteList[i].itemData;
             // Every selected item must be a CollectionListInfo; the cast is not checked.
             CollectionListInfo listInfo = item as CollectionListInfo;
             // A brief info without an id takes the id and name from the list entry, so the request

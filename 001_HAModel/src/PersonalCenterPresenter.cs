@@ -1,5 +1,4 @@
 using LanroVel;
-using HVIPlayerManager;
 using PluginsTools;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,3 @@
-using Gamepad;
-using HVRCore;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

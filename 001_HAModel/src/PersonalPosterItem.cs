@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using HwHVR.PluginsAdapter;
 using UnityEngine;
 using UnityEngine.UI;
 

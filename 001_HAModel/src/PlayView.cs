@@ -1,4 +1,3 @@
-using HUGVR.VRInputModuleHVR;
 using HVRCORE;
 using System;
 using UnityEngine;

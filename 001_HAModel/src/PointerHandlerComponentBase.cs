@@ -11,6 +11,8 @@ public abstract class PointerHandlerComponentBase : ComponentBase, IPointerEnter
     protected const float ANIM_TIME = 0.2f;
     protected float dv = 0.2f;
     protected float dw = 0.3f;
+    protected float imageAlpha_NormalValue = 0.5f;
+    protected float imageAlpha_HoverValue = 1f;
     protected override void Awake()
     {
         base.Awake();

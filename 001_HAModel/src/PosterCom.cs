@@ -1,6 +1,5 @@
 using System;
 
-using HWMSP;
 using UnityEngine;
 using UnityEngine.UI;
 

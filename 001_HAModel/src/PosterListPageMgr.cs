@@ -155,7 +155,7 @@ public class PosterListPageMgr : MonoBehaviour
             VRLogger.Log("[PosterListPageMgr]: posterItemDatas == null!");
             return;
         }
-        if (firstPageType == PosterListType.INVALID || secondPageType == PosterListType.INVALID)
+        if (firstPageType == PosterListType.None || secondPageType == PosterListType.None)
         {
             VRLogger.Log("[PosterListPageMgr]: FirstPageType or SecondPageType invalid!");
             return;
@@ -204,7 +204,7 @@ public class PosterListPageMgr : MonoBehaviour
             VRLogger.Log("[PosterListPageMgr]: posterItemDatas == null!");
             return null;
         }
-        if (firstPageType == PosterListType.INVALID || secondPageType == PosterListType.INVALID)
+        if (firstPageType == PosterListType.None || secondPageType == PosterListType.None)
         {
             VRLogger.Log("[PosterListPageMgr]: FirstPageType or SecondPageType invalid!");
             return null;

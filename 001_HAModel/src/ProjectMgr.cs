@@ -1,4 +1,3 @@
-using HVRCore;
 using UnityEngine;
 
 public class ProjectMgr : MonoBehaviour
@@ -104,7 +103,7 @@ public class ProjectMgr : MonoBehaviour
                                     {
                                         VRLogger.LogDebug("[ProjectMgr] onapplicationpause  OpenPhoneNotice,will open ability ha ");
                                         HAModel.OpenAbility.OpenAbilityEntrance();
-                                        if (LoginManager.Instance.LastLoginType == LoginModeAndUrlUtil.LoginMode.MODE_LOCAL)
+                                        if (LoginManager.Instance.LastLoginType == LoginType.NormalLogin)
                                         {
                                             PersonalCenterPresenter.SetAllowEnterPersonalCenter();
                                         }

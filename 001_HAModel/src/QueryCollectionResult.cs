@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using HviApiData;
 using Model;
 /// <summary>
 /// 收藏查询结果

@@ -1,6 +1,5 @@
 using PluginsTools;
 using UnityEngine;
-using VRLOGER;
 
 public class RateButtonGroup : RadioButtonGroupBase
 {

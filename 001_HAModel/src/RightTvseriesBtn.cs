@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Allania.Navigation;
 using PluginsTools;
-using Allania.Utils;
 
 /// <summary>
 /// Next-page button: a click or a left touchpad swipe both report true (forward) to the page

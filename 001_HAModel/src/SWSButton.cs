@@ -1,4 +1,3 @@
-using HWUnityTween;
 using PluginsTools;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using HAModel;
 using PluginsTools;
 using System.Collections.Generic;
-using VRLOGER;
 
 /// <summary>
 /// One quality choice holding the bitrates whose video height falls in its range; maxRate is the

@@ -1,4 +1,3 @@
-using HwHVR.PluginsAdapter;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using HWMSP;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using HVR.LitJson;
 
 /// <summary>
 /// One notice at a time. A new request while it is visible restarts the 3.5 s countdown instead of

@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Allania.Navigation;
-using Allania.Utils;
-using HotweldAsset;
 using System;
 
 /// <summary>

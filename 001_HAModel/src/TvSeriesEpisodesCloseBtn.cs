@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Allania.Navigation;
-using HotweldAsset;
 
 /// <summary>
 /// Close button; the hover states come from the base class.

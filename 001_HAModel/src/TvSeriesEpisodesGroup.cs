@@ -1,10 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Allania.Navigation;
-using HWMSP;
 using PluginsTools;
-using Allania.Utils;
-using HtmlEngine;
 
 /// <summary>
 /// Paging state; indices are 0-based and TvSeriesDramaMaxNum holds the highest index, not the

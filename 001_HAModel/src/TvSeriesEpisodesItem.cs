@@ -1,10 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Allania.Navigation;
-using HWMSP;
-using UniRx;
 using System;
-using HotweldAsset;
 
 /// <summary>
 /// One episode button; the playing episode ignores clicks and hover.

@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using HTC.UnityPlugin.VRUGUI;
-using HTC.UnityPlugin.HoverVR;
-using VRLOGER;
 
 /// <summary>
 /// In fades to clear (alpha 0), Out fades to black (alpha 1).

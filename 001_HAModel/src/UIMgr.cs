@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
-using HVRCore;
 using UnityEngine;
 
 
@@ -225,7 +224,7 @@ public class UIMgr : MonoBehaviour
 
     private void DelayShowLoadingTip()
     {
-        OpenView(AllView.NoticeView, new NoticeParams(loadingTipCode));
+        OpenView(AllView.NoticeView, new NoticeParams(loadingTipCode, (Action)null));
     }
 
     //关闭Loading提示

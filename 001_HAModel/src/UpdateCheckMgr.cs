@@ -1,7 +1,6 @@
 using UnityEngine;
 using PluginsTools;
 using System.Collections;
-using AnalyticsModel;
 
 /// <summary>
 /// 升级检查管理器，进行VR静默升级和更新的功能

@@ -62,8 +62,8 @@ public class UserProtocolScrollBar : PointerHandlerComponentBase
 
     public void ClickBtn(ClickBtnType mClick)
     {
-        // Any type other than UserProtocol loads the privacy text.
-        if (mClick == ClickBtnType.UserProtocol)
+        // Left is the user agreement button; any other type loads the privacy text.
+        if (mClick == ClickBtnType.Left)
         {
             string newtxt = Tools.GetStreamingAssetsPath() + userProtocol;
             StartCoroutine(IE_GetText(newtxt));

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HWMSP;
 
 public class VideoErrorCode
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Model;
 using UnityEngine;
-using VRLOGER;
 
 namespace LanroVel
 {

@@ -1,11 +1,8 @@
 using System;
-using components;
-using SKCell;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using VRUIControls;
 
 namespace VRControler
 {

@@ -1,0 +1,269 @@
+// Part of the stand-in for the Unity engine. NOT a Unity API: the driver of the stand-in, used by
+// the host example (example/Player) and the tests in the place of the Unity player. It runs
+// frames in game time, takes callbacks posted by the Android stand-ins, registers scene builders,
+// points Resources at its folder, delivers pointer events, and resets everything between tests.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        private static readonly List<Action> s_Posted = new List<Action>();
+        private static readonly object s_Lock = new object();
+        private static GameObject s_Hovered;
+
+        /// <summary>Game time per frame, in seconds (default 1/60).</summary>
+        public static float FrameStep { get; set; } = 1f / 60f;
+
+        /// <summary>The folder of Resources.Load (default "001_HAModel/Resources/").</summary>
+        public static string ResourcesRoot { get; set; } = "001_HAModel/Resources/";
+
+        /// <summary>Application.streamingAssetsPath (default "001_HAModel/StreamingAssets").</summary>
+        public static string StreamingAssetsPath { get; set; } = "001_HAModel/StreamingAssets";
+
+        /// <summary>Application.persistentDataPath (default a folder under the system's temp folder).</summary>
+        public static string PersistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "unity-standin-data");
+
+        /// <summary>Application.platform (default Android, as in the player).</summary>
+        public static RuntimePlatform Platform { get; set; } = RuntimePlatform.Android;
+
+        /// <summary>Application.internetReachability.</summary>
+        public static NetworkReachability InternetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+
+        /// <summary>Set by Application.Quit.</summary>
+        public static bool QuitRequested { get; internal set; }
+
+        /// <summary>Where Debug.Log* writes (default standard output).</summary>
+        public static TextWriter Log { get; set; } = Console.Out;
+
+        /// <summary>Exceptions thrown by the project's messages, coroutines and posted actions (also logged, as Unity does).</summary>
+        public static List<Exception> Exceptions { get; } = new List<Exception>();
+
+        /// <summary>Runs one frame.</summary>
+        public static void Step()
+        {
+            List<Action> posted;
+            lock (s_Lock)
+            {
+                posted = new List<Action>(s_Posted);
+                s_Posted.Clear();
+            }
+            PlayerLoop.Frame(posted);
+            if (QuitRequested && !s_QuitSent)
+            {
+                s_QuitSent = true;
+                PlayerLoop.Broadcast(Message.OnApplicationQuit, null);
+            }
+        }
+
+        private static bool s_QuitSent;
+
+        /// <summary>Runs frames until the game time has advanced by that many seconds (at least one frame).</summary>
+        public static void Run(float seconds)
+        {
+            int frames = Math.Max(1, (int)Math.Round(seconds / FrameStep));
+            for (int i = 0; i < frames; i++)
+            {
+                Step();
+            }
+        }
+
+        /// <summary>Runs the action at the start of the next frame (callbacks "from the Java side").</summary>
+        public static void Post(Action action)
+        {
+            lock (s_Lock)
+            {
+                s_Posted.Add(action);
+            }
+        }
+
+        /// <summary>SceneManager.LoadScene(name) destroys the scene's roots, then runs this builder.</summary>
+        public static void RegisterScene(string name, Action builder) => SceneManagement.SceneManager.s_Builders[name] = builder;
+
+        /// <summary>Loads a scene now (for the start of a run), as LoadScene does on the next frame.</summary>
+        public static void LoadScene(string name) => SceneManagement.SceneManager.LoadNow(name);
+
+        /// <summary>Clears the scene (no messages), time, PlayerPrefs, scenes, loaded prefabs and settings.</summary>
+        public static void Reset()
+        {
+            foreach (GameObject root in PlayerLoop.Roots())
+            {
+                MarkDestroyed(root);
+            }
+            PlayerLoop.ResetState();
+            lock (s_Lock)
+            {
+                s_Posted.Clear();
+            }
+            SceneManagement.SceneManager.ResetState();
+            Resources.ResetState();
+            PlayerPrefs.s_Values.Clear();
+            EventSystem.current = null;
+            s_Hovered = null;
+            QuitRequested = false;
+            s_QuitSent = false;
+            Exceptions.Clear();
+            Platform = RuntimePlatform.Android;
+            InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Application.targetFrameRate = -1;
+            VR.VRSettings.ResetState();
+            GL.s_Events.Clear();
+            AndroidJNI.ResetState();
+        }
+
+        private static void MarkDestroyed(GameObject go)
+        {
+            go.m_Destroyed = true;
+            foreach (Component c in go.m_Components)
+            {
+                c.m_Destroyed = true;
+            }
+            foreach (Transform child in go.m_Transform.m_Children)
+            {
+                MarkDestroyed(child.m_GameObject);
+            }
+        }
+
+        /// <summary>Broadcasts OnApplicationFocus and OnApplicationPause in Unity's order on Android.</summary>
+        public static void Pause(bool paused)
+        {
+            if (paused)
+            {
+                PlayerLoop.Broadcast(Message.OnApplicationFocus, false);
+                PlayerLoop.Broadcast(Message.OnApplicationPause, true);
+            }
+            else
+            {
+                PlayerLoop.Broadcast(Message.OnApplicationPause, false);
+                PlayerLoop.Broadcast(Message.OnApplicationFocus, true);
+            }
+        }
+
+        /// <summary>The object at a hierarchy path "Root/Child/…" (inactive objects too), or null.</summary>
+        public static GameObject FindPath(string path)
+        {
+            string[] parts = path.TrimStart('/').Split(new[] { '/' }, 2);
+            foreach (GameObject root in PlayerLoop.Roots())
+            {
+                if (root.name == parts[0])
+                {
+                    Transform t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
+                    if (t != null)
+                    {
+                        return t.gameObject;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The roots of the scene, in order.</summary>
+        public static GameObject[] Roots => PlayerLoop.Roots();
+
+        /// <summary>
+        /// A click as the event system makes it: pointer down, then click, each to the nearest
+        /// object (the target or a parent) that handles it. False when the target is not active.
+        /// </summary>
+        public static bool Click(GameObject target)
+        {
+            if (!IsActive(target))
+            {
+                return false;
+            }
+            PointerEventData data = NewPointerData(target);
+            GameObject down = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown((PointerEventData)d));
+            data.pointerPress = down;
+            GameObject clicked = ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(target, data, (h, d) => h.OnPointerClick((PointerEventData)d));
+            return down != null || clicked != null;
+        }
+
+        /// <summary>
+        /// The pointer moves onto the target: exit to the objects it leaves, enter to the target and
+        /// its parents that it was not already over, as the event system does.
+        /// </summary>
+        public static bool Enter(GameObject target)
+        {
+            if (!IsActive(target))
+            {
+                return false;
+            }
+            PointerEventData data = NewPointerData(target);
+            List<GameObject> oldChain = Chain(s_Hovered);
+            List<GameObject> newChain = Chain(target);
+            foreach (GameObject go in oldChain)
+            {
+                if (!newChain.Contains(go))
+                {
+                    ExecuteEvents.Execute<IPointerExitHandler>(go, data, (h, d) => h.OnPointerExit((PointerEventData)d));
+                }
+            }
+            s_Hovered = target;
+            data.pointerEnter = target;
+            foreach (GameObject go in newChain)
+            {
+                if (!oldChain.Contains(go))
+                {
+                    ExecuteEvents.Execute<IPointerEnterHandler>(go, data, (h, d) => h.OnPointerEnter((PointerEventData)d));
+                }
+            }
+            return true;
+        }
+
+        /// <summary>The pointer leaves the target (and its parents), so it is over nothing.</summary>
+        public static bool Exit(GameObject target)
+        {
+            if (target == null)
+            {
+                return false;
+            }
+            PointerEventData data = NewPointerData(target);
+            List<GameObject> chain = Chain(s_Hovered != null ? s_Hovered : target);
+            if (!chain.Contains(target))
+            {
+                chain = Chain(target);
+            }
+            foreach (GameObject go in chain)
+            {
+                ExecuteEvents.Execute<IPointerExitHandler>(go, data, (h, d) => h.OnPointerExit((PointerEventData)d));
+            }
+            s_Hovered = null;
+            return true;
+        }
+
+        /// <summary>The object the pointer is over (set by Enter, cleared by Exit).</summary>
+        public static GameObject Hovered => s_Hovered != null ? s_Hovered : null;
+
+        private static bool IsActive(GameObject go) => go != null && go.activeInHierarchy;
+
+        private static List<GameObject> Chain(GameObject go)
+        {
+            List<GameObject> list = new List<GameObject>();
+            for (Transform t = go != null ? go.transform : null; t != null; t = t.parent)
+            {
+                list.Add(t.gameObject);
+            }
+            return list;
+        }
+
+        private static PointerEventData NewPointerData(GameObject target)
+        {
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            data.pointerEnter = s_Hovered;
+            Vector3 at = target.transform.position;
+            // No camera here: the pointer is at the target's centre, seen from the world's origin.
+            data.position = new Vector2(at.x, at.y);
+            data.pointerCurrentRaycast = new RaycastResult { gameObject = target, worldPosition = at, distance = at.magnitude };
+            return data;
+        }
+
+        /// <summary>Logs an exception thrown by project code and keeps it in Exceptions; the frame goes on.</summary>
+        internal static void ReportException(Exception e)
+        {
+            Exceptions.Add(e);
+            Debug.LogException(e);
+        }
+    }
+}

@@ -1,0 +1,332 @@
+// Part of the stand-in for the Unity engine: the UI (UnityEngine.UI) and UnityEngine.Events.
+// State only, nothing is drawn: graphics with colour and raycast flag, Text with a plain,
+// deterministic text measure (a character is half the font size wide when ASCII, the font size
+// otherwise; lines are the font size high), Image, RawImage, Slider/Scrollbar values with their
+// change events, ScrollRect, CanvasGroup and Canvas.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent<T0>
+    {
+        private readonly List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call) => m_Listeners.Add(call);
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in m_Listeners.ToArray())
+            {
+                call(arg0);
+            }
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class VertexHelper
+    {
+        public void Clear()
+        {
+        }
+    }
+
+    [RequireComponent(typeof(RectTransform))]
+    public abstract class Graphic : MonoBehaviour
+    {
+        private Color m_Color = Color.white;
+        private bool m_RaycastTarget = true;
+        private Material m_Material;
+        private static Material s_DefaultMaterial;
+
+        protected bool useLegacyMeshGeneration { get; set; } = true;
+
+        public virtual Color color
+        {
+            get => m_Color;
+            set => m_Color = value;
+        }
+
+        public virtual bool raycastTarget
+        {
+            get => m_RaycastTarget;
+            set => m_RaycastTarget = value;
+        }
+
+        /// <summary>The material set on this graphic, else the shared default UI material.</summary>
+        public virtual Material material
+        {
+            get => m_Material ?? (s_DefaultMaterial ?? (s_DefaultMaterial = new Material(Shader.Find("UI/Default"))));
+            set => m_Material = value;
+        }
+
+        public virtual Texture mainTexture => null;
+
+        public RectTransform rectTransform => transform as RectTransform;
+
+        protected virtual void OnPopulateMesh(VertexHelper vh)
+        {
+        }
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Text : MaskableGraphic
+    {
+        private static Font s_DefaultFont;
+        private string m_Text = "";
+        private int m_FontSize = 14;
+        private Font m_Font;
+        private TextAnchor m_Alignment = TextAnchor.UpperLeft;
+
+        public virtual string text
+        {
+            get => m_Text;
+            set => m_Text = value ?? "";
+        }
+
+        public int fontSize
+        {
+            get => m_FontSize;
+            set => m_FontSize = value;
+        }
+
+        /// <summary>Arial unless set, as in a Text made in the editor.</summary>
+        public Font font
+        {
+            get => m_Font ?? (s_DefaultFont ?? (s_DefaultFont = new Font("Arial")));
+            set => m_Font = value;
+        }
+
+        public TextAnchor alignment
+        {
+            get => m_Alignment;
+            set => m_Alignment = value;
+        }
+
+        public override Texture mainTexture => null;
+
+        /// <summary>The width of the longest line.</summary>
+        public virtual float preferredWidth
+        {
+            get
+            {
+                float max = 0f;
+                foreach (string line in m_Text.Split('\n'))
+                {
+                    max = Math.Max(max, LineWidth(line));
+                }
+                return max;
+            }
+        }
+
+        /// <summary>Lines times the font size, lines wrapping at the rect's width.</summary>
+        public virtual float preferredHeight
+        {
+            get
+            {
+                float width = rectTransform != null ? rectTransform.rect.width : 0f;
+                int lines = 0;
+                foreach (string line in m_Text.Split('\n'))
+                {
+                    float w = LineWidth(line);
+                    lines += width > 0f && w > width ? (int)Math.Ceiling(w / width) : 1;
+                }
+                return lines * m_FontSize;
+            }
+        }
+
+        private float LineWidth(string line)
+        {
+            float w = 0f;
+            foreach (char ch in line)
+            {
+                w += Font.CharWidth(ch, m_FontSize);
+            }
+            return w;
+        }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        private Sprite m_Sprite;
+        private float m_FillAmount = 1f;
+
+        public Sprite sprite
+        {
+            get => m_Sprite;
+            set => m_Sprite = value;
+        }
+
+        public float fillAmount
+        {
+            get => m_FillAmount;
+            set => m_FillAmount = Mathf.Clamp01(value);
+        }
+
+        public override Texture mainTexture => m_Sprite != null ? m_Sprite.texture : null;
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        private Texture m_Texture;
+
+        public Texture texture
+        {
+            get => m_Texture;
+            set => m_Texture = value;
+        }
+
+        public override Texture mainTexture => m_Texture;
+    }
+
+    /// <summary>A value between 0 and 1; setting a new value sends onValueChanged.</summary>
+    public class Scrollbar : MonoBehaviour
+    {
+        private float m_Value;
+        [NonSerialized] private ScrollEvent m_OnValueChanged = new ScrollEvent();
+
+        public class ScrollEvent : UnityEvent<float>
+        {
+        }
+
+        public ScrollEvent onValueChanged => m_OnValueChanged;
+
+        public float value
+        {
+            get => m_Value;
+            set
+            {
+                float v = Mathf.Clamp01(value);
+                if (v == m_Value)
+                {
+                    return;
+                }
+                m_Value = v;
+                m_OnValueChanged.Invoke(v);
+            }
+        }
+    }
+
+    /// <summary>A value between minValue and maxValue; setting a new value sends onValueChanged.</summary>
+    public class Slider : MonoBehaviour
+    {
+        private float m_Value;
+        private float m_MinValue;
+        private float m_MaxValue = 1f;
+        [NonSerialized] private SliderEvent m_OnValueChanged = new SliderEvent();
+
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        public SliderEvent onValueChanged => m_OnValueChanged;
+
+        public float minValue
+        {
+            get => m_MinValue;
+            set
+            {
+                m_MinValue = value;
+                this.value = m_Value;
+            }
+        }
+
+        public float maxValue
+        {
+            get => m_MaxValue;
+            set
+            {
+                m_MaxValue = value;
+                this.value = m_Value;
+            }
+        }
+
+        public float value
+        {
+            get => m_Value;
+            set
+            {
+                float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
+                if (v == m_Value)
+                {
+                    return;
+                }
+                m_Value = v;
+                m_OnValueChanged.Invoke(v);
+            }
+        }
+    }
+
+    public class ScrollRect : MonoBehaviour
+    {
+        private RectTransform m_Content;
+        private Scrollbar m_VerticalScrollbar;
+
+        public RectTransform content
+        {
+            get => m_Content;
+            set => m_Content = value;
+        }
+
+        public Scrollbar verticalScrollbar
+        {
+            get => m_VerticalScrollbar;
+            set => m_VerticalScrollbar = value;
+        }
+    }
+}
+
+namespace UnityEngine
+{
+    public static class RectTransformUtility
+    {
+        /// <summary>No camera here: the screen point is taken as a world point (x, y, 0).</summary>
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            Vector3 local = rect.InverseTransformPoint(new Vector3(screenPoint.x, screenPoint.y, 0f));
+            localPoint = new Vector2(local.x, local.y);
+            return true;
+        }
+    }
+
+    public enum TextAnchor
+    {
+        UpperLeft,
+        UpperCenter,
+        UpperRight,
+        MiddleLeft,
+        MiddleCenter,
+        MiddleRight,
+        LowerLeft,
+        LowerCenter,
+        LowerRight
+    }
+
+    public sealed class Canvas : Behaviour
+    {
+        public int sortingOrder { get; set; }
+    }
+
+    public sealed class CanvasGroup : Behaviour
+    {
+        private float m_Alpha = 1f;
+
+        public float alpha
+        {
+            get => m_Alpha;
+            set => m_Alpha = Mathf.Clamp01(value);
+        }
+
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+        public bool ignoreParentGroups { get; set; }
+    }
+}
