@@ -89,6 +89,43 @@ namespace UnityEngine
     /// </summary>
     public static class Resources
     {
+        /// <summary>
+        /// The file at a path under Host.ResourcesRoot: Unity's resource paths ignore case, so a
+        /// part that does not match exactly is matched without case. Null when there is none.
+        /// </summary>
+        internal static string FindFile(string relativePath)
+        {
+            string found = Host.ResourcesRoot;
+            foreach (string part in relativePath.Split('/'))
+            {
+                string exact = Path.Combine(found, part);
+                if (File.Exists(exact) || Directory.Exists(exact))
+                {
+                    found = exact;
+                    continue;
+                }
+                if (!Directory.Exists(found))
+                {
+                    return null;
+                }
+                string folder = found;
+                found = null;
+                foreach (string entry in Directory.EnumerateFileSystemEntries(folder))
+                {
+                    if (string.Equals(Path.GetFileName(entry), part, StringComparison.OrdinalIgnoreCase))
+                    {
+                        found = entry;
+                        break;
+                    }
+                }
+                if (found == null)
+                {
+                    return null;
+                }
+            }
+            return File.Exists(found) ? found : null;
+        }
+
         private static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 
         internal static void ResetState()
@@ -142,7 +179,6 @@ namespace UnityEngine
                 Texture2D tex = new Texture2D(2, 2) { name = Path.GetFileName(path) };
                 return Sprite.Create(tex, new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f));
             }
-            string basePath = Path.Combine(Host.ResourcesRoot, path);
             if (type == typeof(TextAsset) || type == typeof(Object))
             {
                 if (type == typeof(Object))
@@ -155,9 +191,10 @@ namespace UnityEngine
                 }
                 foreach (string ext in new[] { ".json", ".txt" })
                 {
-                    if (File.Exists(basePath + ext))
+                    string file = FindFile(path + ext);
+                    if (file != null)
                     {
-                        return new TextAsset(File.ReadAllText(basePath + ext)) { name = Path.GetFileName(path) };
+                        return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
                     }
                 }
                 return null;
