@@ -197,7 +197,7 @@ internal static class Program
     /// <summary>The headset rig: cameras, the controller and the input module.</summary>
     private static void BuildHVR()
     {
-        Make("HVR/CameraAndControllers/Camera/HVRCamera", "HVRLayoutCore");
+        Make("HVR/CameraAndControllers/Camera/HVRCamera", "HVRLayoutCore", "HVRRenderMgrCore");
         Make("HVR/CameraAndControllers/Camera/Main Camera", "Camera", "AudioListener");
         Make("HVR/CameraAndControllers/Camera/Main Camera/left", "Camera");
         Make("HVR/CameraAndControllers/Camera/Main Camera/right", "Camera");

@@ -1,6 +1,7 @@
 // Part of the stand-in for the Unity engine: JsonUtility, handed on to Newtonsoft.Json with
 // Unity's serialization rules (public fields and [SerializeField] fields of serializable types,
-// no properties, no readonly or [NonSerialized] fields, missing keys keep the field's value).
+// no properties, no readonly or [NonSerialized] fields, missing keys keep the field's value, and
+// a field of a serializable class is never left null).
 // The same rules decide which fields Object.Instantiate copies.
 using System;
 using System.Collections.Generic;
@@ -145,6 +146,29 @@ namespace UnityEngine
             return list;
         }
 
+        /// <summary>
+        /// Unity's serializer holds no null for a field of a serializable class: a field that the
+        /// JSON left out gets a new object (to Unity's depth limit of 7).
+        /// </summary>
+        internal static void FillNullObjects(object o, int depth)
+        {
+            if (depth >= 7)
+            {
+                return;
+            }
+            foreach (FieldInfo f in Fields(o.GetType()))
+            {
+                Type t = f.FieldType;
+                if (IsSerializedField(f) && t.IsClass && t != typeof(string) && !t.IsArray && !t.IsGenericType
+                    && !typeof(Object).IsAssignableFrom(t) && f.GetValue(o) == null)
+                {
+                    object created = Create(t);
+                    FillNullObjects(created, depth + 1);
+                    f.SetValue(o, created);
+                }
+            }
+        }
+
         /// <summary>A new object of the type, by its parameterless constructor when it has one.</summary>
         internal static object Create(Type type)
         {
@@ -169,7 +193,16 @@ namespace UnityEngine
                 && !(objectType.IsGenericType && objectType.GetGenericTypeDefinition() == typeof(List<>))
                 && !typeof(Object).IsAssignableFrom(objectType) && objectType != typeof(object)
                 && !(objectType.Namespace ?? "").StartsWith("System");
-            return plain ? CreateObjectContract(objectType) : base.CreateContract(objectType);
+            if (!plain)
+            {
+                return base.CreateContract(objectType);
+            }
+            JsonObjectContract contract = CreateObjectContract(objectType);
+            if (!m_Writing)
+            {
+                contract.OnDeserializedCallbacks.Add((o, context) => Serialization.FillNullObjects(o, 0));
+            }
+            return contract;
         }
 
         protected override List<MemberInfo> GetSerializableMembers(Type objectType)
