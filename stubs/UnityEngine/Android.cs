@@ -9,7 +9,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
@@ -107,27 +106,20 @@ namespace UnityEngine
             MethodBase method = AndroidBridge.Pick(candidates, args, out object[] converted);
             if (method == null)
             {
-                switch (methodName)
-                {
-                    case "toString" when args.Length == 0:
-                        return ToString();
-                    case "hashCode" when args.Length == 0:
-                        return RuntimeHelpers.GetHashCode(this);
-                    case "equals" when args.Length == 1:
-                        return ReferenceEquals(this, args[0]);
-                }
                 throw new AndroidJavaException("No such proxy method: " + GetType().FullName + "." + methodName + " (" + m_InterfaceName + ")");
             }
             return AndroidBridge.Run(method, this, converted, false);
         }
     }
 
+#pragma warning disable CS8981 // Unity's own lower-case name
     [StructLayout(LayoutKind.Explicit)]
     public struct jvalue
     {
         [FieldOffset(0)] public int i;
         [FieldOffset(0)] public IntPtr l;
     }
+#pragma warning restore CS8981
 
     /// <summary>
     /// Raw JNI calls on handles: GetRawObject/GetRawClass/FindClass/NewObject give handles to the
@@ -322,14 +314,6 @@ namespace UnityEngine
                 {
                     throw new AndroidJavaException("java.lang.IllegalArgumentException: No enum constant " + type.FullName + "." + Unwrap(args[0]));
                 }
-            }
-            if (instance is Enum && args.Length == 0 && (name == "name" || name == "toString"))
-            {
-                return instance.ToString();
-            }
-            if (instance is Enum && args.Length == 0 && name == "ordinal")
-            {
-                return Array.IndexOf(Enum.GetValues(type), instance);
             }
             if (instance == null && !isStatic)
             {

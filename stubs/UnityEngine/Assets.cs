@@ -18,8 +18,6 @@ namespace UnityEngine
         }
 
         public string text => m_Text;
-
-        public override string ToString() => m_Text;
     }
 
     public class Texture : Object
@@ -53,7 +51,7 @@ namespace UnityEngine
         }
 
         /// <summary>Reads the size of PNG or JPEG data; false (size unchanged) for anything else.</summary>
-        public bool LoadImage(byte[] data)
+        internal bool LoadImage(byte[] data)
         {
             if (ImageSize(data, out int w, out int h))
             {
@@ -111,21 +109,11 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Missing art: a sprite is only its name (Resources gives placeholders).</summary>
     public sealed class Sprite : Object
     {
-        private Texture2D m_Texture;
-        private Rect m_Rect;
-
-        private Sprite()
+        internal Sprite()
         {
-        }
-
-        public Texture2D texture => m_Texture;
-        public Rect rect => m_Rect;
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite { m_Texture = texture, m_Rect = rect, name = texture != null ? texture.name : "" };
         }
     }
 
@@ -142,7 +130,7 @@ namespace UnityEngine
             m_Props["_MainTex"] = null;
         }
 
-        public Material(Material source)
+        internal Material(Material source)
         {
             shader = source.shader;
             name = source.name;
@@ -152,19 +140,11 @@ namespace UnityEngine
             mainTextureScale = source.mainTextureScale;
         }
 
-        public Shader shader { get; set; }
+        private Shader shader;
 
-        public Color color
-        {
-            get => GetColor("_Color");
-            set => SetColor("_Color", value);
-        }
+        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 
-        public Texture mainTexture
-        {
-            get => GetTexture("_MainTex");
-            set => SetTexture("_MainTex", value);
-        }
+        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
         public Vector2 mainTextureOffset { get; set; }
         public Vector2 mainTextureScale { get; set; } = new Vector2(1f, 1f);
@@ -174,7 +154,7 @@ namespace UnityEngine
         public bool HasProperty(string name) => m_Props.ContainsKey(name);
 
         public void SetColor(string name, Color value) => m_Props[name] = value;
-        public Color GetColor(string name) => m_Props.TryGetValue(name, out object v) && v is Color c ? c : default(Color);
+        private Color GetColor(string name) => m_Props.TryGetValue(name, out object v) && v is Color c ? c : default(Color);
         public void SetFloat(string name, float value) => m_Props[name] = value;
         public float GetFloat(string name) => m_Props.TryGetValue(name, out object v) && v is float f ? f : (v is int i ? i : 0f);
         public void SetInt(string name, int value) => m_Props[name] = value;
@@ -193,16 +173,12 @@ namespace UnityEngine
     {
         private int m_Size;
 
-        public Font()
-        {
-        }
-
-        public Font(string name)
+        internal Font(string name)
         {
             this.name = name;
         }
 
-        public string[] fontNames { get; set; } = { "Arial" };
+        public string[] fontNames { get; private set; } = { "Arial" };
 
         public static Font CreateDynamicFontFromOSFont(string[] fontnames, int size)
         {
@@ -245,7 +221,7 @@ namespace UnityEngine
     {
         [SerializeField] private Keyframe[] m_Keys = new Keyframe[0];
 
-        public AnimationCurve()
+        internal AnimationCurve()
         {
         }
 
@@ -254,7 +230,8 @@ namespace UnityEngine
             this.keys = keys;
         }
 
-        public Keyframe[] keys
+        /// <summary>Set by the prefab loader ("keys": [{"time":0,"value":0}, …]).</summary>
+        private Keyframe[] keys
         {
             get => (Keyframe[])m_Keys.Clone();
             set
@@ -303,7 +280,6 @@ namespace UnityEngine
         private Material m_SharedMaterial;
         [NonSerialized] private bool m_Instanced;
 
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
 
         /// <summary>This renderer's own copy of its material, made on first use, as in Unity.</summary>

@@ -49,7 +49,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Write(null, message);
         public static void Log(object message, Object context) => Write(null, message);
-        public static void LogWarning(object message) => Write("Warning: ", message);
         public static void LogWarning(object message, Object context) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
         public static void LogError(object message, Object context) => Write("Error: ", message);
@@ -176,8 +175,7 @@ namespace UnityEngine
             }
             if (type == typeof(Sprite))
             {
-                Texture2D tex = new Texture2D(2, 2) { name = Path.GetFileName(path) };
-                return Sprite.Create(tex, new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f));
+                return new Sprite { name = Path.GetFileName(path) };
             }
             if (type == typeof(TextAsset) || type == typeof(Object))
             {
@@ -248,10 +246,8 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        private static readonly string[] s_Layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-
-        /// <summary>Unity's built-in layers; any other name is not a layer (-1).</summary>
-        public static int NameToLayer(string layerName) => Array.IndexOf(s_Layers, layerName ?? "") is int i && i >= 0 && layerName != "" ? i : -1;
+        /// <summary>The layer's number in Host.Layers, or -1.</summary>
+        public static int NameToLayer(string layerName) => layerName != null && Host.Layers.TryGetValue(layerName, out int layer) ? layer : -1;
     }
 
     /// <summary>Reads a local file ("file://…" URL or plain path) at once; any other URL fails.</summary>
@@ -280,7 +276,7 @@ namespace UnityEngine
             }
         }
 
-        public bool isDone => true;
+        internal bool isDone => true;
         public string error { get; }
         public string text => m_Bytes == null ? "" : System.Text.Encoding.UTF8.GetString(m_Bytes);
 

@@ -7,31 +7,27 @@ using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerEnterHandler : IEventSystemHandler
+    public interface IPointerEnterHandler
     {
         void OnPointerEnter(PointerEventData eventData);
     }
 
-    public interface IPointerExitHandler : IEventSystemHandler
+    public interface IPointerExitHandler
     {
         void OnPointerExit(PointerEventData eventData);
     }
 
-    public interface IPointerDownHandler : IEventSystemHandler
+    public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData eventData);
     }
 
-    public interface IPointerClickHandler : IEventSystemHandler
+    public interface IPointerClickHandler
     {
         void OnPointerClick(PointerEventData eventData);
     }
 
-    public interface IDragHandler : IEventSystemHandler
+    public interface IDragHandler
     {
         void OnDrag(PointerEventData eventData);
     }
@@ -44,21 +40,13 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject { get; set; }
     }
 
-    public class BaseEventData
+    public class PointerEventData
     {
-        public BaseEventData(EventSystem eventSystem)
-        {
-        }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        public PointerEventData(EventSystem eventSystem)
         {
         }
 
         public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public Vector2 position { get; set; }
         public Camera enterEventCamera => null;
@@ -67,7 +55,7 @@ namespace UnityEngine.EventSystems
     /// <summary>The scene's event system: current is the last one enabled.</summary>
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; internal set; }
 
         /// <summary>True while the pointer is over an object (Host.Enter until Host.Exit).</summary>
         public bool IsPointerOverGameObject() => Host.Hovered != null;
@@ -90,7 +78,7 @@ namespace UnityEngine.EventSystems
     internal static class ExecuteEvents
     {
         /// <summary>Calls the handler on every active, enabled component of the object that implements T.</summary>
-        internal static bool Execute<T>(GameObject target, BaseEventData data, Action<T, BaseEventData> functor) where T : IEventSystemHandler
+        internal static bool Execute<T>(GameObject target, PointerEventData data, Action<T, PointerEventData> functor)
         {
             if (target == null)
             {
@@ -119,7 +107,7 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>Executes on the nearest of the object and its parents that has a T handler; returns it.</summary>
-        internal static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData data, Action<T, BaseEventData> functor) where T : IEventSystemHandler
+        internal static GameObject ExecuteHierarchy<T>(GameObject root, PointerEventData data, Action<T, PointerEventData> functor)
         {
             for (Transform t = root != null ? root.transform : null; t != null; t = t.parent)
             {

@@ -33,11 +33,22 @@ namespace UnityEngine
         /// <summary>Application.internetReachability.</summary>
         public static NetworkReachability InternetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
+        /// <summary>
+        /// The layers of the project's settings, by name (LayerMask.NameToLayer): Unity's built-in
+        /// ones; the host adds the project's own.
+        /// </summary>
+        public static Dictionary<string, int> Layers { get; } = new Dictionary<string, int>
+        {
+            ["Default"] = 0, ["TransparentFX"] = 1, ["Ignore Raycast"] = 2, ["Water"] = 4, ["UI"] = 5
+        };
+
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 
-        /// <summary>Where Debug.Log* writes (default standard output).</summary>
-        public static TextWriter Log { get; set; } = Console.Out;
+        private static TextWriter s_Log;
+
+        /// <summary>Where Debug.Log* writes (standard output, as it is at the time, unless set).</summary>
+        public static TextWriter Log { get => s_Log ?? Console.Out; set => s_Log = value; }
 
         /// <summary>Exceptions thrown by the project's messages, coroutines and posted actions (also logged, as Unity does).</summary>
         public static List<Exception> Exceptions { get; } = new List<Exception>();
@@ -84,9 +95,23 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action builder) => SceneManagement.SceneManager.s_Builders[name] = builder;
 
         /// <summary>Loads a scene now (for the start of a run), as LoadScene does on the next frame.</summary>
-        public static void LoadScene(string name) => SceneManagement.SceneManager.LoadNow(name);
+        public static void LoadScene(string name)
+        {
+            if (SceneManagement.SceneManager.s_Builders.ContainsKey(name))
+            {
+                SceneManagement.SceneManager.LoadNow(name);
+            }
+            else
+            {
+                Debug.LogError("Scene '" + name + "' is not registered.");
+            }
+        }
 
-        /// <summary>Clears the scene (no messages), time, PlayerPrefs, scenes, loaded prefabs and settings.</summary>
+        /// <summary>
+        /// Clears the scene (no messages), time and FrameStep, PlayerPrefs, scenes, loaded prefabs,
+        /// posted actions, the pointer, Exceptions, Platform, InternetReachability, the quit flag
+        /// and the VR settings. The folders (ResourcesRoot, …) and Log stay as set.
+        /// </summary>
         public static void Reset()
         {
             foreach (GameObject root in PlayerLoop.Roots())
@@ -106,6 +131,7 @@ namespace UnityEngine
             QuitRequested = false;
             s_QuitSent = false;
             Exceptions.Clear();
+            FrameStep = 1f / 60f;
             Platform = RuntimePlatform.Android;
             InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Application.targetFrameRate = -1;
@@ -165,18 +191,19 @@ namespace UnityEngine
 
         /// <summary>
         /// A click as the event system makes it: pointer down, then click, each to the nearest
-        /// object (the target or a parent) that handles it. False when the target is not active.
+        /// object (the target or a parent) that handles it. False when a ray could not hit the
+        /// target (inactive, its graphics not raycast targets, or under a CanvasGroup that does
+        /// not block raycasts) or nothing handled it.
         /// </summary>
         public static bool Click(GameObject target)
         {
-            if (!IsActive(target))
+            if (!CanHit(target))
             {
                 return false;
             }
             PointerEventData data = NewPointerData(target);
-            GameObject down = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown((PointerEventData)d));
-            data.pointerPress = down;
-            GameObject clicked = ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(target, data, (h, d) => h.OnPointerClick((PointerEventData)d));
+            GameObject down = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown(d));
+            GameObject clicked = ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(target, data, (h, d) => h.OnPointerClick(d));
             return down != null || clicked != null;
         }
 
@@ -186,7 +213,7 @@ namespace UnityEngine
         /// </summary>
         public static bool Enter(GameObject target)
         {
-            if (!IsActive(target))
+            if (!CanHit(target))
             {
                 return false;
             }
@@ -197,7 +224,7 @@ namespace UnityEngine
             {
                 if (!newChain.Contains(go))
                 {
-                    ExecuteEvents.Execute<IPointerExitHandler>(go, data, (h, d) => h.OnPointerExit((PointerEventData)d));
+                    ExecuteEvents.Execute<IPointerExitHandler>(go, data, (h, d) => h.OnPointerExit(d));
                 }
             }
             s_Hovered = target;
@@ -206,7 +233,7 @@ namespace UnityEngine
             {
                 if (!oldChain.Contains(go))
                 {
-                    ExecuteEvents.Execute<IPointerEnterHandler>(go, data, (h, d) => h.OnPointerEnter((PointerEventData)d));
+                    ExecuteEvents.Execute<IPointerEnterHandler>(go, data, (h, d) => h.OnPointerEnter(d));
                 }
             }
             return true;
@@ -227,7 +254,7 @@ namespace UnityEngine
             }
             foreach (GameObject go in chain)
             {
-                ExecuteEvents.Execute<IPointerExitHandler>(go, data, (h, d) => h.OnPointerExit((PointerEventData)d));
+                ExecuteEvents.Execute<IPointerExitHandler>(go, data, (h, d) => h.OnPointerExit(d));
             }
             s_Hovered = null;
             return true;
@@ -236,7 +263,47 @@ namespace UnityEngine
         /// <summary>The object the pointer is over (set by Enter, cleared by Exit).</summary>
         public static GameObject Hovered => s_Hovered != null ? s_Hovered : null;
 
-        private static bool IsActive(GameObject go) => go != null && go.activeInHierarchy;
+        /// <summary>
+        /// Whether a raycast could hit the object: active, not under a CanvasGroup that lets rays
+        /// through (blocksRaycasts false), and, if it has graphics, one of them a raycast target.
+        /// </summary>
+        private static bool CanHit(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy)
+            {
+                return false;
+            }
+            bool hasOwn = false;
+            bool targetable = false;
+            foreach (Component c in go.m_Components)
+            {
+                if (c is UI.Graphic g && !g.m_Destroyed)
+                {
+                    hasOwn = true;
+                    targetable |= g.enabled && g.raycastTarget;
+                }
+            }
+            if (hasOwn && !targetable)
+            {
+                return false;
+            }
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                CanvasGroup group = t.GetComponent<CanvasGroup>();
+                if (group != null && group.enabled)
+                {
+                    if (!group.blocksRaycasts)
+                    {
+                        return false;
+                    }
+                    if (group.ignoreParentGroups)
+                    {
+                        break;
+                    }
+                }
+            }
+            return true;
+        }
 
         private static List<GameObject> Chain(GameObject go)
         {

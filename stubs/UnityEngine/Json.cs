@@ -128,19 +128,21 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Instance fields, most derived first, one per name.</summary>
+        /// <summary>Instance fields, base class first (Unity's order); a hidden field gives way to the derived one.</summary>
         internal static List<FieldInfo> Fields(Type type)
         {
-            List<FieldInfo> list = new List<FieldInfo>();
-            HashSet<string> seen = new HashSet<string>();
+            List<Type> chain = new List<Type>();
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+            {
+                chain.Insert(0, t);
+            }
+            List<FieldInfo> list = new List<FieldInfo>();
+            foreach (Type t in chain)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (seen.Add(f.Name))
-                    {
-                        list.Add(f);
-                    }
+                    list.RemoveAll(old => old.Name == f.Name);
+                    list.Add(f);
                 }
             }
             return list;

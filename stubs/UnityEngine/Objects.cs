@@ -12,11 +12,7 @@ namespace UnityEngine
         [NonSerialized] private string m_Name = "";
         [NonSerialized] internal bool m_Destroyed;
 
-        public string name
-        {
-            get => GetName();
-            set => SetName(value);
-        }
+        public string name { get => GetName(); set => SetName(value); }
 
         internal virtual string GetName() => m_Name;
         internal virtual void SetName(string value) => m_Name = value ?? "";
@@ -51,13 +47,11 @@ namespace UnityEngine
 
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
-        public static Object Instantiate(Object original) => Instantiate(original, null);
-
-        public static Object Instantiate(Object original, Transform parent)
+        private static Object Clone(Object original, Transform parent)
         {
             if (!IsAlive(original))
             {
@@ -97,10 +91,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in PlayerLoop.AllActiveObjects())
             {
-                if (typeof(GameObject) == typeof(T))
-                {
-                    return go as T;
-                }
                 foreach (Component c in go.m_Components)
                 {
                     if (c is T t && IsAlive(c))
@@ -147,11 +137,7 @@ namespace UnityEngine
         public Transform transform => m_Transform;
         public GameObject gameObject => this;
 
-        public string tag
-        {
-            get => m_Tag;
-            set => m_Tag = value ?? "Untagged";
-        }
+        public string tag { get => m_Tag; set => m_Tag = value ?? "Untagged"; }
 
         public int layer { get; set; }
 
@@ -298,14 +284,7 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            CollectComponents(list, false);
-            return list.ToArray();
-        }
-
-        private void CollectComponents<T>(List<T> list, bool recurse, bool includeInactive = true)
+        private void CollectComponents<T>(List<T> list, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy && m_InScene)
             {
@@ -318,16 +297,11 @@ namespace UnityEngine
                     list.Add(t);
                 }
             }
-            if (recurse)
+            foreach (Transform child in m_Transform.m_Children)
             {
-                foreach (Transform child in m_Transform.m_Children)
-                {
-                    child.m_GameObject.CollectComponents(list, true, includeInactive);
-                }
+                child.m_GameObject.CollectComponents(list, includeInactive);
             }
         }
-
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {
@@ -340,7 +314,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> list = new List<T>();
-            CollectComponents(list, true, includeInactive);
+            CollectComponents(list, includeInactive);
             return list.ToArray();
         }
 
@@ -361,25 +335,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        /// <summary>Calls the method of that name on every MonoBehaviour of this object.</summary>
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
-
-        public void SendMessage(string methodName, object value)
-        {
-            bool received = false;
-            foreach (Component c in m_Components.ToArray())
-            {
-                if (c is MonoBehaviour mb && !c.m_Destroyed)
-                {
-                    received |= PlayerLoop.CallByName(mb, methodName, value);
-                }
-            }
-            if (!received)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
         /// <summary>
         /// Active objects only. A name with '/' is a path ("/Root/Child" from a root object,
         /// "A/B" from any object named A); a plain name matches any object of the scene.
@@ -390,28 +345,13 @@ namespace UnityEngine
             {
                 return null;
             }
-            if (name.StartsWith("/"))
-            {
-                string[] parts = name.Substring(1).Split('/');
-                foreach (GameObject root in PlayerLoop.Roots())
-                {
-                    if (root.name == parts[0] && root.activeInHierarchy)
-                    {
-                        GameObject found = FindPath(root, parts, 1);
-                        if (found != null)
-                        {
-                            return found;
-                        }
-                    }
-                }
-                return null;
-            }
-            string[] segments = name.Split('/');
+            bool fromRoot = name.StartsWith("/");
+            string[] parts = name.TrimStart('/').Split('/');
             foreach (GameObject go in PlayerLoop.AllActiveObjects())
             {
-                if (go.name == segments[0])
+                if (go.name == parts[0] && (!fromRoot || go.m_Transform.m_Parent == null))
                 {
-                    GameObject found = FindPath(go, segments, 1);
+                    GameObject found = FindPath(go, parts, 1);
                     if (found != null)
                     {
                         return found;
@@ -482,17 +422,7 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject?.m_Transform;
 
-        public string tag
-        {
-            get => m_GameObject.tag;
-            set => m_GameObject.tag = value;
-        }
-
-        public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
-
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>(false);
@@ -548,13 +478,9 @@ namespace UnityEngine
         {
         }
 
-        public Transform parent
-        {
-            get => m_Parent;
-            set => SetParent(value, true);
-        }
+        public Transform parent { get => m_Parent; set => SetParent(value, true); }
 
-        public Transform root
+        internal Transform root
         {
             get
             {
@@ -695,47 +621,19 @@ namespace UnityEngine
 
         private static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
-        public Vector3 localPosition
-        {
-            get => m_LocalPosition;
-            set => m_LocalPosition = value;
-        }
+        public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
 
-        public Quaternion localRotation
-        {
-            get => m_LocalRotation;
-            set => m_LocalRotation = value;
-        }
+        public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
 
-        public Vector3 localScale
-        {
-            get => m_LocalScale;
-            set => m_LocalScale = value;
-        }
+        public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
 
-        public Vector3 localEulerAngles
-        {
-            get => m_LocalRotation.eulerAngles;
-            set => m_LocalRotation = Quaternion.Euler(value);
-        }
+        public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
 
-        public Vector3 position
-        {
-            get => m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition);
-            set => m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value);
-        }
+        public Vector3 position { get => m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); set => m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
 
-        public Quaternion rotation
-        {
-            get => m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation;
-            set => m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
-        }
+        public Quaternion rotation { get => m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; set => m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 
-        public Vector3 eulerAngles
-        {
-            get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value);
-        }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
         internal Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
@@ -767,29 +665,7 @@ namespace UnityEngine
         {
         }
 
-        public Vector2 sizeDelta
-        {
-            get => m_SizeDelta;
-            set => m_SizeDelta = value;
-        }
-
-        public Vector2 anchorMin
-        {
-            get => m_AnchorMin;
-            set => m_AnchorMin = value;
-        }
-
-        public Vector2 anchorMax
-        {
-            get => m_AnchorMax;
-            set => m_AnchorMax = value;
-        }
-
-        public Vector2 pivot
-        {
-            get => m_Pivot;
-            set => m_Pivot = value;
-        }
+        public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
 
         public Rect rect
         {

@@ -50,8 +50,6 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) => PlayerLoop.AddInvoke(this, methodName, time, Math.Max(repeatRate, 0.0001f));
 
-        public void CancelInvoke() => PlayerLoop.s_Invokes.RemoveAll(i => i.Owner == this);
-
         public void CancelInvoke(string methodName) => PlayerLoop.s_Invokes.RemoveAll(i => i.Owner == this && i.Method == methodName);
 
         public bool IsInvoking(string methodName) => PlayerLoop.s_Invokes.Exists(i => i.Owner == this && i.Method == methodName);
@@ -169,7 +167,6 @@ namespace UnityEngine
         private static readonly List<Object> s_PendingDestroy = new List<Object>();
         private static readonly Dictionary<Type, MethodInfo[]> s_Messages = new Dictionary<Type, MethodInfo[]>();
         private static readonly Dictionary<(Type, string), MethodInfo> s_ByName = new Dictionary<(Type, string), MethodInfo>();
-        internal static bool s_InEndOfFrame;
 
         internal static void ResetState()
         {
@@ -311,7 +308,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>SendMessage and Invoke: a method by name with no parameter or one parameter.</summary>
+        /// <summary>Invoke: a method by name with no parameter or one parameter.</summary>
         internal static bool CallByName(MonoBehaviour mb, string name, object value)
         {
             MethodInfo m = MethodByName(mb.GetType(), name, value != null);
@@ -696,9 +693,7 @@ namespace UnityEngine
             Each(behaviours, Message.Update);
             RunCoroutines(false);
             Each(behaviours, Message.LateUpdate);
-            s_InEndOfFrame = true;
             RunCoroutines(true);
-            s_InEndOfFrame = false;
             foreach (Object obj in s_PendingDestroy.ToArray())
             {
                 DestroyNow(obj);

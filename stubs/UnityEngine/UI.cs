@@ -1,8 +1,8 @@
 // Part of the stand-in for the Unity engine: the UI (UnityEngine.UI) and UnityEngine.Events.
 // State only, nothing is drawn: graphics with colour and raycast flag, Text with a plain,
 // deterministic text measure (a character is half the font size wide when ASCII, the font size
-// otherwise; lines are the font size high), Image, RawImage, Slider/Scrollbar values with their
-// change events, ScrollRect, CanvasGroup and Canvas.
+// otherwise; lines are the font size high), Image, RawImage, Slider and Scrollbar values (the
+// scrollbar's with its change event), ScrollRect, CanvasGroup, Canvas and RectTransformUtility.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -39,33 +39,21 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : MonoBehaviour
     {
-        private Color m_Color = Color.white;
-        private bool m_RaycastTarget = true;
-        private Material m_Material;
         private static Material s_DefaultMaterial;
+        private Material m_Material;
 
         protected bool useLegacyMeshGeneration { get; set; } = true;
 
-        public virtual Color color
-        {
-            get => m_Color;
-            set => m_Color = value;
-        }
+        public virtual Color color { get; set; } = Color.white;
 
-        public virtual bool raycastTarget
-        {
-            get => m_RaycastTarget;
-            set => m_RaycastTarget = value;
-        }
+        public virtual bool raycastTarget { get; set; } = true;
 
         /// <summary>The material set on this graphic, else the shared default UI material.</summary>
         public virtual Material material
         {
-            get => m_Material ?? (s_DefaultMaterial ?? (s_DefaultMaterial = new Material(Shader.Find("UI/Default"))));
+            get => m_Material ?? s_DefaultMaterial ?? (s_DefaultMaterial = new Material(Shader.Find("UI/Default")));
             set => m_Material = value;
         }
-
-        public virtual Texture mainTexture => null;
 
         public RectTransform rectTransform => transform as RectTransform;
 
@@ -82,36 +70,16 @@ namespace UnityEngine.UI
     {
         private static Font s_DefaultFont;
         private string m_Text = "";
-        private int m_FontSize = 14;
         private Font m_Font;
-        private TextAnchor m_Alignment = TextAnchor.UpperLeft;
 
-        public virtual string text
-        {
-            get => m_Text;
-            set => m_Text = value ?? "";
-        }
+        public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
 
-        public int fontSize
-        {
-            get => m_FontSize;
-            set => m_FontSize = value;
-        }
+        public int fontSize { get; set; } = 14;
 
         /// <summary>Arial unless set, as in a Text made in the editor.</summary>
-        public Font font
-        {
-            get => m_Font ?? (s_DefaultFont ?? (s_DefaultFont = new Font("Arial")));
-            set => m_Font = value;
-        }
+        public Font font { get => m_Font ?? s_DefaultFont ?? (s_DefaultFont = new Font("Arial")); set => m_Font = value; }
 
-        public TextAnchor alignment
-        {
-            get => m_Alignment;
-            set => m_Alignment = value;
-        }
-
-        public override Texture mainTexture => null;
+        public TextAnchor alignment { get; set; } = TextAnchor.UpperLeft;
 
         /// <summary>The width of the longest line.</summary>
         public virtual float preferredWidth
@@ -139,7 +107,7 @@ namespace UnityEngine.UI
                     float w = LineWidth(line);
                     lines += width > 0f && w > width ? (int)Math.Ceiling(w / width) : 1;
                 }
-                return lines * m_FontSize;
+                return lines * fontSize;
             }
         }
 
@@ -148,7 +116,7 @@ namespace UnityEngine.UI
             float w = 0f;
             foreach (char ch in line)
             {
-                w += Font.CharWidth(ch, m_FontSize);
+                w += Font.CharWidth(ch, fontSize);
             }
             return w;
         }
@@ -156,48 +124,25 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        private Sprite m_Sprite;
         private float m_FillAmount = 1f;
 
-        public Sprite sprite
-        {
-            get => m_Sprite;
-            set => m_Sprite = value;
-        }
+        public Sprite sprite { get; set; }
 
-        public float fillAmount
-        {
-            get => m_FillAmount;
-            set => m_FillAmount = Mathf.Clamp01(value);
-        }
-
-        public override Texture mainTexture => m_Sprite != null ? m_Sprite.texture : null;
+        public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
     }
 
     public class RawImage : MaskableGraphic
     {
-        private Texture m_Texture;
-
-        public Texture texture
-        {
-            get => m_Texture;
-            set => m_Texture = value;
-        }
-
-        public override Texture mainTexture => m_Texture;
+        public Texture texture { get; set; }
     }
 
     /// <summary>A value between 0 and 1; setting a new value sends onValueChanged.</summary>
     public class Scrollbar : MonoBehaviour
     {
         private float m_Value;
-        [NonSerialized] private ScrollEvent m_OnValueChanged = new ScrollEvent();
 
-        public class ScrollEvent : UnityEvent<float>
-        {
-        }
-
-        public ScrollEvent onValueChanged => m_OnValueChanged;
+        [field: NonSerialized]
+        public UnityEvent<float> onValueChanged { get; } = new UnityEvent<float>();
 
         public float value
         {
@@ -210,77 +155,22 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_Value = v;
-                m_OnValueChanged.Invoke(v);
+                onValueChanged.Invoke(v);
             }
         }
     }
 
-    /// <summary>A value between minValue and maxValue; setting a new value sends onValueChanged.</summary>
+    /// <summary>A value between 0 and 1 (the default range, the only one the code uses).</summary>
     public class Slider : MonoBehaviour
     {
         private float m_Value;
-        private float m_MinValue;
-        private float m_MaxValue = 1f;
-        [NonSerialized] private SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public class SliderEvent : UnityEvent<float>
-        {
-        }
-
-        public SliderEvent onValueChanged => m_OnValueChanged;
-
-        public float minValue
-        {
-            get => m_MinValue;
-            set
-            {
-                m_MinValue = value;
-                this.value = m_Value;
-            }
-        }
-
-        public float maxValue
-        {
-            get => m_MaxValue;
-            set
-            {
-                m_MaxValue = value;
-                this.value = m_Value;
-            }
-        }
-
-        public float value
-        {
-            get => m_Value;
-            set
-            {
-                float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
-                if (v == m_Value)
-                {
-                    return;
-                }
-                m_Value = v;
-                m_OnValueChanged.Invoke(v);
-            }
-        }
+        public float value { get => m_Value; set => m_Value = Mathf.Clamp01(value); }
     }
 
     public class ScrollRect : MonoBehaviour
     {
-        private RectTransform m_Content;
-        private Scrollbar m_VerticalScrollbar;
-
-        public RectTransform content
-        {
-            get => m_Content;
-            set => m_Content = value;
-        }
-
-        public Scrollbar verticalScrollbar
-        {
-            get => m_VerticalScrollbar;
-            set => m_VerticalScrollbar = value;
-        }
+        public Scrollbar verticalScrollbar { get; set; }
     }
 }
 
@@ -319,13 +209,8 @@ namespace UnityEngine
     {
         private float m_Alpha = 1f;
 
-        public float alpha
-        {
-            get => m_Alpha;
-            set => m_Alpha = Mathf.Clamp01(value);
-        }
+        public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
 
-        public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
         public bool ignoreParentGroups { get; set; }
     }
