@@ -265,13 +265,13 @@ namespace com.galvorio.vrlab
 
 namespace com.galvorio.vrlab.controller
 {
-    /// <summary>The controller service: one or two controllers.</summary>
+    /// <summary>The controller service: one controller (0) or two (1).</summary>
     public static class HVRController
     {
-        /// <summary>0 when the service runs with that many controllers, -1 when it cannot.</summary>
+        /// <summary>0 when the service runs in that mode, -1 when it cannot.</summary>
         public static int Init(android.app.Activity activity, int controllers)
         {
-            return activity != null && controllers >= 1 && controllers <= 2 ? 0 : -1;
+            return activity != null && controllers >= 0 && controllers <= 1 ? 0 : -1;
         }
 
         public static void Exit()

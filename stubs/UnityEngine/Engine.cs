@@ -220,13 +220,16 @@ namespace UnityEngine
 
     public static class GL
     {
-        /// <summary>The plugin events issued, in order (eventID and function pointer).</summary>
-        internal static readonly List<(IntPtr, int)> s_Events = new List<(IntPtr, int)>();
+        [System.Runtime.InteropServices.UnmanagedFunctionPointer(System.Runtime.InteropServices.CallingConvention.Cdecl)]
+        private delegate void RenderEvent(int eventID);
 
-        /// <summary>Nothing renders here: the event is recorded.</summary>
+        /// <summary>The render thread calls the plugin's function with the event; here it is called at once.</summary>
         public static void IssuePluginEvent(IntPtr callback, int eventID)
         {
-            s_Events.Add((callback, eventID));
+            if (callback != IntPtr.Zero)
+            {
+                System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<RenderEvent>(callback)(eventID);
+            }
         }
     }
 

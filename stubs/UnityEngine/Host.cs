@@ -136,7 +136,6 @@ namespace UnityEngine
             InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Application.targetFrameRate = -1;
             VR.VRSettings.ResetState();
-            GL.s_Events.Clear();
             AndroidJNI.ResetState();
         }
 
