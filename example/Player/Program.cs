@@ -31,6 +31,8 @@ internal static class Program
         // The player's StreamingAssets, packed into the app's assets: the welcome videos (empty
         // files; the media player stand-in plays a clip of known length).
         Host.StreamingAssetsPath = Path.Combine(root, "example", "Player", "StreamingAssets");
+        // The project's own layer (its settings): the welcome video's cameras see only it.
+        Host.Layers["WelcomeVideo"] = 11;
         Host.RegisterScene(WelcomeScene, BuildWelcome);
         Host.RegisterScene(SceneMgr.MAIN_SCENE, BuildMain);
         Host.LoadScene(WelcomeScene);

@@ -229,8 +229,6 @@ namespace java.lang
             Value = value;
         }
 
-        public int intValue() => Value;
-
         public string toString() => Value.ToString();
 
         public override string ToString() => Value.ToString();
