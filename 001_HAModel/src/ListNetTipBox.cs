@@ -117,11 +117,11 @@ public class ListNetTipBox : MonoBehaviour
         //按钮文本
         if (btnText == null)
         {
-            BtnRetry.GetComponentInChildren<Text>(true).text = StringResource.Get("Retry");
+            BtnRetry.GetComponentInChildren<Text>().text = StringResource.Get("Retry");
         }
         else
         {
-            BtnRetry.GetComponentInChildren<Text>(true).text = btnText;
+            BtnRetry.GetComponentInChildren<Text>().text = btnText;
         }
 
         //action
@@ -184,7 +184,7 @@ public class ListNetTipBox : MonoBehaviour
         }
         else
         {
-            BtnRetry.GetComponentInChildren<Text>(true).text = btnText;
+            BtnRetry.GetComponentInChildren<Text>().text = btnText;
             BtnRetry.gameObject.SetActive(true);
         }
 

@@ -284,9 +284,10 @@ namespace UnityEngine
             return null;
         }
 
-        private void CollectComponents<T>(List<T> list, bool includeInactive)
+        /// <summary>The object the search starts at is always searched; inactive children only when asked.</summary>
+        private void CollectComponents<T>(List<T> list, bool includeInactive, bool self = true)
         {
-            if (!includeInactive && !activeInHierarchy && m_InScene)
+            if (!self && !includeInactive && !activeInHierarchy && m_InScene)
             {
                 return;
             }
@@ -299,7 +300,7 @@ namespace UnityEngine
             }
             foreach (Transform child in m_Transform.m_Children)
             {
-                child.m_GameObject.CollectComponents(list, includeInactive);
+                child.m_GameObject.CollectComponents(list, includeInactive, false);
             }
         }
 
