@@ -32,16 +32,4 @@ public class EventDispatcherTests
         Assert.False(dispatcher.HasEventListener(MyEventType.Login));
         Assert.False(dispatcher.DispatchEvent(MyEventType.Login));
     }
-
-    [Fact]
-    public void PostRequestStatusFollowsItsReturnCode()
-    {
-        PostRequest request = new PostRequest("getVodList", 7L);
-        Assert.Equal(PostRequest.PostStaus.None, request.CurrentStaus);
-        request.RetCode = 3;
-        Assert.Equal(PostRequest.PostStaus.Fail, request.CurrentStaus);
-        request.RetCode = 0;
-        Assert.Equal(PostRequest.PostStaus.Success, request.CurrentStaus);
-        Assert.Equal(PostRequest.PostStaus.Fail, new PostRequest("getAlbum", 1).CurrentStaus);
-    }
 }

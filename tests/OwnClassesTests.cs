@@ -47,6 +47,9 @@ public class OwnClassesTests
         EventDispatcher.Instance.AddEventListener(MyEventType.COMPLETION, completion);
         EventDispatcher.Instance.AddEventListener(MyEventType.OnEndSeek, endSeek);
 
+        // The queue is made on the main thread by its first use there (an SDK answer), as in the program.
+        Loom.QueueOnMainThread(() => { });
+        Host.Step();
         DmpMsgListener listener = new DmpMsgListener();
         Task.Run(() =>
         {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 分页列表基类：
 /// Holds the data of a list (Datas, TotalItemCount) and shows it MaxPageItem at a time on a grid
 /// of ColumnCount columns. Items live in a window of one page behind and one page ahead of the
 /// current page (CurrentStartIndex is the global index of its first item), are taken from and

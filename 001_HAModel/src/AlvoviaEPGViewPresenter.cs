@@ -1312,7 +1312,7 @@ public class AlvoviaEPGViewPresenter : ViewPresenterBase<IEPGView, IHviEPGModel>
         }
         EventDispatcher.Instance.DispatchEvent(MyEventType.AccountUpdate);
         HistoryPresenter.QueryMulBookmarkFirst();
-		VRLogger.Log(TAG + " OnNetWorkRetry QueryMulCollection  ");
+		VRLogger.Log(TAG + " OnNetWorkRetry QueryCollectionForCache  ");
         CollectionPresenter.QueryCollectionForCache();
         EventDispatcher.Instance.DispatchEvent(MyEventType.PersonalCenterLoginSuccess);
     }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 资源路径管理: where the UI art lies under Resources. Sprites without words in them are loaded by
+/// Where the UI art lies under Resources. Sprites without words in them are loaded by
 /// their whole path with GetSprite. Sprites of the play view controls and the episode button are
 /// drawn once per language and are named within the language's folder, for GetSpriteFromResourcesFolder.
 /// </summary>

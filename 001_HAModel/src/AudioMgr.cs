@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 音效管理: the short UI sounds (click, hover, page switch), played one over another through one
+/// The short UI sounds (click, hover, page switch), played one over another through one
 /// AudioSource. Made on first use and kept across scene loads. A clip left empty in the inspector
 /// is loaded from Resources/Audio/.
 /// </summary>

@@ -1,5 +1,5 @@
 /// <summary>
-/// 模型基类: a model is a component on its presenter's GameObject, found there by the presenter
+/// A model is a component on its presenter's GameObject, found there by the presenter
 /// through its interface. Lifecycle goes through the AllBase hooks (OnAwakeEvent, ...).
 /// </summary>
 public abstract class ModelBase : AllBase

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 列表项基类：a list page places it at GlobalIndex (Id is its slot on the shown page) and binds
+/// A list page places it at GlobalIndex (Id is its slot on the shown page) and binds
 /// Data to it; a click passes the item and its data to OnClickHandler.
 /// </summary>
 public class PageItem : AudioComponent

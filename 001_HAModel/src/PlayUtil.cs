@@ -1,5 +1,5 @@
 /// <summary>
-/// 播放工具: checks, before playing, whether the device can play a source's audio.
+/// Checks, before playing, whether the device can play a source's audio.
 /// </summary>
 public class PlayUtil
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 文本资源: the UI texts by key, read once from the "strings" text resource
+/// The UI texts by key, read once from the "strings" text resource
 /// ({"Strings":[{"Key":"OK","Value":"OK"}, ...]}). An unknown key gives an empty string, so a
 /// caller such as NoticeParams can show the key itself instead.
 /// </summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 字符串工具: JSON arrays for the Java side, and labels that must fit on one line of their Text.
+/// JSON arrays for the Java side, and labels that must fit on one line of their Text.
 /// </summary>
 public static class StringTools
 {
