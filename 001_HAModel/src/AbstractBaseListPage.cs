@@ -50,10 +50,6 @@ public abstract class AbstractBaseListPage : MonoBehaviour
     /// 设置总数后回调页数（PageCount）
     /// </summary>
     public Action<int> InitCallback;
-    /// <summary>
-    /// 翻页完成后回调当前页码（CurrentPageIndex）
-    /// </summary>
-    public Action<int> PageChangedCallback;
 
     protected Stack<GameObject> ItemStack = new Stack<GameObject>();
     protected Vector3 initialPositon;
@@ -216,7 +212,6 @@ public abstract class AbstractBaseListPage : MonoBehaviour
                 {
                     PageItems.Add(CreatePageItem(CurrentStartIndex + MaxPageItem + i));
                 }
-                CurrentPageIndex++;
             }
             else
             {
@@ -225,18 +220,18 @@ public abstract class AbstractBaseListPage : MonoBehaviour
                 {
                     PageItems.Add(CreatePageItem(CurrentStartIndex - 1 - i));
                 }
-                CurrentPageIndex--;
             }
-            NotifyPageChanged();
         }
         RefreshItems();
         IsAnimating = false;
     }
 
+    /// <summary>
+    /// Called by a page that counts its pages (SpecialListPage) when CurrentPageIndex changes; no page
+    /// tells anyone yet.
+    /// </summary>
     protected virtual void NotifyPageChanged()
     {
-        if (PageChangedCallback != null)
-            PageChangedCallback(CurrentPageIndex);
     }
 
     /// <summary>
