@@ -30,7 +30,7 @@ internal static class Program
         Host.ResourcesRoot = Path.Combine(root, "001_HAModel", "Resources") + "/";
         // The player's StreamingAssets, packed into the app's assets: the welcome videos (empty
         // files; the media player stand-in plays a clip of known length).
-        Host.StreamingAssetsPath = Path.Combine(root, "example", "Player", "StreamingAssets");
+        Host.StreamingAssetsPath = Path.Combine(root, "001_HAModel", "StreamingAssets");
         // The project's own layer (its settings): the welcome video's cameras see only it.
         Host.Layers["WelcomeVideo"] = 11;
         Host.RegisterScene(WelcomeScene, BuildWelcome);
