@@ -28,8 +28,8 @@ internal static class Program
     {
         string root = FindRoot();
         Host.ResourcesRoot = Path.Combine(root, "001_HAModel", "Resources") + "/";
-        // The player's StreamingAssets, packed into the app's assets: the welcome videos (empty
-        // files; the media player stand-in plays a clip of known length).
+        // The app's StreamingAssets, packed into its assets: the welcome videos (empty files; the
+        // media player stand-in plays a clip of known length) and the agreement texts.
         Host.StreamingAssetsPath = Path.Combine(root, "001_HAModel", "StreamingAssets");
         // The project's own layer (its settings): the welcome video's cameras see only it.
         Host.Layers["WelcomeVideo"] = 11;
