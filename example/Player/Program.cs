@@ -1,7 +1,7 @@
 // The host example: does Unity's part for the app's scripts and no more. It points the stand-ins
 // at their data, builds the two scenes (the welcome scene and "scene") with the root objects the
 // scripts find by name, loads the welcome scene and runs frames as commands on standard input say:
-//   wait SECONDS | click PATH | enter PATH | exit PATH | key back | pause | resume
+//   wait SECONDS | click PATH [X] | enter PATH | exit PATH | key back | pause | resume
 //   intent {"path":"/showpage","pageid":"…"} | screen | quit
 // A PATH is a hierarchy path as "screen" prints it; "Name[1]" is the second active object of that
 // name under its parent. Only "wait" runs frames: a key press is taken in on the frames after it.
@@ -52,7 +52,10 @@ internal static class Program
                     Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
                     break;
                 case "click":
-                    Say(Host.Click(Find(arg)));
+                    // "click PATH X": at X across the object's rect (0 its left edge, 1 its right).
+                    int cut = arg.LastIndexOf(' ');
+                    Say(cut > 0 && float.TryParse(arg.Substring(cut + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float across)
+                        ? Host.Click(Find(arg.Substring(0, cut)), across) : Host.Click(Find(arg)));
                     break;
                 case "enter":
                     Say(Host.Enter(Find(arg)));

@@ -192,15 +192,16 @@ namespace UnityEngine
         /// A click as the event system makes it: pointer down, then click, each to the nearest
         /// object (the target or a parent) that handles it. False when a ray could not hit the
         /// target (inactive, its graphics not raycast targets, or under a CanvasGroup that does
-        /// not block raycasts) or nothing handled it.
+        /// not block raycasts) or nothing handled it. With across, the pointer is that far across
+        /// the target's rect (0 its left edge, 1 its right), half-way up.
         /// </summary>
-        public static bool Click(GameObject target)
+        public static bool Click(GameObject target, float? across = null)
         {
             if (!CanHit(target))
             {
                 return false;
             }
-            PointerEventData data = NewPointerData(target);
+            PointerEventData data = NewPointerData(target, across);
             GameObject down = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown(d));
             GameObject clicked = ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(target, data, (h, d) => h.OnPointerClick(d));
             return down != null || clicked != null;
@@ -314,12 +315,17 @@ namespace UnityEngine
             return list;
         }
 
-        private static PointerEventData NewPointerData(GameObject target)
+        private static PointerEventData NewPointerData(GameObject target, float? across = null)
         {
             PointerEventData data = new PointerEventData(EventSystem.current);
             data.pointerEnter = s_Hovered;
             Vector3 at = target.transform.position;
-            // No camera here: the pointer is at the target's centre, seen from the world's origin.
+            if (across.HasValue && target.transform is RectTransform rt)
+            {
+                Rect r = rt.rect;
+                at = rt.TransformPoint(new Vector3(r.x + r.width * across.Value, r.y + r.height / 2f, 0f));
+            }
+            // No camera here: the pointer is at that point or the target's centre, seen from the origin.
             data.position = new Vector2(at.x, at.y);
             data.pointerCurrentRaycast = new RaycastResult { gameObject = target, worldPosition = at, distance = at.magnitude };
             return data;

@@ -2,10 +2,12 @@
 // State only, nothing is drawn: graphics with colour and raycast flag, Text with a plain,
 // deterministic text measure (a character is half the font size wide when ASCII, the font size
 // otherwise; lines are the font size high), Image, RawImage, Slider and Scrollbar values (the
-// scrollbar's with its change event), ScrollRect, CanvasGroup, Canvas and RectTransformUtility.
+// scrollbar's with its change event, the slider's following the pointer), ScrollRect,
+// CanvasGroup, Canvas and RectTransformUtility.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
@@ -160,12 +162,31 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>A value between 0 and 1 (the default range, the only one the code uses).</summary>
-    public class Slider : MonoBehaviour
+    /// <summary>
+    /// A value between 0 and 1 (the default range, the only one the code uses), left to right. On
+    /// pointer down and on drag it moves to the pointer's place along its rect (its own rect
+    /// stands for the handle and fill area, which are not modelled).
+    /// </summary>
+    public class Slider : MonoBehaviour, IPointerDownHandler, IDragHandler
     {
         private float m_Value;
 
         public float value { get => m_Value; set => m_Value = Mathf.Clamp01(value); }
+
+        public void OnPointerDown(PointerEventData eventData) => UpdateDrag(eventData);
+
+        public void OnDrag(PointerEventData eventData) => UpdateDrag(eventData);
+
+        private void UpdateDrag(PointerEventData eventData)
+        {
+            RectTransform clickRect = transform as RectTransform;
+            if (clickRect == null || clickRect.rect.width <= 0f)
+            {
+                return;
+            }
+            RectTransformUtility.ScreenPointToLocalPointInRectangle(clickRect, eventData.position, eventData.enterEventCamera, out Vector2 localCursor);
+            value = (localCursor.x - clickRect.rect.x) / clickRect.rect.width;
+        }
     }
 
     public class ScrollRect : MonoBehaviour
