@@ -330,10 +330,14 @@ namespace UnityEngine
             return m;
         }
 
-        /// <summary>Awake (once) then OnEnable, for a behaviour on an active object.</summary>
+        /// <summary>
+        /// Awake (once) then OnEnable, for a behaviour on an active object; after its Awake, as its
+        /// object starts, OnApplicationPause(false) once, as Unity sends it.
+        /// </summary>
         internal static void AwakeAndEnable(Behaviour b)
         {
-            if (!b.m_Awoken)
+            bool awaking = !b.m_Awoken;
+            if (awaking)
             {
                 b.m_Awoken = true;
                 Send(b, Message.Awake);
@@ -342,6 +346,10 @@ namespace UnityEngine
             {
                 b.m_EnableCalled = true;
                 Send(b, Message.OnEnable);
+            }
+            if (awaking && b.enabled && !b.m_Destroyed)
+            {
+                Send(b, Message.OnApplicationPause, false);
             }
         }
 
