@@ -1,7 +1,7 @@
 // Part of the stand-in for the Unity engine: the player loop. MonoBehaviour with its messages
-// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, application
-// messages), coroutines and their yield instructions, Invoke, Time, and the frame itself, run in
-// game time advanced by a fixed step per frame. Host.cs drives it.
+// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnPreRender, OnDisable, OnDestroy,
+// application messages), coroutines and their yield instructions, Invoke, Time, and the frame
+// itself, run in game time advanced by a fixed step per frame. Host.cs drives it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -141,6 +141,7 @@ namespace UnityEngine
         FixedUpdate,
         Update,
         LateUpdate,
+        OnPreRender,
         OnDisable,
         OnDestroy,
         OnApplicationPause,
@@ -701,12 +702,35 @@ namespace UnityEngine
             Each(behaviours, Message.Update);
             RunCoroutines(false);
             Each(behaviours, Message.LateUpdate);
+            Render();
             RunCoroutines(true);
             foreach (Object obj in s_PendingDestroy.ToArray())
             {
                 DestroyNow(obj);
             }
             s_PendingDestroy.Clear();
+        }
+
+        /// <summary>
+        /// Rendering, after LateUpdate: nothing is drawn, but each enabled camera, in hierarchy
+        /// order, sends OnPreRender to its object's behaviours just before it would draw.
+        /// </summary>
+        private static void Render()
+        {
+            foreach (GameObject go in AllActiveObjects())
+            {
+                Camera cam = go.GetComponent<Camera>();
+                if (cam != null && cam.enabled)
+                {
+                    foreach (Component c in go.m_Components.ToArray())
+                    {
+                        if (c is MonoBehaviour mb && mb.isActiveAndEnabled && !mb.m_Destroyed)
+                        {
+                            Send(mb, Message.OnPreRender);
+                        }
+                    }
+                }
+            }
         }
 
         private static void Each(List<MonoBehaviour> behaviours, Message message)
