@@ -1,10 +1,15 @@
 // The host example: does Unity's part for the app's scripts and no more. It points the stand-ins
 // at their data, builds the two scenes (the welcome scene and "scene") with the root objects the
 // scripts find by name, loads the welcome scene and runs frames as commands on standard input say:
-//   wait SECONDS | click PATH | enter PATH | exit PATH | key back | pause | resume
-//   intent {"path":"/showpage","pageid":"…"} | screen | quit
+//   wait SECONDS | click PATH | enter PATH | exit PATH | key back | key trigger
+//   press BUTTON | release BUTTON | swipe left|right|up|down | controller off|on | volume N
+//   pause | resume | intent {"path":"/showpage","pageid":"…"} | screen | quit
 // A PATH is a hierarchy path as "screen" prints it; "Name[1]" is the second active object of that
-// name under its parent. Only "wait" runs frames: a key press is taken in on the frames after it.
+// name under its parent. "click" points at the object and presses the trigger, which clicks what
+// the pointer is over. A BUTTON is one of HVRCORE.ButtonType (Trigger, Touchpad, Nav). Only "wait"
+// runs frames: a key press is taken in on the frames after it.
+// The Android stand-in's settings (VRSDK_INTENT, VRSDK_DENIED, VRSDK_LATENCY, …) are environment
+// variables; see stubs/Android/AndroidHost.cs.
 //   dotnet run --project example/Player < example/Player/session.txt
 using System;
 using System.Collections.Generic;
@@ -52,7 +57,22 @@ internal static class Program
                     Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
                     break;
                 case "click":
-                    Say(Host.Click(Find(arg)));
+                    // As a user clicks: the pointer onto it, then a short trigger press.
+                    if (Host.Enter(Find(arg)))
+                    {
+                        // A moment (0.25 s) after the pointer arrives: the code drops clicks while
+                        // a hover's 0.2 s tween runs. The trigger stays up for those frames.
+                        for (int i = 0; i < 15; i++)
+                        {
+                            Controller.Release(ButtonType.Trigger);
+                        }
+                        Controller.Press(ButtonType.Trigger);
+                        Controller.Release(ButtonType.Trigger);
+                    }
+                    else
+                    {
+                        Say(false);
+                    }
                     break;
                 case "enter":
                     Say(Host.Enter(Find(arg)));
@@ -65,6 +85,25 @@ internal static class Program
                     // (a long press is ignored): down on the next frame, up on the one after.
                     Controller.Press(ButtonType.Nav);
                     Controller.Release(ButtonType.Nav);
+                    break;
+                case "key" when arg == "trigger":
+                    Controller.Press(ButtonType.Trigger);
+                    Controller.Release(ButtonType.Trigger);
+                    break;
+                case "press":
+                    Controller.Press((ButtonType)Enum.Parse(typeof(ButtonType), arg, true));
+                    break;
+                case "release":
+                    Controller.Release((ButtonType)Enum.Parse(typeof(ButtonType), arg, true));
+                    break;
+                case "swipe":
+                    Swipe((Controller.SwipeDirection)Enum.Parse(typeof(Controller.SwipeDirection), arg, true));
+                    break;
+                case "controller":
+                    Controller.Connected = arg == "on";
+                    break;
+                case "volume":
+                    AndroidHost.SetVolume(int.Parse(arg, CultureInfo.InvariantCulture));
                     break;
                 case "pause":
                 case "resume":
@@ -120,6 +159,22 @@ internal static class Program
             level = Enumerable.Range(0, found.childCount).Select(found.GetChild);
         }
         return found.gameObject;
+    }
+
+    /// <summary>
+    /// A swipe on the touchpad (0-1 each way, up is +y): the finger goes down on one side, moves to
+    /// the other and lifts; the controller reports the swipe.
+    /// </summary>
+    private static void Swipe(Controller.SwipeDirection direction)
+    {
+        Vector2 from = direction == Controller.SwipeDirection.Left ? new Vector2(0.8f, 0.5f)
+            : direction == Controller.SwipeDirection.Right ? new Vector2(0.2f, 0.5f)
+            : direction == Controller.SwipeDirection.Up ? new Vector2(0.5f, 0.2f)
+            : new Vector2(0.5f, 0.8f);
+        Controller.Touch(from);
+        Controller.Touch(new Vector2(1f, 1f) - from);
+        Controller.Lift();
+        Controller.Swipe(direction);
     }
 
     private static void Say(bool done)
@@ -204,13 +259,18 @@ internal static class Program
         Make("HVR/CameraAndControllers/Camera/Main Camera/left", "Camera");
         Make("HVR/CameraAndControllers/Camera/Main Camera/right", "Camera");
         Make("HVR/CameraAndControllers/Camera/LockViewCameras");
-        Make("HVR/CameraAndControllers/Controller/Model");
+        Make("HVR/CameraAndControllers/Controller/Model", "HvrControllerVisual");
+        Set("HVR/CameraAndControllers/Controller/Model", "HvrControllerVisual", "CameraObject", "@HVR/CameraAndControllers/Camera");
+        Set("HVR/CameraAndControllers/Controller/Model", "HvrControllerVisual", "ControllerObject", "@HVR/CameraAndControllers/Controller/Model");
         Make("HVR/CameraAndControllers/Controller/HVR_Laser");
         Make("HVR/EventSystem", "EventSystem", "VRControllerInputModule", "PluginsHvrInputManager");
-        Make("HVR", "ChangeVRType", "CameraMask");
-        Set("HVR", "ChangeVRType", "HVRCamera", "@HVR/CameraAndControllers/Camera/HVRCamera");
-        Set("HVR", "ChangeVRType", "Camera", "@HVR/CameraAndControllers/Camera/Main Camera");
-        Set("HVR", "ChangeVRType", "AudioListener", "@HVR/CameraAndControllers/Camera/Main Camera");
+        // ChangeVRType keeps the left eye camera that HVRLayoutCore publishes on its Awake (the
+        // controller model turns with it), so it sits below HVRCamera: Awake runs down the rig.
+        Make("HVR/CameraAndControllers/Camera/Main Camera", "ChangeVRType");
+        Make("HVR", "CameraMask");
+        Set("HVR/CameraAndControllers/Camera/Main Camera", "ChangeVRType", "HVRCamera", "@HVR/CameraAndControllers/Camera/HVRCamera");
+        Set("HVR/CameraAndControllers/Camera/Main Camera", "ChangeVRType", "Camera", "@HVR/CameraAndControllers/Camera/Main Camera");
+        Set("HVR/CameraAndControllers/Camera/Main Camera", "ChangeVRType", "AudioListener", "@HVR/CameraAndControllers/Camera/Main Camera");
         Set("HVR", "CameraMask", "HVR", "@HVR");
     }
 

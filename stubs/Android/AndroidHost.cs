@@ -1,7 +1,7 @@
 // Part of the stand-in for the app's Java side. NOT a Java class: the host side of the Android
 // stand-ins, used by the host example and the tests. It holds the settings (read from the
-// environment), the device facts, the record of what the app handed to the Java side, and the
-// delivery of Java callbacks on a later frame.
+// environment), the device facts, the record of what the app handed to the Java side (each record
+// also a line "[sdk] …" in the log), and the delivery of Java callbacks on a later frame.
 //
 // Settings (environment variables, read on first use and again by Reset; the properties can also
 // be set directly):
@@ -18,9 +18,16 @@
 //                       (default 10)
 //   VRSDK_UPGRADE       what the app store has: "optional" or "force" for a newer version, or
 //                       nothing (default)
+//   VRSDK_INTENT        a JSON object of extras: the intent the activity is started with, as by a
+//                       launch from another app (default: none, a start from the launcher)
+//   VRSDK_DENIED        the permissions refused, comma-separated: "phone", "storage" (default:
+//                       none, both granted)
+//   VRSDK_LATENCY       seconds of game time the SDK takes before it answers a call (default 0:
+//                       on the next frame)
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 namespace Android
@@ -56,6 +63,12 @@ namespace Android
         public static string ImagesFolder { get; set; }
         public static string Upgrade { get; set; }
         public static float ClipSeconds { get; set; }
+
+        /// <summary>Seconds of game time before the SDK answers a call.</summary>
+        public static float Latency { get; set; }
+
+        /// <summary>The intent the activity is started with (null: a start from the launcher).</summary>
+        public static android.content.Intent StartIntent { get; set; }
 
         /// <summary>The account signed in on the device (null: none).</summary>
         public static string Account { get; set; }
@@ -104,8 +117,19 @@ namespace Android
             SupportsDolby = false;
             SupportsHisten = false;
             Rooted = false;
-            PhonePermission = true;
-            StoragePermission = true;
+            Latency = float.TryParse(Env("VRSDK_LATENCY"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds) && seconds > 0 ? seconds : 0f;
+            StartIntent = null;
+            if (Env("VRSDK_INTENT") != null)
+            {
+                StartIntent = new android.content.Intent();
+                foreach (KeyValuePair<string, JToken> kv in JObject.Parse(Env("VRSDK_INTENT")))
+                {
+                    StartIntent.putExtra(kv.Key, (string)kv.Value);
+                }
+            }
+            List<string> denied = new List<string>((Env("VRSDK_DENIED") ?? "").Split(','));
+            PhonePermission = !denied.Exists(p => p.Trim() == "phone");
+            StoragePermission = !denied.Exists(p => p.Trim() == "storage");
             HeadsetPlugged = false;
             Volume = 7;
         }
@@ -138,7 +162,9 @@ namespace Android
 
         internal static void Record(string call, string evt, Dictionary<string, string> values)
         {
-            Records.Add(new Recorded { Call = call, Event = evt, Values = values ?? new Dictionary<string, string>() });
+            Recorded record = new Recorded { Call = call, Event = evt, Values = values ?? new Dictionary<string, string>() };
+            Records.Add(record);
+            Log("[sdk] " + record);
         }
 
         /// <summary>Calls a method of a Java interface implemented by the app, on the next frame.</summary>
@@ -147,6 +173,28 @@ namespace Android
             if (proxy != null)
             {
                 Host.Post(() => proxy.Invoke(method, args));
+            }
+        }
+
+        /// <summary>The SDK answers a call: the method of the app's proxy, Latency seconds of game time later (at least a frame).</summary>
+        internal static void Answer(AndroidJavaProxy proxy, string method, params object[] args)
+        {
+            float due = Time.time + Latency;
+            Action wait = null;
+            wait = () =>
+            {
+                if (Time.time >= due)
+                {
+                    proxy.Invoke(method, args);
+                }
+                else
+                {
+                    Host.Post(wait);
+                }
+            };
+            if (proxy != null)
+            {
+                Host.Post(wait);
             }
         }
 

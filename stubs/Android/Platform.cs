@@ -29,8 +29,9 @@ namespace android.app
     /// <summary>The app's activity.</summary>
     public class Activity
     {
-        private content.Intent m_Intent = new content.Intent();
-        private bool m_Refresh;
+        // Started by a launch from another app (AndroidHost.StartIntent), or from the launcher.
+        private content.Intent m_Intent = AndroidHost.StartIntent ?? new content.Intent();
+        private bool m_Refresh = AndroidHost.StartIntent != null;
 
         /// <summary>The intent the activity was last started with.</summary>
         public content.Intent getIntent()

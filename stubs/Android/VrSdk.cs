@@ -1,8 +1,9 @@
 // Stands in for the Java video SDK of the app (com.galvorio.himovie.vrsdk.hvi.VrSdk) and, behind
 // it, the video server: the catalog calls answer from the catalog (Catalog.cs), the history,
 // favourite, terms and login calls from what earlier calls stored, and every answer goes to the
-// app's VrSdkCallback proxy (onResult(String)) on a later frame, as from the real SDK. Calls that
-// only hand data over (analytics, channel data, upgrade checks) are kept in AndroidHost.Records.
+// app's VrSdkCallback proxy (onResult(String)) on a later frame (after AndroidHost.Latency), as
+// from the real SDK. Calls that only hand data over (analytics, channel data, upgrade checks) are
+// kept in AndroidHost.Records.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -605,7 +606,7 @@ namespace com.galvorio.himovie.vrsdk.hvi
         {
             if (s_VolumeReceiver != null)
             {
-                Answer(s_VolumeReceiver, new JObject { ["preVolumeValue"] = previous.ToString(), ["volumeValue"] = volume.ToString() });
+                AndroidHost.Callback(s_VolumeReceiver, "onResult", new JObject { ["preVolumeValue"] = previous.ToString(), ["volumeValue"] = volume.ToString() }.ToString(Formatting.None));
             }
         }
 
@@ -627,7 +628,7 @@ namespace com.galvorio.himovie.vrsdk.hvi
 
         private static void Answer(AndroidJavaProxy callback, string result)
         {
-            AndroidHost.Callback(callback, "onResult", result);
+            AndroidHost.Answer(callback, "onResult", result);
         }
 
         private static JObject FindByVodId(List<JObject> list, string vodId)

@@ -1,7 +1,9 @@
 // Stands in for the headset SDK's input module (global namespace, as its users name it). Its
 // raycasts are the host's pointer (UnityEngine.Host.Enter/Exit/Click), so the current event data
-// is what the pointer is over. It keeps the pointer type (laser or gaze) and the gaze click time,
-// and can drop the selection (DisSelect) and take it back (ReSelect).
+// is what the pointer is over, and the controller's trigger, on its down edge, clicks that object.
+// It keeps the pointer type (laser or gaze) and the gaze click time, and can drop the selection
+// (DisSelect) and take it back (ReSelect).
+using HVRCORE;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -22,6 +24,19 @@ public class VRControllerInputModule : MonoBehaviour
 
 	// The object the pointer was over when the selection was dropped.
 	private static GameObject deselected;
+
+	/// <summary>
+	/// A trigger press clicks what the pointer is over, on the frame the trigger goes down.
+	/// </summary>
+	private void Update()
+	{
+		// The right slot, where the headset's one controller sits.
+		IController controller = HvrApi.GetControllerHandle().GetControllerByIndex(1);
+		if (controller.IsButtonDown(ButtonType.Trigger) && Host.Hovered != null)
+		{
+			Host.Click(Host.Hovered);
+		}
+	}
 
 	public static VRControllerInputModule FindInputModule()
 	{
