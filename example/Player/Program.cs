@@ -265,7 +265,7 @@ internal static class Program
         Make("HVR/CameraAndControllers/Controller/HVR_Laser");
         Make("HVR/EventSystem", "EventSystem", "VRControllerInputModule", "PluginsHvrInputManager");
         // ChangeVRType keeps the left eye camera that HVRLayoutCore publishes on its Awake (the
-        // controller model turns with it), so it sits below HVRCamera: Awake runs down the rig.
+        // controller model is placed beside it), so it sits below HVRCamera: Awake runs down the rig.
         Make("HVR/CameraAndControllers/Camera/Main Camera", "ChangeVRType");
         Make("HVR", "CameraMask");
         Set("HVR/CameraAndControllers/Camera/Main Camera", "ChangeVRType", "HVRCamera", "@HVR/CameraAndControllers/Camera/HVRCamera");
