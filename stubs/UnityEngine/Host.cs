@@ -14,6 +14,8 @@ namespace UnityEngine
         private static readonly List<Action> s_Posted = new List<Action>();
         private static readonly object s_Lock = new object();
         private static GameObject s_Hovered;
+        // Where on the hovered object the pointer is (a fraction across its rect), or its centre.
+        private static float? s_HoveredAcross;
 
         /// <summary>Game time per frame, in seconds (default 1/60).</summary>
         public static float FrameStep { get; set; } = 1f / 60f;
@@ -201,7 +203,7 @@ namespace UnityEngine
             {
                 return false;
             }
-            PointerEventData data = NewPointerData(target, across);
+            PointerEventData data = NewPointerData(target, across ?? (target == s_Hovered ? s_HoveredAcross : null));
             GameObject down = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown(d));
             GameObject clicked = ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(target, data, (h, d) => h.OnPointerClick(d));
             return down != null || clicked != null;
@@ -209,9 +211,10 @@ namespace UnityEngine
 
         /// <summary>
         /// The pointer moves onto the target: exit to the objects it leaves, enter to the target and
-        /// its parents that it was not already over, as the event system does.
+        /// its parents that it was not already over, as the event system does. With across, it is
+        /// that far across the target's rect, where a click without a place of its own lands.
         /// </summary>
-        public static bool Enter(GameObject target)
+        public static bool Enter(GameObject target, float? across = null)
         {
             if (!CanHit(target))
             {
@@ -228,6 +231,7 @@ namespace UnityEngine
                 }
             }
             s_Hovered = target;
+            s_HoveredAcross = across;
             data.pointerEnter = target;
             foreach (GameObject go in newChain)
             {
@@ -260,8 +264,8 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>The object the pointer is over (set by Enter, cleared by Exit).</summary>
-        public static GameObject Hovered => s_Hovered != null ? s_Hovered : null;
+        /// <summary>The object the pointer is over (set by Enter, cleared by Exit); a ray hits no inactive one.</summary>
+        public static GameObject Hovered => s_Hovered != null && s_Hovered.activeInHierarchy ? s_Hovered : null;
 
         /// <summary>
         /// Whether a raycast could hit the object: active, not under a CanvasGroup that lets rays
