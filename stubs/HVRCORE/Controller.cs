@@ -104,8 +104,6 @@ namespace HVRCORE
 
 		public static Quaternion Rotation = Quaternion.identity;
 
-		public static int ResetCenterCount { get; private set; }
-
 		public static void Press(ButtonType button)
 		{
 			buttons[button].Pending.Enqueue(true);
@@ -154,7 +152,6 @@ namespace HVRCORE
 			Connected = true;
 			LeftHandMode = false;
 			Rotation = Quaternion.identity;
-			ResetCenterCount = 0;
 		}
 
 		private readonly bool present;
@@ -285,7 +282,6 @@ namespace HVRCORE
 			{
 				return -1;
 			}
-			ResetCenterCount++;
 			return 0;
 		}
 	}

@@ -1,6 +1,5 @@
-// Stands in for the headset SDK's controller, helmet and render handles. The helmet records each
-// recentring and the pose lock; the render handle records the monocular display switch. The host
-// reads them through the static members and clears them with Reset.
+// Stands in for the headset SDK's controller, helmet and render handles. There is no helmet and no
+// display here: recentring, the pose lock and the monocular display switch succeed and change nothing.
 namespace HVRCORE
 {
 	public interface IControllerHandle
@@ -56,54 +55,31 @@ namespace HVRCORE
 
 	public class HelmetHandle : IHelmetHandle
 	{
-		public static int ResetCenterCount { get; private set; }
-
-		public static int ResetOrientationCount { get; private set; }
-
-		public static int ResetYawCount { get; private set; }
-
-		public static bool PoseLocked { get; private set; }
-
-		public static void Reset()
-		{
-			ResetCenterCount = 0;
-			ResetOrientationCount = 0;
-			ResetYawCount = 0;
-			PoseLocked = false;
-		}
-
 		public int ResetCenter()
 		{
-			ResetCenterCount++;
 			return 0;
 		}
 
 		public int ResetOrientation()
 		{
-			ResetOrientationCount++;
 			return 0;
 		}
 
 		public int ResetYaw()
 		{
-			ResetYawCount++;
 			return 0;
 		}
 
 		public int SetPoseLock(bool enable)
 		{
-			PoseLocked = enable;
 			return 0;
 		}
 	}
 
 	public class RenderHandle : IRenderHandle
 	{
-		public static bool MonocularDisplay { get; private set; }
-
 		public void EnableMonocularDisplay(bool enable)
 		{
-			MonocularDisplay = enable;
 		}
 	}
 }

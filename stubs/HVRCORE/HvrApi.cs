@@ -1,5 +1,5 @@
 // Stands in for the headset SDK's entry point, HvrApi: it hands out the controller, helmet and
-// render handles (one of each, kept for the run) and keeps the SVS effect switch.
+// render handles (one of each, kept for the run). Nothing is drawn, so the SVS effect switch changes nothing.
 namespace HVRCORE
 {
 	public static class HvrApi
@@ -7,11 +7,6 @@ namespace HVRCORE
 		private static readonly ControllerHandle controllerHandle = new ControllerHandle();
 		private static readonly HelmetHandle helmetHandle = new HelmetHandle();
 		private static readonly RenderHandle renderHandle = new RenderHandle();
-
-		/// <summary>
-		/// Last value given to EnableSvsEffect.
-		/// </summary>
-		public static bool SvsEffectEnabled { get; private set; }
 
 		public static IControllerHandle GetControllerHandle()
 		{
@@ -30,7 +25,6 @@ namespace HVRCORE
 
 		public static void EnableSvsEffect(bool enable)
 		{
-			SvsEffectEnabled = enable;
 		}
 	}
 }

@@ -314,12 +314,12 @@ namespace UnityEngine
 
     public sealed class LineRenderer : Renderer
     {
-        private readonly Vector3[] m_Positions = new Vector3[2];
-
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
 
-        public void SetPosition(int index, Vector3 position) => m_Positions[index] = position;
+        public void SetPosition(int index, Vector3 position)
+        {
+        }
     }
 
     public sealed class BoxCollider : Component
@@ -331,16 +331,11 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>Nothing sounds here: the clips played are counted.</summary>
+    /// <summary>Nothing sounds here.</summary>
     public sealed class AudioSource : Behaviour
     {
-        internal int m_PlayCount;
-        internal AudioClip m_LastClip;
-
         public void PlayOneShot(AudioClip clip)
         {
-            m_PlayCount++;
-            m_LastClip = clip;
         }
     }
 }
