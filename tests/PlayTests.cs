@@ -245,9 +245,14 @@ public class PlayTests
                 wait 3
                 enter {list}/PosterItemHorizontal(Clone)[0]
                 wait 1
+                exit {list}/PosterItemHorizontal(Clone)[0]
+                wait 1
+                enter {list}/PosterItemHorizontal(Clone)[0]
+                wait 1
                 screen
                 click {gear}
                 wait 1
+                screen
                 click {gear}/LocalVideoSettingPanel/ToggleSwitch3D
                 wait 1
                 click {gear}/LocalVideoSettingPanel/TbButton
@@ -264,11 +269,14 @@ public class PlayTests
             Directory.Delete(folder, true);
         }
 
-        string screen = Screens(output)[0];
-        Assert.Contains("Name: Local videos", screen);
-        Assert.Contains("NameText: alpha.mp4", screen);
-        Assert.Contains("NameText: beta.mp4", screen);
-        Assert.Contains("LocalVideoSettingBtn(Clone)", screen);
+        string[] screens = Screens(output);
+        Assert.Contains("Name: Local videos", screens[0]);
+        Assert.Contains("NameText: alpha.mp4", screens[0]);
+        Assert.Contains("NameText: beta.mp4", screens[0]);
+        // Pointed at (again, after pointing away), the poster shows its gear; the gear opens the panel.
+        Assert.Contains("LocalVideoSettingBtn(Clone)", screens[0]);
+        Assert.DoesNotContain("LocalVideoSettingPanel", screens[0]);
+        Assert.Contains("LocalVideoSettingPanel", screens[1]);
         // alpha.mp4 plays top-bottom 3D, beta.mp4 flat.
         int alpha = output.IndexOf("<HVRPlayer>: Start: isLocalPlayer:True, path:" + Path.Combine(folder, "alpha.mp4"));
         int beta = output.IndexOf("<HVRPlayer>: Start: isLocalPlayer:True, path:" + Path.Combine(folder, "beta.mp4"));
