@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class OwnClassesTests
@@ -12,29 +13,32 @@ public class OwnClassesTests
         Host.Reset();
     }
 
-    // The notice of DmpMsgListener.OnError: the player's code through the tips, after the PlayFailed text.
-    private static string PlayFailed(int code)
+    // The notice's text after a caller opened it: the project's UIMgr on the main scene's
+    // ProjectMgr loads the NoticeView prefab under UICanvas.
+    private static string NoticeText(Action open)
     {
-        string tip = ErrorCodes.Instance.GetDmpPlayerError(code.ToString());
-        return new NoticeParams("PlayFailed", tip, () => { }, () => { }, okBtnTextCode: "Replay", cancelBtnTextCode: "Exit").content;
-    }
-
-    // The notice of Utils.AuthFailedNotice: the server's code to a tip, which is no text key and so shown as given.
-    private static string AuthFailed(int code)
-    {
-        string tip = ErrorCodes.Instance.GetAuthenticateOrPlayErrors(code.ToString(), 1);
-        return new NoticeParams(tip, "OK", () => { }, null, 20, null, false).content;
+        open();
+        Host.Run(1f);
+        return Host.FindPath("MyProject/NoticeView/Canvas/Bg/ContentText").GetComponent<Text>().text;
     }
 
     [Fact]
-    public void FailureNoticesShowTheTipOfTheCodeOrTheCatchAllOne()
+    public void FailureNoticesShowTheTipOfTheCode()
     {
         Start();
-        Assert.Equal("Playback failed. Error code: 10023", PlayFailed(100));
-        // The player's catch-all "-1" entry has no tip: the code itself is shown.
-        Assert.Equal("Playback failed. Error code: 777", PlayFailed(777));
-        Assert.Equal("This video does not exist.", AuthFailed(2002));
-        Assert.Equal("Playback is not authorized. Please try again later.", AuthFailed(9999));
+        GameObject project = new GameObject("MyProject");
+        GameObject mgr = new GameObject("ProjectMgr");
+        mgr.transform.SetParent(project.transform);
+        mgr.AddComponent<HWTweenEngine>();
+        mgr.AddComponent<UIMgr>();
+        new GameObject("UICanvas").transform.SetParent(project.transform);
+        Host.Run(0.5f);
+
+        // The player's code through DmpMsgListener.OnError; a refused play through Utils.AuthFailedNotice.
+        // (The catch-all tips, for codes with none, are seen from the program's start in PagesTests.)
+        Assert.Equal("Playback failed. Error code: 10023",
+            NoticeText(() => new DmpMsgListener().onMessage(MediaPlayerBase.PlayerCallBack.MSG_ERROR, 100, 0, null)));
+        Assert.Equal("This video does not exist.", NoticeText(() => Utils.AuthFailedNotice(2002, 1)));
     }
 
     [Fact]

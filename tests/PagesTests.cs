@@ -54,7 +54,7 @@ public class PagesTests
         Assert.Contains("NameText: Ocean Deep", Screen(output, 0));
         // Each page shown is reported with its contents: the second page, then the first again.
         int second = output.IndexOf("[sdk] onAnalyticsEvent V013Display {viewType=5, contList=[{\"content\":[\"m-glacier||pos10\",\"m-arena||pos11\"]}]", StringComparison.Ordinal);
-        int first = output.IndexOf("[sdk] onAnalyticsEvent V013Display {viewType=5, contList=[{\"content\":[\"m-ocean||pos1\"", second, StringComparison.Ordinal);
+        int first = output.IndexOf("[sdk] onAnalyticsEvent V013Display {viewType=5, contList=[{\"content\":[\"m-ocean||pos1\"", Math.Max(second, 0), StringComparison.Ordinal);
         Assert.True(second > 0 && first > second);
         Assert.Contains("MovieName: Summit", Screen(output, 1));
         Assert.Contains("TitleText: New Releases", Screen(output, 2));
