@@ -35,7 +35,7 @@ public class OwnClassesTests
         Host.Run(0.5f);
 
         // The player's code through DmpMsgListener.OnError; a refused play through Utils.AuthFailedNotice.
-        // (The catch-all tips, for codes with none, are seen from the program's start in PagesTests.)
+        // (The catch-all tips, for codes with none, are seen from the program's start in PagesTests and PlayTests.)
         Assert.Equal("Playback failed. Error code: 10023",
             NoticeText(() => new DmpMsgListener().onMessage(MediaPlayerBase.PlayerCallBack.MSG_ERROR, 100, 0, null)));
         Assert.Equal("This video does not exist.", NoticeText(() => Utils.AuthFailedNotice(2002, 1)));

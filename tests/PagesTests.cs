@@ -187,10 +187,9 @@ public class PagesTests
         Assert.Contains("Quit the application", output.Substring(output.LastIndexOf("> click " + Notice + "OkBtn", StringComparison.Ordinal)));
         Assert.DoesNotContain("Exception", output);
 
-        // Failures: the player's error (the licence server refuses the protected 1080p source of
+        // A failure: the player's error (the licence server refuses the protected 1080p source of
         // Ocean Deep) through DmpMsgListener.OnError: its code has no tip, so the catch-all shows
-        // the code; then a paid title refused by getPlayAuth through Utils.AuthFailedNotice, whose
-        // code has no tip either: the catch-all tip.
+        // the code. (A refused play auth is PlayTests' paid VOD.)
         string catalog = Path.Combine(Path.GetTempPath(), "pages-tests-licence-catalog.json");
         string root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", ".."));
         File.WriteAllText(catalog, File.ReadAllText(Path.Combine(root, "stubs", "Android", "catalog.json")).Replace(
@@ -198,17 +197,10 @@ public class PagesTests
             "\"url\": \"http://media.example/m-ocean-1080.m3u8\", \"licenseURL\": \"http://licence.example/m-ocean\" }"));
         output = Session.Run(Home + @"click " + Featured + @"Slot1
             wait 5
-            screen
-            click " + Notice + @"CancelBtn
-            wait 5
-            click " + Featured + @"PosterCommonList(Clone)/PosterItemVertical(Clone)[0]
-            wait 5
             screen", "VRSDK_CATALOG=" + catalog);
 
         Assert.Contains("ContentText: Playback failed. Error code: 1\n", Screen(output, 0));
         Assert.Contains("Text: Replay", Screen(output, 0));
-        Assert.Contains("[sdk] onPVEvent PlayDetailEvent {status=ONRESUME, contentId=m-nightcity", output);
-        Assert.Contains("ContentText: Playback is not authorized. Please try again later.", Screen(output, 1));
         Assert.DoesNotContain("Exception", output);
     }
 }

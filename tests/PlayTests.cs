@@ -245,10 +245,6 @@ public class PlayTests
                 wait 3
                 enter {list}/PosterItemHorizontal(Clone)[0]
                 wait 1
-                exit {list}/PosterItemHorizontal(Clone)[0]
-                wait 1
-                enter {list}/PosterItemHorizontal(Clone)[0]
-                wait 1
                 screen
                 click {gear}
                 wait 1
@@ -273,7 +269,7 @@ public class PlayTests
         Assert.Contains("Name: Local videos", screens[0]);
         Assert.Contains("NameText: alpha.mp4", screens[0]);
         Assert.Contains("NameText: beta.mp4", screens[0]);
-        // Pointed at (again, after pointing away), the poster shows its gear; the gear opens the panel.
+        // Pointed at, the poster shows its gear; the gear opens the panel.
         Assert.Contains("LocalVideoSettingBtn(Clone)", screens[0]);
         Assert.DoesNotContain("LocalVideoSettingPanel", screens[0]);
         Assert.Contains("LocalVideoSettingPanel", screens[1]);

@@ -212,7 +212,9 @@ internal static class Program
     private static void Print(Transform t, int depth)
     {
         GameObject go = t.gameObject;
-        if (!go.activeInHierarchy)
+        // What a user sees: no inactive object, nothing under a CanvasGroup faded out to nothing.
+        CanvasGroup group = go.GetComponent<CanvasGroup>();
+        if (!go.activeInHierarchy || (group != null && group.alpha == 0f))
         {
             return;
         }
