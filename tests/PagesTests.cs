@@ -8,32 +8,18 @@ using Xunit;
 /// </summary>
 public class PagesTests
 {
-    private const string Home = @"wait 20
-        click MyProject/UserProtocolView/AgreeBtn
-        wait 10
-        ";
-
     private const string Column = "MyProject/ColumnDetailView/UIRoot/ListRoot/";
     private const string Filter = "MyProject/FilterView/UIRoot/NormalPanel/";
     private const string Featured = "MyProject/EPGView/UIRoot/ListRoot/Mask/Panel_List(Clone)/OnePlusOnePlusTwoPage(Clone)/";
     private const string Center = "MyProject/PersonalCenterView/Canvas/PanelRoot/";
     private const string Notice = "MyProject/NoticeView/Canvas/Bg/";
 
-    // The text after the n-th "screen" command (0 the first), up to the next command.
-    private static string Screen(string output, int n)
-    {
-        string[] parts = output.Split("> screen\n");
-        string after = parts[n + 1];
-        int next = after.IndexOf("\n> ", StringComparison.Ordinal);
-        return next < 0 ? after : after.Substring(0, next);
-    }
-
     [Fact]
     public void ColumnDetailPageOpenedByALaunchPagesOpensAnItemAndGoesBack()
     {
         // IntentManager opens ColumnDetailView; HviColumnViewPresenter fills it, CommonListMgr pages
         // it (swipe, PrePageBtn), a poster opens the play view, back returns to the page, then home.
-        string output = Session.Run(Home + @"intent {""path"":""/showcolumn"",""columnid"":""col-new""}
+        string output = Session.Run(Session.Agreed + @"intent {""path"":""/showcolumn"",""columnid"":""col-new""}
             wait 5
             screen
             swipe left
@@ -50,16 +36,16 @@ public class PagesTests
             wait 5
             screen");
 
-        Assert.Contains("TitleText: New Releases", Screen(output, 0));
-        Assert.Contains("NameText: Ocean Deep", Screen(output, 0));
+        Assert.Contains("TitleText: New Releases", Session.Screens(output)[0]);
+        Assert.Contains("NameText: Ocean Deep", Session.Screens(output)[0]);
         // Each page shown is reported with its contents: the second page, then the first again.
         int second = output.IndexOf("[sdk] onAnalyticsEvent V013Display {viewType=5, contList=[{\"content\":[\"m-glacier||pos10\",\"m-arena||pos11\"]}]", StringComparison.Ordinal);
         int first = output.IndexOf("[sdk] onAnalyticsEvent V013Display {viewType=5, contList=[{\"content\":[\"m-ocean||pos1\"", Math.Max(second, 0), StringComparison.Ordinal);
         Assert.True(second > 0 && first > second);
-        Assert.Contains("MovieName: Summit", Screen(output, 1));
-        Assert.Contains("TitleText: New Releases", Screen(output, 2));
-        Assert.Contains("  EPGView", Screen(output, 3));
-        Assert.DoesNotContain("ColumnDetailView", Screen(output, 3));
+        Assert.Contains("MovieName: Summit", Session.Screens(output)[1]);
+        Assert.Contains("TitleText: New Releases", Session.Screens(output)[2]);
+        Assert.Contains("  EPGView", Session.Screens(output)[3]);
+        Assert.DoesNotContain("ColumnDetailView", Session.Screens(output)[3]);
         Assert.DoesNotContain("Exception", output);
     }
 
@@ -68,7 +54,7 @@ public class PagesTests
     {
         // IntentManager opens FilterView: a condition panel per filter (FilterPanelCondition), the
         // filtered content from the server, the empty panel when nothing matches, back to home.
-        string output = Session.Run(Home + @"intent {""path"":""/showfilter"",""categoryid"":""1"",""filterid"":""1"",""itemid"":""0""}
+        string output = Session.Run(Session.Agreed + @"intent {""path"":""/showfilter"",""categoryid"":""1"",""filterid"":""1"",""itemid"":""0""}
             wait 5
             screen
             click " + Filter + @"GridItem/FilterItem(Clone)[0]
@@ -85,18 +71,18 @@ public class PagesTests
             wait 5
             screen");
 
-        Assert.Contains("Title: Movies", Screen(output, 0));
-        Assert.Contains("NameText: Ocean Deep", Screen(output, 0));
+        Assert.Contains("Title: Movies", Session.Screens(output)[0]);
+        Assert.Contains("NameText: Ocean Deep", Session.Screens(output)[0]);
         // Genre "Culture": only Lantern Festival.
-        Assert.Contains("Text: Culture", Screen(output, 1));
-        Assert.Contains("NameText: Lantern Fes...", Screen(output, 1));
-        Assert.DoesNotContain("NameText: Ocean Deep", Screen(output, 1));
+        Assert.Contains("Text: Culture", Session.Screens(output)[1]);
+        Assert.Contains("NameText: Lantern Fes...", Session.Screens(output)[1]);
+        Assert.DoesNotContain("NameText: Ocean Deep", Session.Screens(output)[1]);
         Assert.Contains("[sdk] onAnalyticsEvent V004ChannelFilter {categoryId=1, filterItem=[\"1|103\",\"2|0\",\"3|0\"], contentList=[{\"content\":[\"m-lanterns||pos1\"]}]}", output);
         // And region "Europe": nothing matches.
-        Assert.Contains("TipText: No videos match these filters.", Screen(output, 2));
-        Assert.DoesNotContain("NameText:", Screen(output, 2));
-        Assert.Contains("  EPGView", Screen(output, 3));
-        Assert.DoesNotContain("FilterView", Screen(output, 3));
+        Assert.Contains("TipText: No videos match these filters.", Session.Screens(output)[2]);
+        Assert.DoesNotContain("NameText:", Session.Screens(output)[2]);
+        Assert.Contains("  EPGView", Session.Screens(output)[3]);
+        Assert.DoesNotContain("FilterView", Session.Screens(output)[3]);
         Assert.DoesNotContain("Exception", output);
     }
 
@@ -106,7 +92,7 @@ public class PagesTests
         // Two plays make two history records and the first is added to the favourites
         // (CollectionBtn); PersonalCenterView lists them, edits, deletes the selected record after
         // the notice's OK, plays the one left, and clears the rest.
-        string output = Session.Run(Home + @"click " + Featured + @"Slot1
+        string output = Session.Run(Session.Agreed + @"click " + Featured + @"Slot1
             wait 5
             click MyProject/PlayView/2D/VideoPlayManager/VideoPlayManager/VideoPlay/Root/CollectionBtn
             wait 2
@@ -141,14 +127,14 @@ public class PagesTests
             wait 3
             screen", "VRSDK_ACCOUNT=Ada");
 
-        Assert.Contains("NameText: Ocean Deep", Screen(output, 0));
-        Assert.DoesNotContain("NameText: Summit", Screen(output, 0));
+        Assert.Contains("NameText: Ocean Deep", Session.Screens(output)[0]);
+        Assert.DoesNotContain("NameText: Summit", Session.Screens(output)[0]);
         // The newest record (Summit) was selected and deleted.
-        Assert.Contains("NameText: Ocean Deep", Screen(output, 1));
-        Assert.DoesNotContain("NameText: Summit", Screen(output, 1));
-        Assert.Contains("MovieName: Ocean Deep", Screen(output, 2));
-        Assert.Contains("TipText: No watch history yet.", Screen(output, 3));
-        Assert.DoesNotContain("NameText:", Screen(output, 3));
+        Assert.Contains("NameText: Ocean Deep", Session.Screens(output)[1]);
+        Assert.DoesNotContain("NameText: Summit", Session.Screens(output)[1]);
+        Assert.Contains("MovieName: Ocean Deep", Session.Screens(output)[2]);
+        Assert.Contains("TipText: No watch history yet.", Session.Screens(output)[3]);
+        Assert.DoesNotContain("NameText:", Session.Screens(output)[3]);
         Assert.DoesNotContain("Exception", output);
     }
 
@@ -178,12 +164,12 @@ public class PagesTests
             click " + Notice + @"OkBtn
             wait 2", "VRSDK_LATENCY=2");
 
-        Assert.Contains("ContentText: Signing in...", Screen(output, 0));
-        Assert.DoesNotContain("NoticeView", Screen(output, 1));
-        Assert.Contains("  EPGView", Screen(output, 1));
-        Assert.Contains("Text: Please sign in on your phone first.", Screen(output, 2));
-        Assert.Contains("ContentText: Exit the app?", Screen(output, 3));
-        Assert.DoesNotContain("NoticeView", Screen(output, 4));
+        Assert.Contains("ContentText: Signing in...", Session.Screens(output)[0]);
+        Assert.DoesNotContain("NoticeView", Session.Screens(output)[1]);
+        Assert.Contains("  EPGView", Session.Screens(output)[1]);
+        Assert.Contains("Text: Please sign in on your phone first.", Session.Screens(output)[2]);
+        Assert.Contains("ContentText: Exit the app?", Session.Screens(output)[3]);
+        Assert.DoesNotContain("NoticeView", Session.Screens(output)[4]);
         Assert.Contains("Quit the application", output.Substring(output.LastIndexOf("> click " + Notice + "OkBtn", StringComparison.Ordinal)));
         Assert.DoesNotContain("Exception", output);
 
@@ -195,12 +181,12 @@ public class PagesTests
         File.WriteAllText(catalog, File.ReadAllText(Path.Combine(root, "stubs", "Android", "catalog.json")).Replace(
             "\"url\": \"http://media.example/m-ocean-1080.m3u8\" }",
             "\"url\": \"http://media.example/m-ocean-1080.m3u8\", \"licenseURL\": \"http://licence.example/m-ocean\" }"));
-        output = Session.Run(Home + @"click " + Featured + @"Slot1
+        output = Session.Run(Session.Agreed + @"click " + Featured + @"Slot1
             wait 5
             screen", "VRSDK_CATALOG=" + catalog);
 
-        Assert.Contains("ContentText: Playback failed. Error code: 1\n", Screen(output, 0));
-        Assert.Contains("Text: Replay", Screen(output, 0));
+        Assert.Contains("ContentText: Playback failed. Error code: 1\n", Session.Screens(output)[0]);
+        Assert.Contains("Text: Replay", Session.Screens(output)[0]);
         Assert.DoesNotContain("Exception", output);
     }
 }

@@ -8,21 +8,10 @@ using Xunit;
 // PlayView), its controls, episodes, settings and favourite button, and the local videos column.
 public class PlayTests
 {
-    private const string Start = @"wait 20
-        click MyProject/UserProtocolView/AgreeBtn
-        wait 10
-        ";
-
     // The featured page's posters: Slot1 Ocean Deep, Slot2 Summit (300 s), Slot3 Starfall (series).
     private const string Featured = "MyProject/EPGView/UIRoot/ListRoot/Mask/Panel_List(Clone)/OnePlusOnePlusTwoPage(Clone)";
 
     private const string Controls = "MyProject/PlayView/2D/VideoPlayManager/VideoPlayManager/VideoPlay/Root";
-
-    /// <summary>What each "screen" printed, in order.</summary>
-    private static string[] Screens(string output)
-    {
-        return output.Split("> screen\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-    }
 
     [Fact]
     public void AVodShowsItsDetailPausesResumesSeeksResumesFromItsSavedPositionAndPlaysToItsEnd()
@@ -30,7 +19,7 @@ public class PlayTests
         // PosterItem → PlayViewPreRequestTask (detail, bookmark, getPlayAuth) → HviPlayViewPresenter
         // plays; VideoPlayBtn pauses and resumes; VideoPlaySliderAndTime seeks; back saves the
         // bookmark that the next open starts from (3 s before it); the player's completion.
-        string output = Session.Run(Start + $@"click {Featured}/Slot2
+        string output = Session.Run(Session.Agreed + $@"click {Featured}/Slot2
             wait 3
             click {Controls}/Play_Button
             wait 5
@@ -51,7 +40,7 @@ public class PlayTests
             wait 1
             screen");
 
-        string[] screens = Screens(output);
+        string[] screens = Session.Screens(output);
         Assert.Contains("MovieName: Summit", screens[0]);
         Assert.Contains("totalTime: 00:05:00", screens[0]);
         // Paused for 5 s at 1 s, then 3 s more after resuming.
@@ -71,11 +60,11 @@ public class PlayTests
     public void APaidVodIsRefusedWithTheNoticeAndDoesNotPlay()
     {
         // getPlayAuth answers "no right" for a paid film: HviPlayViewModel → Utils.AuthFailedNotice.
-        string output = Session.Run(Start + $@"click {Featured}/PosterCommonList(Clone)/PosterItemVertical(Clone)[0]
+        string output = Session.Run(Session.Agreed + $@"click {Featured}/PosterCommonList(Clone)/PosterItemVertical(Clone)[0]
             wait 3
             screen");
 
-        string screen = Screens(output)[0];
+        string screen = Session.Screens(output)[0];
         Assert.Contains("ContentText: Playback is not authorized. Please try again later.", screen);
         Assert.DoesNotContain("[sdk] playevent.notifyPlayEventStart", output);
         Assert.DoesNotContain("Exception", output);
@@ -86,7 +75,7 @@ public class PlayTests
     {
         // AnthologyButton opens TvSeriesEpisodesGroup; an item plays its volume; at completion
         // HviPlayViewPresenter plays the next episode; the fourth is charged and refused.
-        string output = Session.Run(Start + $@"click {Featured}/Slot3
+        string output = Session.Run(Session.Agreed + $@"click {Featured}/Slot3
             wait 3
             click {Controls}/AnthologyButton
             wait 2
@@ -97,7 +86,7 @@ public class PlayTests
             wait 245
             screen");
 
-        string[] screens = Screens(output);
+        string[] screens = Session.Screens(output);
         Assert.Contains("Text: 1", screens[0]);
         Assert.Contains("Text: 4\n                    PayFlag\n                      Text: Paid", screens[0]);
         int first = output.IndexOf("[sdk] playRecord {recordType=4, videoId=s-starfall-1}");
@@ -118,7 +107,7 @@ public class PlayTests
         // SetUpButton opens SetUpView: a SetUpRateButton switches the bitrate, a
         // SetUpDistanceButton moves the screen, SWSButton toggles the sound effect; LightOffOnBtn,
         // LockViewBtn (back unlocks); HviPlayViewPresenter.SetVideoFormat from the catalog's format.
-        string output = Session.Run(Start + $@"click {Featured}/Slot1
+        string output = Session.Run(Session.Agreed + $@"click {Featured}/Slot1
             wait 3
             click {Controls}/SetUp_Button
             wait 1
@@ -145,7 +134,7 @@ public class PlayTests
             click {Featured}/PosterCommonList(Clone)/PosterItemVertical(Clone)[7]
             wait 3");
 
-        string[] screens = Screens(output);
+        string[] screens = Session.Screens(output);
         // Ocean Deep: 720p to 1080p (SuperD), the near screen, the sound effect on.
         Assert.Contains("[sdk] onAnalyticsEvent V007PlayCtrl {srcType=1, srcId=m-ocean-1, action=3, actionCatalog=UI, playType=1, from=1, to=5}", output);
         Assert.Contains("<HVRPlayer>: SetProperties :SWITCH_BANDWIDTH_SMOOTH,5000000", output);
@@ -174,7 +163,7 @@ public class PlayTests
         // An account signed in: CollectionBtn → HviPlayViewPresenter.AddOrCancleCollection →
         // CollectionPresenter (toast, icon state); the personal center's favourites list
         // (PersonalCenterPresenter); the next open's InitCollection.
-        string output = Session.Run(Start + $@"click {Featured}/Slot2
+        string output = Session.Run(Session.Agreed + $@"click {Featured}/Slot2
             wait 3
             click {Controls}/CollectionBtn
             wait 1
@@ -197,7 +186,7 @@ public class PlayTests
             wait 3
             screen", "VRSDK_ACCOUNT=Alice");
 
-        string[] screens = Screens(output);
+        string[] screens = Session.Screens(output);
         Assert.Contains("Text: Added to favourites.", screens[0]);
         Assert.Contains("TextButton(Clone): Favourites", screens[1]);
         Assert.Contains("NameText: Summit", screens[1]);
@@ -215,13 +204,13 @@ public class PlayTests
     public void AGuestIsAskedToSignInAndNothingIsFavourited()
     {
         // No account on the device: CollectionBtn only shows the sign-in toast.
-        string output = Session.Run(Start + $@"click {Featured}/Slot2
+        string output = Session.Run(Session.Agreed + $@"click {Featured}/Slot2
             wait 3
             click {Controls}/CollectionBtn
             wait 1
             screen");
 
-        Assert.Contains("Text: Please sign in on your phone first.", Screens(output)[0]);
+        Assert.Contains("Text: Please sign in on your phone first.", Session.Screens(output)[0]);
         Assert.DoesNotContain("AddOrCancleCollection", output);
         Assert.DoesNotContain("Exception", output);
     }
@@ -241,7 +230,7 @@ public class PlayTests
         string output;
         try
         {
-            output = Session.Run(Start + $@"click MyProject/EPGView/UIRoot/Panel_ LeftColumn(Clone)/ColumnItem(Clone)[3]
+            output = Session.Run(Session.Agreed + $@"click MyProject/EPGView/UIRoot/Panel_ LeftColumn(Clone)/ColumnItem(Clone)[3]
                 wait 3
                 enter {list}/PosterItemHorizontal(Clone)[0]
                 wait 1
@@ -265,7 +254,7 @@ public class PlayTests
             Directory.Delete(folder, true);
         }
 
-        string[] screens = Screens(output);
+        string[] screens = Session.Screens(output);
         Assert.Contains("Name: Local videos", screens[0]);
         Assert.Contains("NameText: alpha.mp4", screens[0]);
         Assert.Contains("NameText: beta.mp4", screens[0]);

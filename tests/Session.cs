@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 /// <summary>
 /// Runs the program from its start, the host example (example/Player), as a user does: the typed
@@ -9,6 +10,18 @@ using System.IO;
 /// </summary>
 internal static class Session
 {
+    // The first start of a fresh install: the welcome video, the agreement, agreed; then the home page.
+    internal const string Agreed = @"wait 20
+        click MyProject/UserProtocolView/AgreeBtn
+        wait 10
+        ";
+
+    /// <summary>What each "screen" printed, in order: the lines after "> screen" up to the next command.</summary>
+    internal static string[] Screens(string output)
+    {
+        return output.Split("> screen\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
+    }
+
     internal static string Run(string commands, params string[] settings)
     {
         // This test's build configuration (bin/CONFIG/net10.0) has built the example's too.

@@ -6,26 +6,6 @@ using Xunit;
 // example) as a user does, through the first commit's own code on the stand-ins.
 public class StartTests
 {
-    // The first start of a fresh install: the welcome video, the agreement, agreed; then the home page.
-    private const string Agreed = @"wait 20
-        click MyProject/UserProtocolView/AgreeBtn
-        wait 10
-        ";
-
-    /// <summary>What each "screen" printed, in order: the lines after "> screen" up to the next command.</summary>
-    private static List<string> Screens(string output)
-    {
-        List<string> screens = new List<string>();
-        foreach (string part in output.Split("\n> "))
-        {
-            if (part.StartsWith("screen\n"))
-            {
-                screens.Add(part);
-            }
-        }
-        return screens;
-    }
-
     /// <summary>Each text appears in the output after the one before it.</summary>
     private static void InOrder(string output, params string[] texts)
     {
@@ -45,8 +25,8 @@ public class StartTests
         // ProjectMgr: the agreement check (UserProtocolMgr), then LoginManager's login, then EPGView.
         string output = Session.Run(@"wait 1
             screen
-            " + Agreed + "screen", "VRSDK_CLIP_SECONDS=2");
-        List<string> screens = Screens(output);
+            " + Session.Agreed + "screen", "VRSDK_CLIP_SECONDS=2");
+        string[] screens = Session.Screens(output);
 
         Assert.Contains("WelcomeScreen16_9_HW", screens[0]);
         InOrder(output, "path:WelcomeVideo_Logo.mp4", "path:WelcomeVideo_Loading.mp4", "[SceneMgr]:start show scene",
@@ -64,7 +44,7 @@ public class StartTests
         // AlvoviaEPGViewPresenter/EPGView: the account signed in on the device, the poster pages of
         // "New Releases" (next, previous), a played title in the history panel, the recommended
         // column ("Guess You Like": getRecmVodList), then another category and its columns.
-        string output = Session.Run(Agreed + @"screen
+        string output = Session.Run(Session.Agreed + @"screen
             click MyProject/EPGView/UIRoot/ListRoot/NextPageBtn
             wait 3
             click MyProject/EPGView/UIRoot/ListRoot/PrePageBtn
@@ -79,7 +59,7 @@ public class StartTests
             click MyProject/EPGView/UIRoot/Panel_ Catalog(Clone)/ChannelItem(Clone)[1]
             wait 5
             screen", "VRSDK_ACCOUNT=Alice");
-        List<string> screens = Screens(output);
+        string[] screens = Session.Screens(output);
 
         InOrder(screens[0], "Name: Featured", "Name: Movies", "Name: Series", "Name: New Releases", "Name: Guess You Like");
         Assert.Contains("NameText: Alice", screens[0]);
@@ -109,7 +89,7 @@ public class StartTests
             click MyProject/UserProtocolView/AgreeBtn
             wait 10
             screen");
-        List<string> screens = Screens(output);
+        string[] screens = Session.Screens(output);
 
         Assert.Contains("Text: Welcome to the VR video app.", screens[0]);
         Assert.Contains("Text: User Agreement", screens[1]);
@@ -134,24 +114,24 @@ public class StartTests
     public void ARefusedPermissionShowsTheAuthorityNoticePhoneStopsTheAppStorageGoesOnToTheLocalList()
     {
         // UserAuthorityMgr.OpenPhoneNotice after the agreement: no login; OK quits (AppQuitOrBackstage).
-        string output = Session.Run(Agreed + @"screen
+        string output = Session.Run(Session.Agreed + @"screen
             click MyProject/UserAuthorityView/Image/Btn
             wait 2
             screen", "VRSDK_DENIED=phone");
 
-        Assert.Contains("ContentText: The app needs the phone permission", Screens(output)[0]);
+        Assert.Contains("ContentText: The app needs the phone permission", Session.Screens(output)[0]);
         Assert.DoesNotContain("loginAuto", output);
         Assert.Contains("[sdk] onAnalyticsEvent V038Exit {}", output);
-        Assert.Single(Screens(output));
+        Assert.Single(Session.Screens(output));
 
         // OpenStorageNotice from the "Local videos" column; OK goes on to the list.
-        output = Session.Run(Agreed + @"click MyProject/EPGView/UIRoot/Panel_ LeftColumn(Clone)/ColumnItem(Clone)[3]
+        output = Session.Run(Session.Agreed + @"click MyProject/EPGView/UIRoot/Panel_ LeftColumn(Clone)/ColumnItem(Clone)[3]
             wait 3
             screen
             click MyProject/UserAuthorityView/Image/Btn
             wait 3
             screen", "VRSDK_DENIED=storage");
-        List<string> screens = Screens(output);
+        string[] screens = Session.Screens(output);
 
         Assert.Contains("ContentText: The app needs the storage permission", screens[0]);
         Assert.DoesNotContain("UserAuthorityView", screens[1]);
@@ -181,7 +161,7 @@ public class StartTests
                 wait 3
                 screen", "VRSDK_INTENT={" + paths[i, 0] + ",\"from\":\"com.example.launcher\"}");
 
-            Assert.Contains(paths[i, 1], Screens(output)[0]);
+            Assert.Contains(paths[i, 1], Session.Screens(output)[0]);
             Assert.Contains("V015OpenAbility {from=com.example.launcher, " + paths[i, 2] + ",", output);
             Assert.DoesNotContain("WelcomeVideo_Logo.mp4", output);
             Assert.DoesNotContain("Exception", output);
@@ -209,7 +189,7 @@ public class StartTests
     {
         // "intent": the app is paused and resumed with the new intent; ProjectMgr.OnApplicationPause
         // runs the agreement and permission checks, then IntentManager.ShowUIByIntent(true).
-        string output = Session.Run(Agreed + @"intent {""path"":""/showpage"",""pageid"":""series""}
+        string output = Session.Run(Session.Agreed + @"intent {""path"":""/showpage"",""pageid"":""series""}
             wait 3
             screen
             intent {""path"":""/showcolumn"",""columnid"":""col-new""}
@@ -233,7 +213,7 @@ public class StartTests
             intent {""path"":""/nothing""}
             wait 3
             screen");
-        List<string> screens = Screens(output);
+        string[] screens = Session.Screens(output);
 
         Assert.Contains("Name: All Series", screens[0]);
         Assert.Contains("TitleText: New Releases", screens[1]);
@@ -255,7 +235,7 @@ public class StartTests
         // neither the trigger nor back is taken; once on, the trigger clicks the category the pointer
         // is over and back opens the exit prompt. A left swipe turns ColumnDetailView's page; in
         // PlayView the lock view button locks, and back unlocks it first (LockViewBtn.OnBack).
-        string output = Session.Run(Agreed + @"enter MyProject/EPGView/UIRoot/Panel_ Catalog(Clone)/ChannelItem(Clone)[1]
+        string output = Session.Run(Session.Agreed + @"enter MyProject/EPGView/UIRoot/Panel_ Catalog(Clone)/ChannelItem(Clone)[1]
             wait 1
             controller off
             key trigger
@@ -282,7 +262,7 @@ public class StartTests
             key back
             wait 2
             screen");
-        List<string> screens = Screens(output);
+        string[] screens = Session.Screens(output);
 
         Assert.Contains("Name: New Releases", screens[0]);
         Assert.DoesNotContain("NoticeView", screens[0]);
@@ -305,7 +285,7 @@ public class StartTests
                 click MyProject/UserProtocolView/AgreeBtn
                 wait 1.5
                 screen", "VRSDK_UPGRADE=" + upgrade);
-            string screen = Screens(output)[0];
+            string screen = Session.Screens(output)[0];
 
             Assert.Contains("[sdk] checkUpgrade {store=" + upgrade + "}", output);
             Assert.Contains("Name: Featured", screen);
@@ -325,11 +305,11 @@ public class StartTests
             wait 3
             screen", "VRSDK_UPGRADE=force");
 
-        Assert.Contains("ContentText: A newer version of the app is required.", Screens(forced)[0]);
-        Assert.DoesNotContain("Name: Featured", Screens(forced)[0]);
+        Assert.Contains("ContentText: A newer version of the app is required.", Session.Screens(forced)[0]);
+        Assert.DoesNotContain("Name: Featured", Session.Screens(forced)[0]);
         InOrder(forced, "V055AppGalleryUpdateWindow {type=1, appMode=1, action=1}",
             "V055AppGalleryUpdateWindow {type=1, appMode=1, action=3}", "[sdk] onAnalyticsEvent V038Exit {}");
-        Assert.Single(Screens(forced));
+        Assert.Single(Session.Screens(forced));
         Assert.DoesNotContain("Exception", forced);
     }
 }
