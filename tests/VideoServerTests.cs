@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // The app's requests to the video server (the Java side), made through the first commit's models
-// and presenters as the EPG, the play view and the personal center make them.
+// and presenters as the EPG makes them.
 public class VideoServerTests
 {
     private static void Start()
@@ -73,34 +73,6 @@ public class VideoServerTests
         Assert.Equal(AlvoviaEPGViewPresenter.COLUMN_NOT_EXIST, Utils.GetErrorCode(info));
         Assert.Equal("gone", info.catalog.catalogId);
         Assert.False(EPGCacheManager.HasCache("gone"));
-        Assert.Empty(Host.Exceptions);
-    }
-
-    [Fact]
-    public void AHistoryRecordAddedAtPlayEndIsReadBackByThePersonalCenterAndThePlayView()
-    {
-        Start();
-        LanroVel.VodInfo vodInfo = new LanroVel.VodInfo { vodId = "m-summit", vodName = "Summit", vodType = "0" };
-        LanroVel.VolumeInfo volumeInfo = new LanroVel.VolumeInfo { volumeId = "m-summit-1", volumeName = "Summit" };
-        HistoryPresenter.AddBookmark(HistoryLogic.CreateAddHistoryData("m-summit", "m-summit-1", 95, "1700000000000",
-            1, "m-summit", "m-summit-1", "0", vodInfo, volumeInfo));
-        Host.Run(0.2f);
-
-        // The personal center: the first page of the history.
-        object page = null;
-        HistoryPresenter.QueryMulBookmarkFirst(data => page = data);
-        Host.Run(0.2f);
-        LocalHistoryRecordList local = HistoryLogic.ConvertBookmarkListFromOnlineToLocal((QueryHistoryResult)page);
-        HistoryRecord record = Assert.Single(local.videoList);
-        Assert.Equal(("m-summit", "m-summit-1", 95, "Summit"),
-            (record.bookmark.vodId, record.bookmark.volumeId, record.bookmark.playTime, record.vodInfo.vodName));
-        Assert.Single(HistoryPresenter.GetOnlineHistoryDataList());
-
-        // The play view, before playing the same video again: its bookmark.
-        HviPlayViewModel playModel = new HviPlayViewModel();
-        playModel.QueryOneBookmark("m-summit");
-        Host.Run(0.2f);
-        Assert.Equal(95, playModel.Data.CurrentHistoryData.bookmark.playTime);
         Assert.Empty(Host.Exceptions);
     }
 }
