@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Xunit;
 
 // The jobs of start-up, the home page, the agreement and permission notices, launches from other

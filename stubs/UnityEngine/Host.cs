@@ -194,16 +194,16 @@ namespace UnityEngine
         /// A click as the event system makes it: pointer down, then click, each to the nearest
         /// object (the target or a parent) that handles it. False when a ray could not hit the
         /// target (inactive, its graphics not raycast targets, or under a CanvasGroup that does
-        /// not block raycasts) or nothing handled it. With across, the pointer is that far across
-        /// the target's rect (0 its left edge, 1 its right), half-way up.
+        /// not block raycasts) or nothing handled it. On the hovered object it lands where Enter put
+        /// the pointer.
         /// </summary>
-        public static bool Click(GameObject target, float? across = null)
+        public static bool Click(GameObject target)
         {
             if (!CanHit(target))
             {
                 return false;
             }
-            PointerEventData data = NewPointerData(target, across ?? (target == s_Hovered ? s_HoveredAcross : null));
+            PointerEventData data = NewPointerData(target, target == s_Hovered ? s_HoveredAcross : null);
             GameObject down = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown(d));
             GameObject clicked = ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(target, data, (h, d) => h.OnPointerClick(d));
             return down != null || clicked != null;
@@ -212,7 +212,7 @@ namespace UnityEngine
         /// <summary>
         /// The pointer moves onto the target: exit to the objects it leaves, enter to the target and
         /// its parents that it was not already over, as the event system does. With across, it is
-        /// that far across the target's rect, where a click without a place of its own lands.
+        /// that far across the target's rect (0 its left edge, 1 its right), half-way up.
         /// </summary>
         public static bool Enter(GameObject target, float? across = null)
         {
