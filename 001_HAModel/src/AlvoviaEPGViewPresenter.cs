@@ -1065,11 +1065,12 @@ public class AlvoviaEPGViewPresenter : ViewPresenterBase<IEPGView, IHviEPGModel>
     {
 		// 目录定位判断
 		bool isNew = false;
-		// Only the first five server entries are searched. An intent category beyond them counts
-		// as new.
-		int briefCount = catalogBriefs == null ? 0 : Math.Min(MAX_CATEGORY_COUNT, catalogBriefs.Length);
+		// Only the entries shown in the category bar are searched. An intent category not among
+		// them counts as new.
+		int briefCount = catalogListDatas.Count;
 		for(int i = 0; i < briefCount; ++i) {
-			if(catalogBriefs[i].catalogId == extraCategoryInfo.catalog.catalogId) {
+			CatalogBrief shownBrief = catalogListDatas[i].ItemData as CatalogBrief;
+			if(shownBrief.catalogId == extraCategoryInfo.catalog.catalogId) {
 				isNew = true;
 				intentCatagoryIndex = i;
 			}
@@ -1726,7 +1727,7 @@ public class AlvoviaEPGViewPresenter : ViewPresenterBase<IEPGView, IHviEPGModel>
         // The page number moves forward only for a response that matches the current request.
         curRecmPageNum ++;
         List<PageItemData> posterComDatas = CreatePosterGridListData(mModel.RecmSubject);
-        if (mModel.RecmSubject.vods[0].hasNextPage == 1)
+        if (mModel.RecmSubject.vods != null && mModel.RecmSubject.vods.Length > 0 && mModel.RecmSubject.vods[0].hasNextPage == 1)
         {
             mView.AddPosterGridListData(posterComDatas, true);
         }
