@@ -36,11 +36,13 @@ public class AutoFitItemSizeListPage : CommonListPage
 
     private IEnumerator DelayResetPos()
     {
-        // With zero or one item no layout runs and the page is not revealed here.
+        // With zero or one item no layout runs and the page is revealed as it is.
         if (PageItems.Count <= 1)
         {
             VRLogger.Log("Items Count too short");
             yield return null;
+            canvasGroup.alpha = 1;
+            canvasGroup.blocksRaycasts = true;
             yield break;
         }
 
