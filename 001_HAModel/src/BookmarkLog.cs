@@ -148,7 +148,7 @@ public class QueryHistoryResult : Model.BaseResult, IOperateCollection<Aggregati
     {
         if (data != null)
         {
-            int index = list.FindIndex(d => d.vodId.Equals(data.vodId));
+            int index = GetList().FindIndex(d => d.vodId.Equals(data.vodId));
             if (index > -1)
             {
                 VRLogger.Log(TAG + "Contain " + data.vodId);
