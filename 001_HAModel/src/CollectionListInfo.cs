@@ -39,8 +39,8 @@ public class CollectionListInfo : IComparable
     /// <returns></returns>
     public bool IsNullVodBriefInfo()
     {
-        // This dereferences vodBriefInfo without a null check, so callers must ensure it is set.
-        return string.IsNullOrEmpty(vodBriefInfo.vodName) && string.IsNullOrEmpty(vodBriefInfo.vodId);
+        // A null vodBriefInfo counts as null.
+        return vodBriefInfo == null || (string.IsNullOrEmpty(vodBriefInfo.vodName) && string.IsNullOrEmpty(vodBriefInfo.vodId));
     }
 
     /// <summary>
