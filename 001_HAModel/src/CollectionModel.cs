@@ -90,8 +90,8 @@ public class CollectionModel : ICollectionModel
     public long QueryMulCollection(int offset, int size, string type, Action<string, long> callEnd)
     {
         VRLogger.LogDebug(TAG + "QuerryCollectionList :  offset :" + offset + " size : " + size);
-        // The type argument is not used; QueryDataType.Default is always sent.
-        return videoSDKHelper.Call(VIDEO_SDK_QUERY_COLLECTION_LIST_NEW, callEnd, offset, size, QueryDataType.Default);
+        // The type argument selects the favorite category that is sent.
+        return videoSDKHelper.Call(VIDEO_SDK_QUERY_COLLECTION_LIST_NEW, callEnd, offset, size, type);
     }
 
     /// <summary>
