@@ -316,7 +316,7 @@ public class CollectionPresenter {
         {
             VRLogger.LogWarning(TAG + "QueryMulCollectionFirstEnd, query data is null.");
             // 清除缓存
-            SetOnlineCollectionData(null);
+            ClearCachedQueryCollectionData();
         }
         else
         {
@@ -337,7 +337,7 @@ public class CollectionPresenter {
                 DateNeedRefresh = false;
             VRLogger.LogDebug(TAG + "QueryMulCollectionFirstEnd SetCollectionCallBackDate cache:" + queryCollectionResult.cache + " retCode: " + queryCollectionResult.retCode + " count:" + queryCollectionResult.list.Count);
             // With no earlier result, any reply is accepted. After that, a reply is accepted only
-            // if its cache flag differs and its content differs.
+            // if it succeeded, its cache flag differs and its content differs.
             if (CompareQueryCollectionResultWithLast(lastQueryCollectionResult, queryCollectionResult))
             {
                 VRLogger.LogDebug(TAG + "CompareQueryCollectionResultWithLast true");
@@ -453,10 +453,9 @@ public class CollectionPresenter {
     private static bool CompareQueryCollectionResultWithLast(QueryCollectionResult last, QueryCollectionResult now)
     {
         VRLogger.LogDebug(TAG + "CompareQueryCollectionResultWithLast RESULT: " + (last == null || (now.GetReqSuccess() && (now.cache != lastQueryCollectionResult.cache) && (now.CompareTo(lastQueryCollectionResult) != 0))));
-        // The logged expression also checks GetReqSuccess, but the returned one does not, so the
-        // log can differ from the result. The cached field is used instead of last; they are the
-        // same object here.
-        return (last == null || (now.cache != lastQueryCollectionResult.cache) && now.CompareTo(lastQueryCollectionResult) != 0);
+        // The logged expression matches the returned one. The cached field is used instead of
+        // last; they are the same object here.
+        return (last == null || now.GetReqSuccess() && (now.cache != lastQueryCollectionResult.cache) && now.CompareTo(lastQueryCollectionResult) != 0);
     }
     /// <summary>
     /// 查询下一页收藏
@@ -621,9 +620,9 @@ public class CollectionPresenter {
     /// GetYingshicollectionData
     /// </summary>
     public static QueryCollectionResult GetOnlineCollectionData() {
-        // Throws if the cached data or its list is null; the logging reads both.
-        VRLogger.Log(TAG + " QueryCollectionResult GetOnlineCollectionData data: totalNum" + GetInstance().OnlineCollectionCachedData.totalNum 
-            +"count:"+ GetInstance ().OnlineCollectionCachedData.list.Count);
+        // The cached data or its list may be null; the logging reads both, so callers can check.
+        VRLogger.Log(TAG + " QueryCollectionResult GetOnlineCollectionData data: totalNum" + GetInstance().OnlineCollectionCachedData?.totalNum 
+            +"count:"+ GetInstance ().OnlineCollectionCachedData?.list?.Count);
         return GetInstance().OnlineCollectionCachedData;
    }
 
