@@ -291,7 +291,7 @@ public class CommonListMgr : MonoBehaviour
         {
             updateFirstPageDataCount = curPageItemNum;
             // Example: 9 per page and 20 items give 9 on the first page and 11 on the scroll page.
-            // The scroll capacity is newTotalNum minus 9.
+            // With a known total, the scroll capacity is newTotalNum minus 9.
             updateSecondPageDataCount = updatePageDataCount - curPageItemNum;
             updateFirstPageDatas = updatePageItems.GetRange(0, updateFirstPageDataCount);
             updateSecondPageDatas = updatePageItems.GetRange(curPageItemNum, updateSecondPageDataCount);
@@ -309,7 +309,7 @@ public class CommonListMgr : MonoBehaviour
                     VRLogger.Log(TAG + "curpage is two page, newData has more than onePage, updatePage.");
                     curFirstPage.UpdatePageData(updateFirstPageDatas, updateFirstPageDataCount);
                     // curScrollPage is not null-checked here, unlike the branch for page 0.
-                    curScrollPage.UpdatePageData(updateSecondPageDatas, newTotalNum - updateFirstPageDataCount);
+                    curScrollPage.UpdatePageData(updateSecondPageDatas, newTotalNum == DEFAULT_POSTER_ITEM_NUM ? DEFAULT_POSTER_ITEM_NUM : newTotalNum - updateFirstPageDataCount);
                 }
             }
             else //当前在第一页
@@ -319,7 +319,8 @@ public class CommonListMgr : MonoBehaviour
                 if (curScrollPage != null)
                 {
                     VRLogger.Log(TAG + "curpage is first page, newData has more than onePage, updatePage second page.");
-                    curScrollPage.UpdatePageData(updateSecondPageDatas, newTotalNum - updateFirstPageDataCount);
+                    curScrollPage.gameObject.SetActive(true);
+                    curScrollPage.UpdatePageData(updateSecondPageDatas, newTotalNum == DEFAULT_POSTER_ITEM_NUM ? DEFAULT_POSTER_ITEM_NUM : newTotalNum - updateFirstPageDataCount);
                 }
                 else
                 {
