@@ -15,7 +15,10 @@ public class DmpMsgListener : DmpMsgListenerBase
     {
         // Every callback is queued first; while an outer receiver holds messages, they accumulate
         // here until ReStartOnMessage drains them.
-        playerCallBackQueue.Enqueue(() => OnMessage(msgID, arg0, arg1, arg2));
+        lock (playerCallBackQueue)
+        {
+            playerCallBackQueue.Enqueue(() => OnMessage(msgID, arg0, arg1, arg2));
+        }
         if (outerReceiveMsg)
             return;
         // Each incoming message dispatches one queued action to the main thread, because the
