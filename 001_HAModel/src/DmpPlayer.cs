@@ -188,7 +188,7 @@ public sealed class DmpPlayer : MediaPlayerBase
         }
         System.IntPtr classId = AndroidJNI.FindClass("android/graphics/Rect");
         // Rect(left, top, right, bottom) = (0, 0, 1000, 1000).
-        this.rectPtr = AndroidJNI.NewObject(classId, AndroidJNI.GetMethodID(classId, "<init>", "(IIII)V"),
+        System.IntPtr localRect = AndroidJNI.NewObject(classId, AndroidJNI.GetMethodID(classId, "<init>", "(IIII)V"),
 			new jvalue[]
 		  {
 		      new jvalue
@@ -208,6 +208,9 @@ public sealed class DmpPlayer : MediaPlayerBase
 			  i = 1000
 		      }
 		  });
+        this.rectPtr = AndroidJNI.NewGlobalRef(localRect);
+        AndroidJNI.DeleteLocalRef(localRect);
+        AndroidJNI.DeleteLocalRef(classId);
     }
 
     public override void Resume()
@@ -254,6 +257,11 @@ public sealed class DmpPlayer : MediaPlayerBase
         // on this instance.
         MediaPlayer.Call("release", new object[0]);
         MediaPlayer = null;
+        if (this.rectPtr != System.IntPtr.Zero)
+        {
+            AndroidJNI.DeleteGlobalRef(this.rectPtr);
+            this.rectPtr = System.IntPtr.Zero;
+        }
         VRLogger.Log("[DmpPlayer]:Release.");
         base.Release();
     }

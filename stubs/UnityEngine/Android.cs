@@ -184,6 +184,33 @@ namespace UnityEngine
             return Handle(new MethodRef { Type = type, Name = name, Signature = sig });
         }
 
+        /// <summary>A second handle to the same object, valid until DeleteGlobalRef.</summary>
+        public static IntPtr NewGlobalRef(IntPtr obj)
+        {
+            object o = Resolve(obj);
+            if (o == null)
+            {
+                return IntPtr.Zero;
+            }
+            s_Next += 8;
+            IntPtr h = new IntPtr(s_Next);
+            s_Objects[h] = o;
+            return h;
+        }
+
+        public static void DeleteLocalRef(IntPtr obj) => DeleteRef(obj);
+
+        public static void DeleteGlobalRef(IntPtr obj) => DeleteRef(obj);
+
+        /// <summary>The handle no longer resolves; other handles to the object stay.</summary>
+        private static void DeleteRef(IntPtr handle)
+        {
+            if (s_Objects.Remove(handle, out object o) && s_Handles.TryGetValue(o, out IntPtr h) && h == handle)
+            {
+                s_Handles.Remove(o);
+            }
+        }
+
         public static IntPtr NewObject(IntPtr clazz, IntPtr methodID, jvalue[] args)
         {
             MethodRef m = Resolve(methodID) as MethodRef;
