@@ -29,7 +29,7 @@ public class EPGPosterHoverTween : PosterHoverTween
     
     public override HWTween OnHoverExit(Transform poster)
     {
-        base.OnHoverEnter(poster);
+        base.OnHoverExit(poster);
         return poster.LocalPositionTo(duration, new Vector3(0, 0, exitHoverEndZ))
             .SetDelayTime(delay)
             .SetAnimCurvesType(exitHoverAnimCurvesType);
