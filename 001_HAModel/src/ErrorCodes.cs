@@ -160,7 +160,7 @@ public class ErrorCodes
 	/// </summary>
 	private string GetDefaultError(ErrorCodes.ErrorModel defaultError, string errorCode)
 	{
-		if (defaultError.ErrorCode.Equals("-1"))
+		if (defaultError.ErrorCode == "-1")
 		{
 			if (!string.IsNullOrEmpty(defaultError.Tip))
 			{
