@@ -82,9 +82,9 @@ public class EventDispatcher : IEventDispatcher
         bool aBool = false;
         if (eventDic.ContainsKey(aEventType) && eventDic[aEventType] != null)
         {
-            // If a listener adds or removes a listener for the same event while this loop runs,
-            // the foreach throws on the changed list.
-            foreach (EventDelegate aEventDelegate in eventDic[aEventType])
+            // The loop runs over a copy, so listeners added or removed for the same event while it
+            // runs take effect from the next dispatch.
+            foreach (EventDelegate aEventDelegate in new List<EventDelegate>(eventDic[aEventType]))
             {
                 aEventDelegate(IE);
             }
@@ -103,7 +103,7 @@ public class EventDispatcher : IEventDispatcher
         bool aBool = false;
         if (eventDic.ContainsKey(aEventType) && eventDic[aEventType] != null)
         {
-            foreach (EventDelegate aEventDelegate in eventDic[aEventType])
+            foreach (EventDelegate aEventDelegate in new List<EventDelegate>(eventDic[aEventType]))
             {
                 aEventDelegate(IE);
             }
