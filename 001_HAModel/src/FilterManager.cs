@@ -62,10 +62,10 @@ public class FilterManager {
             if (vodInfo != null) {
                 Dictionary<string, object> posterItem = new Dictionary<string, object>();
                 posterItem.Add("name", Utils.BlankIfEmpty(vodInfo.vodName));
-                posterItem.Add("horzPosterurlS", vodInfo.picture.GetTitle(PictureSize.S));
-                posterItem.Add("vertiPosterurlS", vodInfo.picture.GetVerticalPoster(PictureSize.S));
-                posterItem.Add("horzPosterurlM", vodInfo.picture.GetTitle(PictureSize.M));
-                posterItem.Add("vertiPosterurlM", vodInfo.picture.GetVerticalPoster(PictureSize.M));
+                posterItem.Add("horzPosterurlS", vodInfo.picture?.GetTitle(PictureSize.S));
+                posterItem.Add("vertiPosterurlS", vodInfo.picture?.GetVerticalPoster(PictureSize.S));
+                posterItem.Add("horzPosterurlM", vodInfo.picture?.GetTitle(PictureSize.M));
+                posterItem.Add("vertiPosterurlM", vodInfo.picture?.GetVerticalPoster(PictureSize.M));
                 posterItem.Add("vodType", vodInfo.vodType);
                 posterItem.Add("score", vodInfo.score);
                 posterItem.Add("summary", vodInfo.summary);
