@@ -398,6 +398,7 @@ public class FilterView : ViewBase, ILoginResult
         }
 
         // Items padded with default data have no mData and are skipped.
+        curFilterItem = null;
         for (int i = 0; i < ListFilterItemUsing.Count; i++)
         {
             if (ListFilterItemUsing[i].mData == null)
@@ -416,9 +417,11 @@ public class FilterView : ViewBase, ILoginResult
             }
         }
 
-        // If no slot matches filterid, curFilterItem keeps its earlier value and may still be null
-        // here.
-        curFilterItem.SetData(filterid, itemid, itemvalue);
+        // If no shown slot matches filterid, curFilterItem is null here and no slot takes the preset.
+        if (curFilterItem != null)
+        {
+            curFilterItem.SetData(filterid, itemid, itemvalue);
+        }
 
         // A new condition set restarts paging from the first item.
         offset = 0;
