@@ -24,8 +24,8 @@ public class HVRPlayer : MonoBehaviour
     public static void Init(bool isLocalPlayer, string mediaPath, DmpMsgListenerBase listener = null, int history = 0, LanroVel.GetLicenseTrigger trigger = null, int bufferSize = 40)
     {
         VRLogger.LogDebug("<HVRPlayer>: Start: isLocalPlayer:" + isLocalPlayer + ", path:" + mediaPath);
-        // Only the player of the kind being requested is checked for reuse, but Release always
-        // acts on the current mediaPlayer, whichever kind it is.
+        // The current mediaPlayer is checked and released before reuse, whichever kind it is,
+        // since Release always acts on the current mediaPlayer.
         if (isLocalPlayer)
         {
             if (mediaPlayer != null)
@@ -43,9 +43,9 @@ public class HVRPlayer : MonoBehaviour
         }
         else
         {
-            if (dmpPlayer != null)
+            if (mediaPlayer != null)
             {
-                VRLogger.LogDebug("<HVRPlayer> Init dmpPlayer is not null,now release");
+                VRLogger.LogDebug("<HVRPlayer> Init mediaPlayer is not null,now release");
                 Release();
             }
             // A new DmpPlayer is created for every streaming Init; a previous one is never reused.
