@@ -176,6 +176,7 @@ public class HistoryItem : AudioComponent, ImageDownloadListener
             tween = null;
             this.OnClickBtnPlayVideo = null;
             SetDownFlag(false);
+            StopPosterDownloadTask();
             return;
         }
 
@@ -198,6 +199,7 @@ public class HistoryItem : AudioComponent, ImageDownloadListener
         if (data.GetIsDown())
         {
             SetDownFlag(true);
+            StopPosterDownloadTask();
             // 影片内容未知
             UpdateTitle(StringResource.Get("UnknownContent"));
             StringTools.SetText(processTxt,
@@ -215,6 +217,7 @@ public class HistoryItem : AudioComponent, ImageDownloadListener
             // default poster are used and no download is started.
             if (data.IsUnknown())
             {
+                StopPosterDownloadTask();
                 StringTools.SetText(processTxt,
                     HistoryLogic.GetExceptionPlayTimeStr(data.progressTime));
 
@@ -288,10 +291,12 @@ public class HistoryItem : AudioComponent, ImageDownloadListener
     private void UpdatePosterDownloadTask(LanroVel.VodInfo vodInfo)
     {
         VRLogger.Log("[HistoryItem]:UpdatePosterDownloadTask.");
-        // With no picture the previous poster, or the default from SetDefaultIcon, stays visible.
+        // With no picture the previous poster, or the default from SetDefaultIcon, stays visible,
+        // and an earlier download no longer replaces it.
         if (vodInfo == null || vodInfo.picture == null)
         {
             VRLogger.Log("[HistoryItem]:UpdatePosterDownloadTask，vodInfo picture is null.");
+            StopPosterDownloadTask();
             return;
         }
         string url = vodInfo.picture.GetSmallestTitlePosterUrl();
@@ -317,5 +322,14 @@ public class HistoryItem : AudioComponent, ImageDownloadListener
     private void SetDownFlag(bool isShow)
     {
         downFlag.SetActive(isShow);
+    }
+
+    private void StopPosterDownloadTask()
+    {
+        if (imageDownloadTask != null)
+        {
+            imageDownloadTask.StopListen();
+            imageDownloadTask = null;
+        }
     }
 }
