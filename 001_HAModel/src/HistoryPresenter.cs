@@ -384,7 +384,7 @@ public class HistoryPresenter
     public static void DeleteAllHistoryRecord(System.Action callBack)
     {
         VRLogger.LogDebug(TAG + "DeleteAllHistoryRecord.", null);
-        DeleteMulHistoryRecord(GetInstance().OnlineHistoryCachedData.list, callBack, true);
+        DeleteMulHistoryRecord(GetOnlineHistoryDataList(), callBack, true);
     }
 
     /// <summary>
