@@ -79,8 +79,7 @@ public class HoverTextButtonCom : AudioComponent
     }
 
     /// <summary>
-    /// Runs from Awake, so the caption comes only from data set before then; otherwise it stays
-    /// empty.
+    /// Runs from Awake; data set later refreshes the caption through SetData.
     /// </summary>
     protected virtual void Init()
     {
@@ -91,11 +90,12 @@ public class HoverTextButtonCom : AudioComponent
     }
 
     /// <summary>
-    /// Only stores the data; the caption is not refreshed here.
+    /// Stores the data and refreshes the caption.
     /// </summary>
     public virtual void SetData(HoverTextButtonComData data)
     {
         curComData = data;
+        textCom.text = curComData != null ? StringResource.Get(curComData.textName) : string.Empty;
     }
 
     /// <summary>
