@@ -1004,10 +1004,9 @@ public class HviColumnDetailPresenter : ViewPresenterBase<IColumnDetailView, IHv
         // on failure.
         mView.SetCanSwitch(false);
 
-        // Album pages are used when an album id is set or the model is flagged as an album, so a
-        // column's side-list album is paged through GetMoreAlbum after a click only when one of
-        // these holds.
-        if (!string.IsNullOrEmpty(mModel.AlbumId) || mModel.IsAlbum)
+        // Album pages are used when an album id is set, the model is flagged as an album, or a
+        // column's side-list album has been selected, so that album is paged through GetMoreAlbum.
+        if (!string.IsNullOrEmpty(mModel.AlbumId) || mModel.IsAlbum || !string.IsNullOrEmpty(currentAlbumId))
         {
             VRLogger.Log(TAG + "SendColumnDetlGetVodListRequest curOffset" + curOffset + " mModel.GetAlbum " +
                          currentAlbumId);
