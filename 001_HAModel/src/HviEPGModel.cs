@@ -247,6 +247,7 @@ public class HviEPGModel : ModelBase, IHviEPGModel
         catch (ArgumentException)
         {
             VRLogger.LogError(TAG + "ArgumentException: OnGetRootCategoryInfo");
+            rootCategoryInfo = null;
         }
         SendMessages(rootCategoryInfo, MyEventType.GetRootCategoryInfo, MyEventType.GetRootCategoryInfoFailed, callIndex, userData);
     }
