@@ -388,12 +388,12 @@ public class HviPlayViewModel : ModelBase, IHviPlayViewModel
         VRLogger.LogDebug(TAG + "OnGetPlayAuth，callBack.");
         LanroVel.PlayVodResp playUrlResp = JsonUtility.FromJson<LanroVel.PlayVodResp>(result);
         data.PlayUrlResp = playUrlResp;
-        VRLogger.Log(TAG + "OnGetPlayAuth,retCode = " + playUrlResp.retCode);
-        int ech = Utils.GetErrorCode(playUrlResp);
+        VRLogger.Log(TAG + "OnGetPlayAuth,retCode = " + (playUrlResp != null ? playUrlResp.retCode.ToString() : "null"));
+        int ech = (playUrlResp != null) ? Utils.GetErrorCode(playUrlResp) : -999;
         // Reported before the success check so the sync manager sees failures as well as
         // successes.
         HVIReqSyncManager.Instance.AfterCallBackUpdate(VIDEO_SDK_GET_PLAYAUTH, ech, callIndex);
-        if (!playUrlResp.GetReqSuccess())
+        if (playUrlResp == null || !playUrlResp.GetReqSuccess())
         {
             VRLogger.Log(TAG + "Play authorization failed.");
             // Falls back to the brief info's pay type when no detail has been loaded; this assumes
