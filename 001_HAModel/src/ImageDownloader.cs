@@ -165,7 +165,7 @@ public class ImageDownloader : MonoBehaviour
         ImageDownloadTask task = null;
         // Repeat requests for a url in flight only add their callbacks, so one download serves
         // every caller.
-        if (DicUrlTask.ContainsKey(url))
+        if (url != null && DicUrlTask.ContainsKey(url))
         {
             VRLogger.LogDebug("Download has same url:" + url);
             task = DicUrlTask[url];
