@@ -45,8 +45,10 @@ public class ImagePools : MonoBehaviour
         {
             ImagePool imagePool = DicUrlPool[url];
             VRLogger.Log(TAG_IMAGEPOOL + "find texture");
-            // A cache hit makes a new task and never calls CreateImagePool, so refcount is not
-            // raised on this path.
+            // A cache hit makes a new task and never calls CreateImagePool, so refcount is
+            // raised here.
+            imagePool.refcount++;
+            imagePool.mTime = Time.time;
             task = MemoryTexture(url, imagePool.mTexture);
         }
         else
