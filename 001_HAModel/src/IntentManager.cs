@@ -412,7 +412,7 @@ public class IntentManager
 
         // If the launching intent has an empty path, the intent held by IntentCache is used
         // instead.
-        if (path == string.Empty)
+        if (string.IsNullOrEmpty(path))
         {
             AndroidJavaClass jc1 = new AndroidJavaClass("com.galvorio.vrlab.IntentCache");
             intent = jc1.CallStatic<AndroidJavaObject>("getIntent");
