@@ -64,7 +64,7 @@ public class AdvertManager
 				}
 
 				string index = null;
-				query.TryGetValue("episode", out index);
+				query.TryGetValue("index", out index);
 				if (!string.IsNullOrEmpty(index))
 				{
 					intent.index = Tools.SafeParseInt(index);
@@ -545,7 +545,7 @@ namespace LanroVel
 				return VideoFormat.V_PLANE;
 			}
 
-			if (volume[0].volumeSourceInfos[0] == null)
+			if (volume[0].volumeSourceInfos == null || volume[0].volumeSourceInfos.Length < 1 || volume[0].volumeSourceInfos[0] == null)
 			{
 				return VideoFormat.V_PLANE;
 			}
