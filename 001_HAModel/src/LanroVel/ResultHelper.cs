@@ -240,8 +240,8 @@ namespace LanroVel
 		/// <returns></returns>
 		public bool JudgeShortVideo()
 		{
-			// True for a missing flag or "0", which the field comment calls long video.
-			return string.IsNullOrEmpty(shortVideoFlag) || shortVideoFlag == "0";
+			// False for a missing flag or "0", which the field comment calls long video.
+			return !string.IsNullOrEmpty(shortVideoFlag) && shortVideoFlag != "0";
 		}
 
 		/// <summary>
