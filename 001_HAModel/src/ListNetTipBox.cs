@@ -33,7 +33,7 @@ public class ListNetTipBox : MonoBehaviour
         // most one callback call.
         if (OnListNetTipBoxClose != null)
         {
-            OnListNetTipBoxClose(sender, args);
+            OnListNetTipBoxClose(this.sender, args);
 
             //把action 仍空 防止gc
             OnListNetTipBoxClose = null;
