@@ -146,9 +146,8 @@ public class Bookmark
             }
             //先计算剧，确定当前集数
             int dramaIndex = GetDramaTotalTime(volumeInfos, out totalTime);
-            // If the volumeId is not found, totalTime stays 0, so any playTime counts as finished
-            // and playback moves past episode 0.
-            if (this.playTime >= totalTime)
+            // If the volumeId is not found, totalTime stays 0 and playback resumes in episode 0.
+            if (volumeInfos[dramaIndex].volumeId == this.volumeId && this.playTime >= totalTime)
             {
                 if (dramaIndex == volumeInfos.Length - 1)
                 {
