@@ -166,6 +166,10 @@ public class MediaPlayerBase
 		{
 			this.onErrorListener
 		});
+		this.MediaPlayer.Call(this.onInfoListenerMethodString, new object[]
+		{
+			this.onInfoListener
+		});
 		this.MediaPlayer.Call(this.onSeekCompleteListenerMethodString, new object[]
 		{
 			this.onSeekCompleteListener

@@ -5,9 +5,9 @@
 // Nothing is decoded: a player plays one clip of known length in game time (Time.time). A clip is
 // a media file of the catalog (its length from there), or an existing local file or asset (the
 // length AndroidHost.ClipSeconds). It reports to the app's listener proxies on later frames:
-// video size and prepared, start of playing and buffering (the streaming player), completion,
-// seek, and errors (a missing file, a media file the server does not know, or one whose licence
-// server refuses, as every licence server does here).
+// video size and prepared, start of playing and buffering (the streaming player), the first frame
+// drawn (info), completion, seek, and errors (a missing file, a media file the server does not
+// know, or one whose licence server refuses, as every licence server does here).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,6 +25,7 @@ namespace Android
         protected const int MEDIA_ERROR_UNKNOWN = 1;
         protected const int MEDIA_ERROR_IO = -1004;
         protected const int MEDIA_ERROR_UNSUPPORTED = -1010;
+        protected const int MEDIA_INFO_VIDEO_RENDERING_START = 3;
 
         protected State m_State = State.Idle;
         protected string m_Source;
@@ -42,6 +43,7 @@ namespace Android
         protected AndroidJavaProxy m_OnError;
         protected AndroidJavaProxy m_OnSeek;
         protected AndroidJavaProxy m_OnSize;
+        protected AndroidJavaProxy m_OnInfo;
 
         public void setOnPreparedListener(AndroidJavaProxy listener) => m_OnPrepared = listener;
 
@@ -53,6 +55,8 @@ namespace Android
 
         public void setOnVideoSizeChangedListener(AndroidJavaProxy listener) => m_OnSize = listener;
 
+        public void setOnInfoListener(AndroidJavaProxy listener) => m_OnInfo = listener;
+
         public void start()
         {
             if (m_State != State.Prepared && m_State != State.Paused && m_State != State.Completed)
@@ -63,9 +67,14 @@ namespace Android
             {
                 m_Position = 0;
             }
+            bool first = m_State == State.Prepared;
             m_State = State.Started;
             m_Since = Time.time;
             OnStarted();
+            if (first)
+            {
+                AndroidHost.Callback(m_OnInfo, "onInfo", this, MEDIA_INFO_VIDEO_RENDERING_START, 0);
+            }
             int ticket = ++m_Ticket;
             AndroidHost.Later(() => Tick(ticket));
         }
