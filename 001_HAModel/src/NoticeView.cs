@@ -210,6 +210,7 @@ public class NoticeView : ViewBase, INoticeView
 
         //The exceptional close directly removes it and executes its Close again
         CloseViewInstaImmed();
+        CancelInvoke("IE_AutoClose");
 
         this.onBack = nce.onBackAction;
         this.curPriority = nce.priority;
