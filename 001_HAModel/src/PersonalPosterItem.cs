@@ -174,7 +174,7 @@ public class PersonalPosterItem : ToggleItem, ImageDownloadListener
         Poster.transform.LocalPositionTo(0, vector3);
     }
 
-    private void OnDestory()
+    private void OnDestroy()
     {
         if (imageDownloadTask != null)
         {
@@ -409,7 +409,7 @@ public class PersonalPosterItem : ToggleItem, ImageDownloadListener
     //默认的资源字段
     private void DefaultLayout()
     {
-        SetTexture();
+        UpdatePosterDownloadTask(null);
         historyProcessSlider.gameObject.SetActive(false);
         SetTag(null);
         SetDownFlag(false);
@@ -481,7 +481,7 @@ public class PersonalPosterItem : ToggleItem, ImageDownloadListener
     {
         VRLogger.LogDebug(TAG + ":UpdateCollectionPoster");
         CollectionListInfo collectionListInfo = curPosterData.itemData as CollectionListInfo;
-        SetTexture();
+        UpdatePosterDownloadTask(null);
         // Favourites carry no brief text; clearing it also makes EnterState use the shortened
         // panel.
         UpdateBtmInfoBriefText(string.Empty);
@@ -711,6 +711,13 @@ public class PersonalPosterItem : ToggleItem, ImageDownloadListener
 
     private void UpdatePosterDownloadTask(LanroVel.Picture picture)
     {
+        // Old task is detached before replacing it, so a slow earlier download cannot
+        // overwrite this poster.
+        if (imageDownloadTask != null)
+        {
+            imageDownloadTask.ActionUrlTex -= OnComplete;
+        }
+
         //显示无海报图
         if (picture == null)
         {
@@ -720,12 +727,6 @@ public class PersonalPosterItem : ToggleItem, ImageDownloadListener
         {
             //获取最小海报
             string url = picture.GetSmallestTitlePosterUrl();
-            // Old task is detached before replacing it, so a slow earlier download cannot
-            // overwrite this poster.
-            if (imageDownloadTask != null)
-            {
-                imageDownloadTask.ActionUrlTex -= OnComplete;
-            }
 
             imageDownloadTask = ImagePools.Instance.LoadImage(url);
             if (imageDownloadTask != null)
