@@ -230,6 +230,6 @@ public class PlayEventMessage
             VRLogger.LogError("ajclass not find");
             return;
         }
-        AjClass.CallStatic(setDataBaseName);
+        AjClass.CallStatic(setDataBaseName, dbName);
     }
 }

@@ -298,7 +298,8 @@ namespace com.galvorio.himovie.vrsdk.hvi.monitor.playevent.api
 
         public static void notifyAppStart() => Record("notifyAppStart");
 
-        public static void setDataBaseName() => Record("setDataBaseName");
+        public static void setDataBaseName(string dbName) =>
+            Record("setDataBaseName", new Dictionary<string, string> { ["dbName"] = dbName });
 
         private static void Record(string method, Dictionary<string, string> values = null)
         {
