@@ -281,7 +281,7 @@ public class PlayViewPreRequestTask : PreRequestTask
 
         // Returning false clears the history request's next link, so no buffer request is created
         // or sent.
-        if (!playVodResp.GetReqSuccess()) { return false; }
+        if (playVodResp == null || !playVodResp.GetReqSuccess()) { return false; }
 
         playUrlResp = playVodResp;
 
