@@ -210,6 +210,10 @@ public class PosterCom : AudioComponent,ImageDownloadListener
     {
         SetTextObjText(titleObj, string.Empty);
         SetTextObjText(infoObj, string.Empty);
+        if (onlyTitleObj == null)
+        {
+            return;
+        }
         if (title == null)
         {
             onlyTitleObj.text = string.Empty;
