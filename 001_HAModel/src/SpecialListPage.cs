@@ -211,10 +211,10 @@ public class SpecialListPage : CommonListPage
         {
             // Leaving the first page moves the start by the featured count only, so the second
             // page begins at FirstPageItemCount.
-            next1Count = Mathf.Min(TotalItemCount - CurrentStartIndex - FirstPageItemCount, FirstPageItemCount);
+            next1Count = FirstPageItemCount;
         }
         else
-            next1Count = Mathf.Min(TotalItemCount - CurrentStartIndex - FirstPageItemCount, MaxPageItem);
+            next1Count = MaxPageItem;
 
         if (IsHorizontal)
         {
