@@ -38,6 +38,11 @@ public class TVDetailsPage : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     private float aimValue;
 
     /// <summary>
+    /// True while Update itself moves the scrollbar.
+    /// </summary>
+    private bool isEasing;
+
+    /// <summary>
     /// 是否被悬停
     /// </summary>
     private bool isHovered;
@@ -284,12 +289,15 @@ public class TVDetailsPage : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     {
         if (!isHovered) { return; }
         //緩動聚焦
+        isEasing = true;
         contentRect.verticalScrollbar.value = Mathf.MoveTowards(contentRect.verticalScrollbar.value, aimValue, Time.deltaTime * 3);
+        isEasing = false;
     }
 
     public void OnDragScrollbar(float value)
     {
         // A drag on the scrollbar becomes the new target, so Update does not pull it back.
+        if (isEasing) { return; }
         aimValue = value;
     }
 
