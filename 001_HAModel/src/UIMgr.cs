@@ -353,11 +353,21 @@ public class UIMgr : MonoBehaviour
             AssetLoadMgr.GetInstance().LoadAsset(path, transform.parent, delegate (GameObject o)
             {
 
+                // Each open call while loading starts another load; a later copy is discarded and
+                // only refreshes the loaded view if that view is shown.
+                if (loadViewDic.ContainsKey(view))
+                {
+                    Destroy(o);
+                    if (loadViewDic[view].gameObject.activeSelf)
+                    {
+                        OpenView(view, param, enterAction);
+                    }
+                    return;
+                }
+
                 ViewBase viewBase = o.GetComponent<ViewBase>();
                 viewBase.name = view.ToString();
                 viewBase.SetInitPos();
-                // This Add throws if two loads of the same view finish, since each open call while
-                // loading starts another load.
                 loadViewDic.Add(view, viewBase);
 
                 // A CloseView made during loading removes the entry, so the loaded view stays
@@ -643,10 +653,11 @@ public class UIMgr : MonoBehaviour
         else
         {
             //处理运营平台拉起,当前的界面可能已被隐藏
-            if (ViewMgr.NowView() != AllView.None)
+            AllView nowView = ViewMgr.NowView();
+            if (nowView != AllView.None && loadViewDic.ContainsKey(nowView) && loadViewDic[nowView].gameObject.activeSelf)
             {
-                // From the platform, the current view is closed first and the requested view opens
-                // only when its exit ends.
+                // From the platform, a shown current view is closed first and the requested view
+                // opens only when its exit ends.
                 CloseView(ViewMgr.NowView(), () =>
                  {
                      OpenView(openViewParams.OpenView, openViewParams.param, openViewParams.Action);
