@@ -59,6 +59,7 @@ public class UserAuthorityView : ViewBase
         okAciton = param.okAction;
         OkText.text = param.okBtnText;
         ContentText.text = param.content;
+        InitPos();
 
         // The button closes the view, and the agreement callback runs before the close.
         Btn.OnClickAction = Close;
