@@ -340,9 +340,17 @@ public class UserProtocolMgr
     private void OnCheckTermsStatus(string info, long callIndex)
     {
         VRLogger.Log(TAG + "OnCheckTermsStatus. info is " + info);
-        TermsStatus states = UnityEngine.JsonUtility.FromJson<TermsStatus>(info);
+        TermsStatus states = null;
+        try
+        {
+            states = UnityEngine.JsonUtility.FromJson<TermsStatus>(info);
+        }
+        catch (System.ArgumentException e)
+        {
+            VRLogger.LogWarning(TAG + "OnCheckTermsStatus parse failed: " + e.Message);
+        }
         termsStatus = states;
-        string type = termsStatus.getDialogType();
+        string type = termsStatus != null ? termsStatus.getDialogType() : null;
 
         // Having no dialog type or no records means nothing changed, so the normal flow continues
         // with no prompt.
