@@ -12,6 +12,7 @@ public class UserProtocolScrollBar : PointerHandlerComponentBase
     /// This is the target value that Update eases the bar toward. Every text load resets it to 1.
     /// </summary>
     private float aimValue = 1;
+    private bool mEasing;
     private readonly string userNotice = "/mainNotice.txt";
     private readonly string userProtocol = "/user_protocol_text_chian_chinese.txt";
     private readonly string privateProtocol = "/private.txt";
@@ -114,12 +115,15 @@ public class UserProtocolScrollBar : PointerHandlerComponentBase
         // of a second.
         if (!isHovered) return;
         
+        mEasing = true;
         mScrollBar.value = Mathf.MoveTowards(mScrollBar.value, aimValue, Time.deltaTime*3);
+        mEasing = false;
     }
 
 
     public void OnDragScrollbar(float value)
     {
+        if (mEasing) return;
         aimValue = value;
     }
 }
