@@ -58,7 +58,7 @@ public static class  ViewMgr
         if (viewList.Count-1 > 0)
         {
             VRLogger.LogDebug(TAG + "ViewMgr RemoveView :" + viewList[viewList.Count - 1]);
-            viewList.Remove(viewList[viewList.Count - 1]);
+            viewList.RemoveAt(viewList.Count - 1);
             DebugViewList();
         }
     }
