@@ -65,6 +65,7 @@ namespace HVRController
                 mControllerData = new HVRControllerNative.ControllerCtx[1];
                 mButtonsPrevData = new uint[1];
                 mRotationData = new RotationData[1];
+                mRotationData[0].m_YawError = Quaternion.identity;
             }
         }
 
@@ -179,7 +180,7 @@ namespace HVRController
         {
             internal Quaternion m_RawValue;       // The raw value.
             /// <summary>
-            /// Starts as the default all-zero struct until ResetYaw sets it.
+            /// Set to identity in Awake until ResetYaw sets it.
             /// </summary>
             internal Quaternion m_YawError;       // The horizontal offset value.
             internal Quaternion m_Value;          // Correction value.
@@ -266,7 +267,7 @@ namespace HVRController
                         angle += kPi;
                     }
                 }
-                else if (angle < 0.0f)
+                else
                 {
                     if (x < 0.0f)
                     {
