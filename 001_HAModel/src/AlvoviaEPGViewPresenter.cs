@@ -1618,10 +1618,10 @@ public class AlvoviaEPGViewPresenter : ViewPresenterBase<IEPGView, IHviEPGModel>
 				var extraData = new Dictionary<string, object>();
 				extraData.Add("contentType", AlvoviaModel.ContentType.VOD);
 				extraData.Add("name", Utils.BlankIfEmpty(currentVideo.vodName));
-				extraData.Add("horzPosterurlS", currentVideo.picture.GetTitle(AlvoviaModel.PictureSize.S));
-				extraData.Add("vertiPosterurlS", currentVideo.picture.GetVerticalPoster(AlvoviaModel.PictureSize.S));
-				extraData.Add("horzPosterurlM", currentVideo.picture.GetTitle(AlvoviaModel.PictureSize.M));
-				extraData.Add("vertiPosterurlM", currentVideo.picture.GetVerticalPoster(AlvoviaModel.PictureSize.M));
+				extraData.Add("horzPosterurlS", currentVideo.picture?.GetTitle(AlvoviaModel.PictureSize.S));
+				extraData.Add("vertiPosterurlS", currentVideo.picture?.GetVerticalPoster(AlvoviaModel.PictureSize.S));
+				extraData.Add("horzPosterurlM", currentVideo.picture?.GetTitle(AlvoviaModel.PictureSize.M));
+				extraData.Add("vertiPosterurlM", currentVideo.picture?.GetVerticalPoster(AlvoviaModel.PictureSize.M));
                 extraData.Add("vodType", currentVideo.vodType);
                 extraData.Add("score", currentVideo.score);
                 extraData.Add("summary", currentVideo.summary);

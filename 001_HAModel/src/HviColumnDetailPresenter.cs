@@ -859,10 +859,10 @@ public class HviColumnDetailPresenter : ViewPresenterBase<IColumnDetailView, IHv
             vodBriefInfo = vodlist[i];
             Dictionary<string, object> data = new Dictionary<string, object>();
             data.Add("contentType", LanroVel.ContentType.VOD);
-            data.Add("horzPosterurlS", vodBriefInfo.picture.GetTitle(LanroVel.PictureSize.S));
-            data.Add("vertiPosterurlS", vodBriefInfo.picture.GetVerticalPoster(LanroVel.PictureSize.S));
-            data.Add("horzPosterurlM", vodBriefInfo.picture.GetTitle(LanroVel.PictureSize.M));
-            data.Add("vertiPosterurlM", vodBriefInfo.picture.GetVerticalPoster(LanroVel.PictureSize.M));
+            data.Add("horzPosterurlS", vodBriefInfo.picture?.GetTitle(LanroVel.PictureSize.S));
+            data.Add("vertiPosterurlS", vodBriefInfo.picture?.GetVerticalPoster(LanroVel.PictureSize.S));
+            data.Add("horzPosterurlM", vodBriefInfo.picture?.GetTitle(LanroVel.PictureSize.M));
+            data.Add("vertiPosterurlM", vodBriefInfo.picture?.GetVerticalPoster(LanroVel.PictureSize.M));
             data.Add("name", Utils.BlankIfEmpty(vodBriefInfo.vodName));
             data.Add("vodType", vodBriefInfo.vodType);
             data.Add("score", vodBriefInfo.score);
