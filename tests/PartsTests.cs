@@ -43,12 +43,12 @@ public class PartsTests
     [DllImport("hvrcontroller")]
     private static extern void Hvr_Controller_Set_Data(int handle, ref HVRControllerNative.ControllerCtx data);
 
-    private static void Device(HVRControllerPlugin.ControllerStatus status, uint buttons)
+    private static void Device(HVRControllerPlugin.ControllerStatus status, uint buttons, float[] rotation = null)
     {
         HVRControllerNative.ControllerCtx ctx = new HVRControllerNative.ControllerCtx
         {
             status = status, buttons = buttons, touchPos = new float[2],
-            rotation = new float[] { 0, 0, 0, 1 }, accelerometer = new float[3], gyroscope = new float[3]
+            rotation = rotation ?? new float[] { 0, 0, 0, 1 }, accelerometer = new float[3], gyroscope = new float[3]
         };
         Hvr_Controller_Set_Data(0, ref ctx);
         Host.Step(); // read at the end of this frame …
@@ -71,6 +71,15 @@ public class PartsTests
         Device(HVRControllerPlugin.ControllerStatus.Connected, 0);
         Host.Step();
         Assert.Equal((false, false, true), (HVRControllerPlugin.isClickButtonDown(), HVRControllerPlugin.isClickButtonPressed(), HVRControllerPlugin.isClickButtonUp()));
+
+        // The orientation is the device's before any recentring, and recentring while the
+        // controller points straight back turns that way to the front.
+        Assert.True(HVRControllerPlugin.GetControllerOrientation().w > 0.999f);
+        Device(HVRControllerPlugin.ControllerStatus.Connected, 0, new float[] { 0, 1, 0, 0 });
+        Host.Step();
+        HVRControllerPlugin.ResetYaw(Vector3.forward);
+        Host.Step();
+        Assert.True(Math.Abs(HVRControllerPlugin.GetControllerOrientation().w) > 0.999f);
 
         Device(HVRControllerPlugin.ControllerStatus.Scanning, click);
         Host.Step();

@@ -8,7 +8,8 @@ using Xunit;
 // PlayView), its controls, episodes, settings and favourite button, and the local videos column.
 public class PlayTests
 {
-    // The featured page's posters: Slot1 Ocean Deep, Slot2 Summit (300 s), Slot3 Starfall (series).
+    // The featured page's posters: Slot0 the Starfall advert, Slot1 Ocean Deep, Slot2 Summit (300 s),
+    // Slot3 Starfall (series).
     private const string Featured = "MyProject/EPGView/UIRoot/ListRoot/Mask/Panel_List(Clone)/OnePlusOnePlusTwoPage(Clone)";
 
     private const string Controls = "MyProject/PlayView/2D/VideoPlayManager/VideoPlayManager/VideoPlay/Root";
@@ -99,6 +100,11 @@ public class PlayTests
         Assert.DoesNotContain("videoId=s-starfall-4}", output);
         Assert.Contains("ContentText: Playback is not authorized. Please try again later.", screens[1]);
         Assert.DoesNotContain("Exception", output);
+
+        // An advert's link to an episode (AdvertManager): "episode=2" plays the second episode.
+        output = Session.Run(Session.Agreed + $@"click {Featured}/Slot0
+            wait 5", Session.Catalog(c => c["adverts"][0]["action"] += "&episode=2"));
+        Assert.Contains("[sdk] playRecord {recordType=4, videoId=s-starfall-2}", output);
     }
 
     [Fact]

@@ -71,6 +71,14 @@ public class StartTests
         InOrder(screens[2], "NameText: Ocean Deep", "NameText: Reef 360", "Name: Documentaries");
         Assert.DoesNotContain("Name: New Releases", screens[2]);
         Assert.DoesNotContain("Exception", output);
+
+        // A server with a single category: the category bar (AutoFitItemSizeListPage) still shows it.
+        output = Session.Run(Session.Agreed + "screen", Session.Catalog(c =>
+        {
+            c["categories"].AsArray().RemoveAt(2);
+            c["categories"].AsArray().RemoveAt(1);
+        }));
+        InOrder(Session.Screens(output)[0], "Panel_ Catalog(Clone)", "Name: Featured");
     }
 
     [Fact]
