@@ -129,7 +129,7 @@ public class EPGView : ViewBase, IEPGView, ILoginResult
 			for (int i = 0; i < this.tex.Length; i++)
 			{
 				this.tex[i].UIMaterial.SetFloat("_trans", 0f);
-				this.tex[i].transform.localScale = Vector3.one * 0.7f;
+				this.tex[i].transform.localScale = Vector3.one * animScale;
 			}
 		}
 		if (this.canvasgroup != null)
@@ -156,15 +156,15 @@ public class EPGView : ViewBase, IEPGView, ILoginResult
 		{
 			for (int i = 0; i < this.tex.Length; i++)
 			{
-				HWTween tween = this.tex[i].UIMaterial.AlphaTo(0.3f, 1f);
-				HWTween tween2 = this.tex[i].transform.LocalScaleTo(0.3f, Vector3.one);
+				HWTween tween = this.tex[i].UIMaterial.AlphaTo(animTime, 1f);
+				HWTween tween2 = this.tex[i].transform.LocalScaleTo(animTime, Vector3.one);
 				this.TweenGruop.AddTween(tween);
 				this.TweenGruop.AddTween(tween2);
 			}
 		}
 		if (this.canvasgroup != null)
 		{
-			HWTween tween3 = this.canvasgroup.AlphaTo(0.3f, 1f);
+			HWTween tween3 = this.canvasgroup.AlphaTo(animTime, 1f);
 			this.TweenGruop.AddTween(tween3);
 		}
 	}
@@ -183,15 +183,15 @@ public class EPGView : ViewBase, IEPGView, ILoginResult
 		{
 			for (int i = 0; i < this.tex.Length; i++)
 			{
-				HWTween tween = this.tex[i].UIMaterial.AlphaTo(0.3f, 0f);
-				HWTween tween2 = this.tex[i].transform.LocalScaleTo(0.3f, Vector3.one * 0.7f);
+				HWTween tween = this.tex[i].UIMaterial.AlphaTo(animTime, 0f);
+				HWTween tween2 = this.tex[i].transform.LocalScaleTo(animTime, Vector3.one * animScale);
 				this.TweenGruop.AddTween(tween);
 				this.TweenGruop.AddTween(tween2);
 			}
 		}
 		if (this.canvasgroup != null)
 		{
-			HWTween tween3 = this.canvasgroup.AlphaTo(0.3f, 0f);
+			HWTween tween3 = this.canvasgroup.AlphaTo(animTime, 0f);
 			this.TweenGruop.AddTween(tween3);
 		}
 	}

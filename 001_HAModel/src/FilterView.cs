@@ -459,13 +459,13 @@ public class FilterView : ViewBase, ILoginResult
             case 204104:
             case 204105:
             case 204106:
-            case 2005:
+            case LanroVel.PublicErrorCode.FILTER_NOT_EXIST:
             case 206401:
                 NetTipBox.Show(StringResource.Get("SystemError"), StringResource.Get("OK"), delegate (object x, PageItemData y) { callback(); }, null, null, true, false);
                 NetTipBox.SetIcon(AssetsMgr.Instance.Personal_NetError);
                 break;
-            case 900000:
-            case 900004:
+            case LanroVel.PublicErrorCode.NET_TIMEOUT_NOMAL:
+            case LanroVel.PublicErrorCode.NET_TIMEOUT_FILTER:
                 NetTipBox.Show(StringResource.Get("NetErrorRetry"), StringResource.Get("Retry"), delegate (object x, PageItemData y) { callback(); }, null, null, true, true);
                 NetTipBox.SetIcon(AssetsMgr.Instance.Personal_NetError);
                 break;
@@ -487,12 +487,12 @@ public class FilterView : ViewBase, ILoginResult
             case 204104:
             case 204105:
             case 204106:
-            case 2005:
+            case LanroVel.PublicErrorCode.FILTER_NOT_EXIST:
             case 206401:
                 info = StringResource.Get("SystemError");
                 break;
-            case 900000:
-            case 900004:
+            case LanroVel.PublicErrorCode.NET_TIMEOUT_NOMAL:
+            case LanroVel.PublicErrorCode.NET_TIMEOUT_FILTER:
                 info = StringResource.Get("NetErrorRetry");
                 break;
             default:

@@ -556,7 +556,7 @@ public class HviPlayViewModel : ModelBase, IHviPlayViewModel
     /// </summary>
     private void GetVodDetailErrorDo(int retCode)
     {
-        if (retCode == 2002)
+        if (retCode == LanroVel.PublicErrorCode.CONTENT_NOT_EXIST)
         {
             Data.CurrentHistoryData = null;
         }

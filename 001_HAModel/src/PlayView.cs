@@ -502,7 +502,7 @@ public class PlayView : ViewBase, IPlayView, ILoginResult
         PluginsTools.PluginsHVRCOREManager.EnableSvsEffect(false);
         // 3100 puts the fade layer above the scene. OnEnterViewEnd drops it to 1900 once entry has
         // settled.
-        this.SetRenderQueue(3100);
+        this.SetRenderQueue(RenderQueue3100);
         IntelligenceLightManager.instance.OnExit();
         UIMgr.Instance.ShowControllerLaserAndModel();
         if (this.currentSetUpView != null)
@@ -747,7 +747,7 @@ public class PlayView : ViewBase, IPlayView, ILoginResult
     protected override void OnEnterViewEnd()
     {
         base.OnEnterViewEnd();
-        SetRenderQueue(1900);
+        SetRenderQueue(RenderQueue1900);
         if (this.isPlay360)
         {
             IntelligenceLightManager.instance.Show360PlayUI();

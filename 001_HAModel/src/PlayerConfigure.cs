@@ -75,7 +75,7 @@ public class PlayerConfigure
 	/// </summary>
 	public void SaveVideoSettings()
 	{
-		if (Tools.GetlocalVideoFormatDic() != null && Tools.GetlocalVideoFormatDic().Count > 100)
+		if (Tools.GetlocalVideoFormatDic() != null && Tools.GetlocalVideoFormatDic().Count > VIDEO_SETTINGS_LENGTH)
 		{
 			VRLogger.Log("<VideoSettings>:settings out of range,will remove one", null);
 			Tools.GetlocalVideoFormatDic().RemoveAt(0);

@@ -21,8 +21,8 @@ public class ToastView : ViewBase
 
     private float curShowTime;
 
-    private static readonly Vector3 defaultPanelPos = new Vector3(0, 0, 6.5f);
-    private static readonly Vector3 defaultScale = Vector3.one * 6.5f;
+    private static readonly Vector3 defaultPanelPos = new Vector3(0, 0, TOAST_DEPTH);
+    private static readonly Vector3 defaultScale = Vector3.one * TOAST_DEPTH;
 
     private static readonly Vector3 defaultPos = new Vector3(0f, -0.03f, 0f);
 

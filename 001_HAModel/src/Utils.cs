@@ -11,11 +11,11 @@ public class Utils
 
     public static int GetErrorCode(BaseResult result)
     {
-        // -999 marks a field the server did not send; retCode is checked before retcode, and if
-        // neither is set the code falls back to 20.
-        return result.retCode != -999
+        // Constant.Default marks a field the server did not send; retCode is checked before
+        // retcode, and if neither is set the code falls back to 20.
+        return result.retCode != Constant.Default
             ? result.retCode
-            : result.retcode != -999 ? result.retcode : 20;
+            : result.retcode != Constant.Default ? result.retcode : 20;
     }
 
     public static void GetDataFailedNotice(int errorCode, Action retry)
@@ -135,8 +135,8 @@ public class Utils
         {
             // Only these two codes count as a network anomaly; any other code returns false with
             // an empty tipMsg.
-            case 900000:
-            case 900004:
+            case LanroVel.PublicErrorCode.NET_TIMEOUT_NOMAL:
+            case LanroVel.PublicErrorCode.NET_TIMEOUT_FILTER:
                 isNetErrorRetCode = true;
                 tipMsg = StringResource.Get("NetworkAnomaly");
                 break;
@@ -298,7 +298,7 @@ public class Utils
             case 80007:
                 contentKey = "OverHighVersion";
                 break;
-            case 2002:
+            case LanroVel.PublicErrorCode.CONTENT_NOT_EXIST:
                 contentKey = "VideoNotExist";
                 break;
             case 206401:
