@@ -171,7 +171,7 @@ public static class HistoryLogic
             int process = 0;
             totalTime = totalTime > playTime ? totalTime : playTime;
             float percentage = 1.0f * playTime / totalTime;
-            float roundPercentage = Math.Min((float)percentage, 1.0f);
+            float roundPercentage = Math.Min(percentage, 1.0f);
             float intPercentage = roundPercentage * 100;
             process = (int)intPercentage;
 

@@ -93,7 +93,7 @@ public class HistoryPanel : ComponentBase
             //第一项数据显示
             for (int index = 0; index < addChildNum; index++)
             {
-                GameObject item = Instantiate(list.GetChild(0).gameObject) as GameObject;
+                GameObject item = Instantiate(list.GetChild(0).gameObject);
                 AssetLoadMgr.GetInstance().ResetViewPos(item, list);
                 item.SetActive(true);
             }

@@ -753,7 +753,7 @@ public class HviPlayViewPresenter : ViewPresenterBase<IPlayView, IHviPlayViewMod
     private string FormatTime(float time)
     {
         time = PluginsVideoPlayerManager.OnGetCurrentPosition();
-        TimeSpan ts = new TimeSpan(0, 0, 0, (int)((float)time * 0.001f));
+        TimeSpan ts = new TimeSpan(0, 0, 0, (int)(time * 0.001f));
         return String.Format("{0:D2}:{1:D2}:{2:D2}", ts.Hours, ts.Minutes, ts.Seconds);
     }
 

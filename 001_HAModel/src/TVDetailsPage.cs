@@ -174,14 +174,14 @@ public class TVDetailsPage : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
         //大于等于一亿
         if (playTimes >= 99999500)
         {
-            string play = (playTimes / (float)100000000).ToString("f1");
+            string play = (playTimes / 100000000f).ToString("f1");
             playTimesStr = string.Empty + play + StringResource.Get("Billion");
         }
         //在一万与一亿之间
         else if (playTimes >= 10000)
         {
             // For example, 123,456 / 10,000 gives "12.3".
-            string play = (playTimes / (float)10000).ToString("f1");
+            string play = (playTimes / 10000f).ToString("f1");
             playTimesStr = string.Empty + play + StringResource.Get("TenThousand");
         }
         //一万以下

@@ -189,15 +189,15 @@ public class VideoPlaySliderAndTime : AudioComponent, IPointerDownHandler, IDrag
 
         // Durations under one second keep the bar at zero, which avoids dividing by a zero or very
         // small total.
-        if (totalTime < (float)1000)
+        if (totalTime < 1000f)
         {
             percentage = 0;
         }
         else
         {
-            percentage = (float)currentTime / totalTime;
+            percentage = currentTime / totalTime;
         }
-        if (percentage >= (float)1)
+        if (percentage >= 1f)
         {
             percentage = 1;
         }
