@@ -71,10 +71,9 @@ public class AutoFitItemSizeListPage : CommonListPage
             RectTransform beforeRect = PageItems[i - 1].GetComponent<RectTransform>();
             RectTransform curRect = PageItems[i].GetComponent<RectTransform>();
 
-            float posX = 0f;
             // Example: previous at x=50, width 100, spacing 10, current width 60 gives
             // 50+50+10+30=140.
-            posX = beforeRect.anchoredPosition.x + (beforeRect.sizeDelta.x * 0.5f) + ItemSpacing.x +
+            float posX = beforeRect.anchoredPosition.x + (beforeRect.sizeDelta.x * 0.5f) + ItemSpacing.x +
                    curRect.sizeDelta.x * 0.5f;
             VRLogger.Log("AutoFitTrack : beforeRectPos " + beforeRect.anchoredPosition.x + " beforeRect.sizeDelta.x: " +
                          beforeRect.sizeDelta.x + " curRect.sizeDelta.x: " + curRect.sizeDelta.x +

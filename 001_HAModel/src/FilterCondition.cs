@@ -59,8 +59,7 @@ public class FilterCondition : MonoBehaviour
 
     float GetWidth()
     {
-        float x = this.ContentText.preferredWidth;
-        return x;
+        return this.ContentText.preferredWidth;
     }
 
     public void SetBSelect(bool flag)

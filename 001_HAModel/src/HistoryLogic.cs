@@ -168,12 +168,11 @@ public static class HistoryLogic
     {
         if (totalTime > 0)
         {
-            int process = 0;
             totalTime = totalTime > playTime ? totalTime : playTime;
             float percentage = 1.0f * playTime / totalTime;
             float roundPercentage = Math.Min(percentage, 1.0f);
             float intPercentage = roundPercentage * 100;
-            process = (int)intPercentage;
+            int process = (int)intPercentage;
 
             if (process.Equals(0))
             {

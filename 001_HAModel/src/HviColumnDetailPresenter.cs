@@ -794,9 +794,8 @@ public class HviColumnDetailPresenter : ViewPresenterBase<IColumnDetailView, IHv
             return null;
         }
 
-        List<PageItemData> columnListData = null;
         //创建每一个横栏的数据
-        columnListData = GetColumnDataList(firstRootVodlist);
+        List<PageItemData> columnListData = GetColumnDataList(firstRootVodlist);
         // The side list shows at most MAX_ALBUM_NUM (8) albums; extra albums are dropped, keeping
         // the first eight in server order.
         if (columnListData.Count > MAX_ALBUM_NUM)

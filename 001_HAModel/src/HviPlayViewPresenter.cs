@@ -430,8 +430,7 @@ public class HviPlayViewPresenter : ViewPresenterBase<IPlayView, IHviPlayViewMod
     long GetTimeUnix()
     {
         TimeSpan ts = DateTime.Now - TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-        long l_time_stamp = (long)ts.TotalMilliseconds;
-        return l_time_stamp;
+        return (long)ts.TotalMilliseconds;
     }
 
     private AggregationPlayHistory RecordBookmark(bool isComplete = false)

@@ -150,10 +150,9 @@ public class IntentManager
     }
     public bool BRefresh()
     {
-        bool bsuccee = false;
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        bsuccee = jo.Call<bool>("isRefresh");
+        bool bsuccee = jo.Call<bool>("isRefresh");
         VRLogger.LogDebug(TAG+ "bRefresh:" + bsuccee);
         return bsuccee;
     }
@@ -199,8 +198,7 @@ public class IntentManager
 
     private Model.Intent GetIntent()
     {
-        Model.Intent intent = Createntent();
-        return intent;
+        return Createntent();
     }
     private void IntentNeedBack(IEventParams IE)
     {

@@ -22,8 +22,7 @@ public class JavaUtils : AbstractPlatformUtils
     public override bool IsSupport(string type, VolumeSourceInfo volumeSourceInfo)
     {
         // The type string is used directly as the Java method name.
-        bool result = GetJavaUtilClass().CallStatic<bool>(type, JsonUtility.ToJson(volumeSourceInfo));
-        return result;
+        return GetJavaUtilClass().CallStatic<bool>(type, JsonUtility.ToJson(volumeSourceInfo));
     }
 
     public override bool IsSupport(string type)

@@ -81,8 +81,7 @@ public class LoginManager
 
     public bool GetNeedRelogin()
     {
-        bool need = VideoSDKManager.GetVideoSDKHelper().CallSync<bool>(NeedRelogin);
-        return need;
+        return VideoSDKManager.GetVideoSDKHelper().CallSync<bool>(NeedRelogin);
     }
 
     private bool isReport = false;

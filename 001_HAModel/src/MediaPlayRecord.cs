@@ -153,8 +153,7 @@ public class Bookmark
                 {
                     // After the last episode, playback restarts at time 0. The episode number is
                     // left at its default of 0.
-                    startPlayInfo = new StartPlayInfo(
-                                        Mathf.Max(0, 0));
+                    startPlayInfo = new StartPlayInfo(0);
 
                     VRLogger.Log("[Bookmark]:GetStartPlayInfo dramaIndex1 = 0");
                 }
@@ -248,8 +247,7 @@ public class Bookmark
 
     public override string ToString()
     {
-        string value = ToJson();
-        return value;
+        return ToJson();
     }
 
     /// <summary>

@@ -24,7 +24,6 @@ public class MoviePlayer : MonoBehaviour
 		// holds it.
 		IntPtr methodID = AndroidJNI.GetMethodID(MoviePlayer.mediaPlayer.GetRawClass(), "setSurface", "(Landroid/view/Surface;)V");
 		jvalue[] array = new jvalue[1];
-		array[0] = default(jvalue);
 		array[0].l = surface;
 		AndroidJNI.CallVoidMethod(MoviePlayer.mediaPlayer.GetRawObject(), methodID, array);
 		try
@@ -71,8 +70,7 @@ public class MoviePlayer : MonoBehaviour
 
 	public static int GetCurrentPositon()
 	{
-		int result = MoviePlayer.mediaPlayer.Call<int>("getCurrentPosition", new object[0]);
-		return result;
+		return MoviePlayer.mediaPlayer.Call<int>("getCurrentPosition", new object[0]);
 	}
 
 	public static void SeekTo(int position)
@@ -85,7 +83,6 @@ public class MoviePlayer : MonoBehaviour
 
 	public static int GetDuration()
 	{
-		int result = MoviePlayer.mediaPlayer.Call<int>("getDuration", new object[0]);
-		return result;
+		return MoviePlayer.mediaPlayer.Call<int>("getDuration", new object[0]);
 	}
 }

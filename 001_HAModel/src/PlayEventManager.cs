@@ -379,11 +379,9 @@ public class PlayEventManager
             data.vodId = curHviPlayViewModelData.HviVodBriefInfo.vodId.ToString();
             SetAttr(PlayEventMappingKey.VOD_ID, data.vodId);
 
-            int vodType = 0;
-            vodType = curHviPlayViewModelData.HviVodBriefInfo.vodType;
+            int vodType = curHviPlayViewModelData.HviVodBriefInfo.vodType;
 
-            int shortVideoFlag = 0;
-            shortVideoFlag = curHviPlayViewModelData.HviVodBriefInfo.shortVideoFlag;
+            int shortVideoFlag = curHviPlayViewModelData.HviVodBriefInfo.shortVideoFlag;
 
             // Maps the two source flags to the reported code: 0 for normal on-demand, 1 for
             // series, 2 for short video. Any other combination leaves data.vodType null, and null

@@ -13,17 +13,12 @@ public static class Tools
 {
     public static T Load<T>(string path) where T : UnityEngine.Object
     {
-
-        T t = Resources.Load<T>(path);
-
-        return t;
-
+        return Resources.Load<T>(path);
     }
 
     public static GameObject Find(string path)
     {
-        GameObject g = GameObject.Find(path);
-        return g;
+        return GameObject.Find(path);
     }
 
     public static void Log(string log)
@@ -39,9 +34,7 @@ public static class Tools
     public static Transform FindNotNull(this Transform trans, string path)
     {
         // Transform.Find returns null when no child matches the path.
-        Transform ret = trans.Find(path);
-
-        return ret;
+        return trans.Find(path);
     }
 
     #region MD5
@@ -101,15 +94,12 @@ public static class Tools
 
     public static string ParseSecondToStr(int second)
     {
-        string time = string.Empty;
         int hour = second / ONE_HOUR_SECOND;
         // Hours are not wrapped, so 3725 gives 01:02:05 and 90000 gives 25:00:00.
         int minutes = (second / ONE_MINUTER_SECOND) % ONE_MINUTER_SECOND;
         int seconds = second % ONE_MINUTER_SECOND;
 
-        time = string.Format("{0:D2}:{1:D2}:{2:D2}", hour, minutes, seconds);
-
-        return time;
+        return string.Format("{0:D2}:{1:D2}:{2:D2}", hour, minutes, seconds);
     }
 
     /// <summary>
@@ -180,9 +170,7 @@ public static class Tools
 
     public static string GetStreamingAssetsPath()
     {
-        string path = string.Empty;
-        path = Application.streamingAssetsPath;
-        return path;
+        return Application.streamingAssetsPath;
     }
 
     #region 保存本地视频上次选择的视频格式 本地视频独客
@@ -260,9 +248,7 @@ public static class Tools
         // Bits become bytes, then KB, with integer division. For 16384, 16384 / 8 = 2048 and 2048
         // / 1024 = 2. Anything below 8192 gives 0.
         int byteKB = speedNum / 8;
-        int num = byteKB / 1024;
-
-        return num;
+        return byteKB / 1024;
     }
 
     /// <summary>

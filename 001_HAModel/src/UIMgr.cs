@@ -548,8 +548,7 @@ public class UIMgr : MonoBehaviour
     {
         if (viewPath.ContainsKey(view))
         {
-            string path = UIPrefabPath + viewPath[view];
-            return path;
+            return UIPrefabPath + viewPath[view];
         }
         return string.Empty;
     }

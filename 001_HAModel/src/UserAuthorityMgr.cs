@@ -82,17 +82,14 @@ public class UserAuthorityMgr
 
     private bool checkPermission(string name)
     {
-        bool boolResult = true;
-        boolResult = false;
         if (javaClass == null)
         {
             VRLogger.LogError("UserAuthorityMgr:error javaClass==null");
-            return boolResult;
+            return false;
         }
         VRLogger.LogDebug("UserAuthorityMgr:checkPermission:" + name);
         // Calls a parameterless static Java method whose name equals the constant passed in.
-        boolResult = javaClass.CallStatic<bool>(name);
-        return boolResult;
+        return javaClass.CallStatic<bool>(name);
     }
 
 }

@@ -90,8 +90,7 @@ public class UserAuthorityView : ViewBase
     /// <returns></returns>
     float GetHeight()
     {
-        var preferredHeight = ContentText.preferredHeight;
-        return preferredHeight;
+        return ContentText.preferredHeight;
     }
 
      

@@ -29,8 +29,7 @@ namespace PluginsTools
 		public static int ResetYaw()
 		{
 			IHelmetHandle hmdHandle = HvrApi.GetHelmetHandle();
-			int yaw = hmdHandle.ResetYaw();
-			return yaw;
+			return hmdHandle.ResetYaw();
 		}
 
 		public static void HVR_SetClipPlaneParams(float m_nearClipPlane = 0.01f, float m_farClipPlane = 1000)
