@@ -120,10 +120,10 @@ public class AlvoviaEPGViewPresenter : ViewPresenterBase<IEPGView, IHviEPGModel>
 		base.OnEnableEvent();
 		EventDispatcher.Instance.AddEventListener(MyEventType.AccountUpdate, UpdateAccount);
 		EventDispatcher.Instance.AddEventListener(MyEventType.ReturnToPrevious, ReturnToPrevious);
-		// The handlers are swapped: a right swipe shows the previous page and a left swipe the
-		// next. They are unregistered in the same pairing.
-		PluginsTools.PluginsHvrInputManager.RegisterOnTouchpadSwipeRight(OnTouchpadSwipeLeft);
-		PluginsTools.PluginsHvrInputManager.RegisterOnTouchpadSwipeLeft(OnTouchpadSwipeRight);
+		// A right swipe shows the previous page and a left swipe the next. They are unregistered
+		// in the same pairing.
+		PluginsTools.PluginsHvrInputManager.RegisterOnTouchpadSwipeRight(ShowPreviousPage);
+		PluginsTools.PluginsHvrInputManager.RegisterOnTouchpadSwipeLeft(ShowNextPage);
 		EventDispatcher.Instance.AddEventListener(MyEventType.GetHistoryPanelData, OnGetHistoryPanelData);
 		EventDispatcher.Instance.AddEventListener(MyEventType.GetHistoryPanelDataFailed, OnGetHistoryPanelDataFailed);
 	}
@@ -132,8 +132,8 @@ public class AlvoviaEPGViewPresenter : ViewPresenterBase<IEPGView, IHviEPGModel>
 		base.OnDisableEvent();
 		EventDispatcher.Instance.RemoveEventListener(MyEventType.AccountUpdate, UpdateAccount);
 		EventDispatcher.Instance.RemoveEventListener(MyEventType.ReturnToPrevious, ReturnToPrevious);
-		PluginsTools.PluginsHvrInputManager.UnRegisterOnTouchpadSwipeRight(OnTouchpadSwipeLeft);
-		PluginsTools.PluginsHvrInputManager.UnRegisterOnTouchpadSwipeLeft(OnTouchpadSwipeRight);
+		PluginsTools.PluginsHvrInputManager.UnRegisterOnTouchpadSwipeRight(ShowPreviousPage);
+		PluginsTools.PluginsHvrInputManager.UnRegisterOnTouchpadSwipeLeft(ShowNextPage);
 		EventDispatcher.Instance.RemoveEventListener(MyEventType.GetHistoryPanelData, OnGetHistoryPanelData);
 		EventDispatcher.Instance.RemoveEventListener(MyEventType.GetHistoryPanelDataFailed, OnGetHistoryPanelDataFailed);
 		// While the view is disabled, pending vod list responses are discarded.
@@ -195,12 +195,12 @@ public class AlvoviaEPGViewPresenter : ViewPresenterBase<IEPGView, IHviEPGModel>
         });
     }
 
-    private void OnTouchpadSwipeRight()
+    private void ShowNextPage()
     {
         mView.SwitchToNextPage();
     }
 
-    private void OnTouchpadSwipeLeft()
+    private void ShowPreviousPage()
     {
         mView.SwitchToPreviousPage();
     }

@@ -105,8 +105,8 @@ public class HviColumnDetailPresenter : ViewPresenterBase<IColumnDetailView, IHv
         base.OnEnableEvent();
         PluginsTools.PluginsHvrInputManager.PushRegisterOnBack(OnBack);
         EventDispatcher.Instance.AddEventListener(MyEventType.ReturnToPrevious, ReturnToPrevious);
-        PluginsTools.PluginsHvrInputManager.RegisterOnTouchpadSwipeRight(OnTouchpadSwipeLeft);
-        PluginsTools.PluginsHvrInputManager.RegisterOnTouchpadSwipeLeft(OnTouchpadSwipeRight);
+        PluginsTools.PluginsHvrInputManager.RegisterOnTouchpadSwipeRight(ShowPreviousPage);
+        PluginsTools.PluginsHvrInputManager.RegisterOnTouchpadSwipeLeft(ShowNextPage);
     }
 
     protected override void OnDisableEvent()
@@ -114,8 +114,8 @@ public class HviColumnDetailPresenter : ViewPresenterBase<IColumnDetailView, IHv
         base.OnDisableEvent();
         PluginsTools.PluginsHvrInputManager.PopUnRegisterOnBack(OnBack);
         EventDispatcher.Instance.RemoveEventListener(MyEventType.ReturnToPrevious, ReturnToPrevious);
-        PluginsTools.PluginsHvrInputManager.UnRegisterOnTouchpadSwipeRight(OnTouchpadSwipeLeft);
-        PluginsTools.PluginsHvrInputManager.UnRegisterOnTouchpadSwipeLeft(OnTouchpadSwipeRight);
+        PluginsTools.PluginsHvrInputManager.UnRegisterOnTouchpadSwipeRight(ShowPreviousPage);
+        PluginsTools.PluginsHvrInputManager.UnRegisterOnTouchpadSwipeLeft(ShowNextPage);
     }
 
     #endregion
@@ -167,12 +167,12 @@ public class HviColumnDetailPresenter : ViewPresenterBase<IColumnDetailView, IHv
         });
     }
 
-    private void OnTouchpadSwipeRight()
+    private void ShowNextPage()
     {
         mView.SwitchToNextPage();
     }
 
-    private void OnTouchpadSwipeLeft()
+    private void ShowPreviousPage()
     {
         mView.SwitchToPreviousPage();
     }
