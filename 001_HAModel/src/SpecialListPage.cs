@@ -331,24 +331,24 @@ public class SpecialListPage : CommonListPage
         if (IsFirstPageItem(id))    //item1类型
         {
             //需要计算所在第几页
-            int pagee = Mathf.FloorToInt(id / FirstPageItemCount);
+            int firstPage = Mathf.FloorToInt(id / FirstPageItemCount);
             //余下的数量
-            int indexx = id % FirstPageItemCount;
+            int firstPageIndex = id % FirstPageItemCount;
 
-            int columnn = Mathf.FloorToInt(indexx / FirstPageColumnCount);
-            int rowd = indexx % FirstPageColumnCount;
+            int firstPageRow = Mathf.FloorToInt(firstPageIndex / FirstPageColumnCount);
+            int firstPageColumn = firstPageIndex % FirstPageColumnCount;
 
             if (IsHorizontal)
             {
-                float xx = pagee * (GetFirstPageSize() + PageSpacing.x) + rowd * (FirstPageItemSize.x + FirstPageItemSpacing.x) + FirstPageItemSize.x * 0.5f;
-                float yy = columnn * (FirstPageItemSize.y + FirstPageItemSpacing.y) + FirstPageItemSize.y * 0.5f;
-                return new Vector3(xx, -yy, 0f);
+                float x = firstPage * (GetFirstPageSize() + PageSpacing.x) + firstPageColumn * (FirstPageItemSize.x + FirstPageItemSpacing.x) + FirstPageItemSize.x * 0.5f;
+                float y = firstPageRow * (FirstPageItemSize.y + FirstPageItemSpacing.y) + FirstPageItemSize.y * 0.5f;
+                return new Vector3(x, -y, 0f);
             }
             else
             {
-                float xx = rowd * (FirstPageItemSize.x + FirstPageItemSpacing.x) + FirstPageItemSize.x * 0.5f;
-                float yy = pagee * (GetFirstPageSize() + PageSpacing.y) + columnn * (FirstPageItemSize.y + FirstPageItemSpacing.y) + FirstPageItemSize.y * 0.5f;
-                return new Vector3(xx, -yy, 0f);
+                float x = firstPageColumn * (FirstPageItemSize.x + FirstPageItemSpacing.x) + FirstPageItemSize.x * 0.5f;
+                float y = firstPage * (GetFirstPageSize() + PageSpacing.y) + firstPageRow * (FirstPageItemSize.y + FirstPageItemSpacing.y) + FirstPageItemSize.y * 0.5f;
+                return new Vector3(x, -y, 0f);
             }
         }
 
@@ -358,20 +358,20 @@ public class SpecialListPage : CommonListPage
         int page = Mathf.FloorToInt(id / MaxPageItem);
         int index = id % MaxPageItem;
 
-        int column = Mathf.FloorToInt(index / ColumnCount);
-        int row = index % ColumnCount;
+        int row = Mathf.FloorToInt(index / ColumnCount);
+        int column = index % ColumnCount;
 
         if (IsHorizontal)
         {
-            float x = page * (GetPageSize() + PageSpacing.x) + row * (ItemSize.x + ItemSpacing.x) + ItemSize.x * 0.5f;
-            float y = column * (ItemSize.y + ItemSpacing.y) + ItemSize.y * 0.5f;
+            float x = page * (GetPageSize() + PageSpacing.x) + column * (ItemSize.x + ItemSpacing.x) + ItemSize.x * 0.5f;
+            float y = row * (ItemSize.y + ItemSpacing.y) + ItemSize.y * 0.5f;
 
             return new Vector3(x, -y, 0f);
         }
         else
         {
-            float x = row * (ItemSize.x + ItemSpacing.x) + ItemSize.x * 0.5f;
-            float y = page * (GetPageSize() + PageSpacing.y) + column * (ItemSize.y + ItemSpacing.y) + ItemSize.y * 0.5f;
+            float x = column * (ItemSize.x + ItemSpacing.x) + ItemSize.x * 0.5f;
+            float y = page * (GetPageSize() + PageSpacing.y) + row * (ItemSize.y + ItemSpacing.y) + ItemSize.y * 0.5f;
             return new Vector3(x, -y, 0f);
         }
     }
