@@ -1064,20 +1064,20 @@ public class AlvoviaEPGViewPresenter : ViewPresenterBase<IEPGView, IHviEPGModel>
 	                                                CatalogBrief[] catalogBriefs)
     {
 		// 目录定位判断
-		bool isNew = false;
+		bool alreadyShown = false;
 		// Only the entries shown in the category bar are searched. An intent category not among
 		// them counts as new.
 		int briefCount = catalogListDatas.Count;
 		for(int i = 0; i < briefCount; ++i) {
 			CatalogBrief shownBrief = catalogListDatas[i].ItemData as CatalogBrief;
 			if(shownBrief.catalogId == extraCategoryInfo.catalog.catalogId) {
-				isNew = true;
+				alreadyShown = true;
 				intentCatagoryIndex = i;
 			}
 		}
 		// A new intent category is appended when there is room. When all five slots are used, it
 		// takes slot 4, the last one, and that is where the selection goes.
-		if(!isNew) {
+		if(!alreadyShown) {
 			if(catalogListDatas.Count >= MAX_CATEGORY_COUNT) {
 				intentCatagoryIndex = 4;
 				catalogListDatas[4] = GetExtraRootCategory(extraCategoryInfo);
