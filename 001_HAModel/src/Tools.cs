@@ -133,14 +133,14 @@ public static class Tools
         return endTest;
     }
 
-    public static void DicForeach<k, v>(this Dictionary<k, v> dic, System.Action<k, v> foreachAction = null)
+    public static void DicForeach<TKey, TValue>(this Dictionary<TKey, TValue> dic, System.Action<TKey, TValue> foreachAction = null)
     {
-        Dictionary<k, v>.Enumerator iter = dic.GetEnumerator();
+        Dictionary<TKey, TValue>.Enumerator iter = dic.GetEnumerator();
 
         while (iter.MoveNext())
         {
-            k tempKey = iter.Current.Key;
-            v tempValue = iter.Current.Value;
+            TKey tempKey = iter.Current.Key;
+            TValue tempValue = iter.Current.Value;
             // The dictionary is still walked when the action is null. Changing the dictionary
             // inside the action makes MoveNext throw.
             if (foreachAction != null)

@@ -459,12 +459,12 @@ public class UIMgr : MonoBehaviour
         List<AllView> needCloseView = new List<AllView>();
         string viewName = string.Empty;
 
-        Tools.DicForeach<AllView, ViewBase>(loadViewDic, delegate (AllView k, ViewBase v)
+        Tools.DicForeach<AllView, ViewBase>(loadViewDic, delegate (AllView view, ViewBase viewBase)
         {
-            if (v.isActiveAndEnabled && k != ignoreView)
+            if (viewBase.isActiveAndEnabled && view != ignoreView)
             {
-                needCloseView.Add(k);
-                viewName += v + "_";
+                needCloseView.Add(view);
+                viewName += viewBase + "_";
             }
         });
         VRLogger.LogWarning("[UIMgr]:CLose View Name is " + viewName);
