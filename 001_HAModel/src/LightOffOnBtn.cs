@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class LightOffOnBtn : CheckButtonBase
 {
-    private Sprite OffSprite
+    private Sprite LightOnSprite
     {
         get
         {
@@ -19,7 +19,7 @@ public class LightOffOnBtn : CheckButtonBase
         }
     }
 
-    private Sprite OnSprite
+    private Sprite LightOffSprite
     {
         get
         {
@@ -31,7 +31,7 @@ public class LightOffOnBtn : CheckButtonBase
         }
     }
 
-    private bool On
+    private bool IsLightOff
     {
         get
         {
@@ -45,25 +45,25 @@ public class LightOffOnBtn : CheckButtonBase
 
     protected override void OnAwakeEvent()
     {
-        if (OffSprite == null)
+        if (LightOnSprite == null)
 	    {
-            OffSprite = AssetsMgr.Instance.GetSpriteFromResourcesFolder(ProjectMgr.Instance.ProjectLanguageType, AssetsMgr.Instance.TVScreenViewVideoUILightOpen);
+            LightOnSprite = AssetsMgr.Instance.GetSpriteFromResourcesFolder(ProjectMgr.Instance.ProjectLanguageType, AssetsMgr.Instance.TVScreenViewVideoUILightOpen);
 	    }
 
-        if (OnSprite == null)
+        if (LightOffSprite == null)
         {
-            OnSprite = AssetsMgr.Instance.GetSpriteFromResourcesFolder(ProjectMgr.Instance.ProjectLanguageType, AssetsMgr.Instance.TVScreenViewVideoUILightClosed);
+            LightOffSprite = AssetsMgr.Instance.GetSpriteFromResourcesFolder(ProjectMgr.Instance.ProjectLanguageType, AssetsMgr.Instance.TVScreenViewVideoUILightClosed);
         }
     }
 
     protected override void OnClickEvent()
     {
-        // On still holds the state before the click here, so the light is set to the opposite of
-        // the old value.
-        IntelligenceLightManager.instance.SetCinemaAlwaysLight(!On);
+        // CheckButtonBase has already toggled the state, and a checked button means the light is
+        // off, so the light is kept on only while the button is unchecked.
+        IntelligenceLightManager.instance.SetCinemaAlwaysLight(!IsLightOff);
         var v007Action = new PlayControlStruct();
-        // The event sent is the reverse of the old state: a button that was on reports TurnOff.
-        if (On)
+        // The event sent follows the new state: a click that turns the light off reports TurnOff.
+        if (IsLightOff)
         {
             v007Action.SetParams(V007V018Action.TurnOff);
             EventDispatcher.Instance.DispatchEvent(MyEventType.OpenLight, new BoolEventParam(false));
