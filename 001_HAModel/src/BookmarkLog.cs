@@ -192,7 +192,7 @@ public class QueryHistoryResult : Model.BaseResult, IOperateCollection<Aggregati
     /// </summary>
     public int CompareTo(object obj)
     {
-        int isSame = 0;
+        int compareResult = 0;
         if (obj is QueryHistoryResult)
         {
             QueryHistoryResult otherResult = obj as QueryHistoryResult;
@@ -202,7 +202,7 @@ public class QueryHistoryResult : Model.BaseResult, IOperateCollection<Aggregati
             if (!list.Count.Equals(otherResult.list.Count) ||
                 !totalNum.Equals(otherResult.totalNum))
             {
-                isSame = -1;
+                compareResult = -1;
                 VRLogger.Log(TAG + "list length is not equals.");
             }
             else
@@ -212,19 +212,19 @@ public class QueryHistoryResult : Model.BaseResult, IOperateCollection<Aggregati
                     int index = otherResult.list.FindIndex(d => d.vodId == list[i].vodId);
                     if (index == -1)
                     {
-                        isSame = -1;
+                        compareResult = -1;
                         VRLogger.Log(TAG + "list not find [" + list[i].vodId + "]");
                         break;
                     }
                     else if (list[i].CompareTo(otherResult.list[index]) != 0)
                     {
-                        isSame = -1;
+                        compareResult = -1;
                         VRLogger.Log(TAG + "history [" + list[i].vodId + "] is not same.");
                     }
                 }
             }
         }
-        return isSame;
+        return compareResult;
     }
 
     public bool IsNoNet()
@@ -487,21 +487,21 @@ public class AggregationPlayHistory : IComparable
     /// </summary>
     public int CompareTo(object obj)
     {
-        int isSame = 0;
+        int compareResult = 0;
         if (obj != null && obj is AggregationPlayHistory)
         {
             AggregationPlayHistory other = obj as AggregationPlayHistory;
 
             if (IsErrorData() || other.IsErrorData())
             {
-                isSame = -1;
+                compareResult = -1;
             }
             else if (!CompareCondition(other))
             {
-                isSame = -1;
+                compareResult = -1;
             }
         }
-        return isSame;
+        return compareResult;
     }
 
     private bool CompareCondition(AggregationPlayHistory playHistory)

@@ -4,7 +4,7 @@ public class FileVideoInfo : MonoBehaviour
 {
     public int[,] hVideo;
     public bool[,] IsImageHoldComplete;
-    private bool pushInfo;
+    private bool isStopPush;
     public int Length;
     private int loadIndex;
     public Texture2D[,] TextureImages;
@@ -31,9 +31,9 @@ public class FileVideoInfo : MonoBehaviour
         return this.VideoPath;
     }
 
-    public void SetIsStopPush(bool pushInfo)
+    public void SetIsStopPush(bool isStopPush)
     {
-        this.pushInfo = pushInfo;
+        this.isStopPush = isStopPush;
     }
 
     public void GetVideoLength(IEventParams IE)

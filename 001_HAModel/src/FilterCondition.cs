@@ -17,7 +17,7 @@ public class FilterCondition : MonoBehaviour
     [HideInInspector]
     public string ItemValue;    //本身filtervalue
 
-    Action<FilterCondition> actionIDValue;
+    Action<FilterCondition> actionOnClick;
     const string TAG_Filter = "TAG_Filter_FilterCondition:";
     bool bSelect = false;
 
@@ -47,7 +47,7 @@ public class FilterCondition : MonoBehaviour
         ContentText.color = colorDefaulet;
         BGImage.enabled = false;
 
-        actionIDValue = callback;
+        actionOnClick = callback;
 
         // The width follows the text. With a preferred width of 80 the item becomes 100 wide, and
         // that value is returned so the caller can lay out the next condition.
@@ -72,8 +72,8 @@ public class FilterCondition : MonoBehaviour
     void OnClick()
     {
         VRLogger.LogDebug(TAG_Filter + "OnClick");
-        if (actionIDValue != null)
-            actionIDValue(this);      
+        if (actionOnClick != null)
+            actionOnClick(this);      
     }
 
     void OnEnter()

@@ -389,17 +389,17 @@ public class HviPlayViewModel : ModelBase, IHviPlayViewModel
         LanroVel.PlayVodResp playUrlResp = JsonUtility.FromJson<LanroVel.PlayVodResp>(result);
         data.PlayUrlResp = playUrlResp;
         VRLogger.Log(TAG + "OnGetPlayAuth,retCode = " + (playUrlResp != null ? playUrlResp.retCode.ToString() : "null"));
-        int ech = (playUrlResp != null) ? Utils.GetErrorCode(playUrlResp) : -999;
+        int retCode = (playUrlResp != null) ? Utils.GetErrorCode(playUrlResp) : -999;
         // Reported before the success check so the sync manager sees failures as well as
         // successes.
-        HVIReqSyncManager.Instance.AfterCallBackUpdate(VIDEO_SDK_GET_PLAYAUTH, ech, callIndex);
+        HVIReqSyncManager.Instance.AfterCallBackUpdate(VIDEO_SDK_GET_PLAYAUTH, retCode, callIndex);
         if (playUrlResp == null || !playUrlResp.GetReqSuccess())
         {
             VRLogger.Log(TAG + "Play authorization failed.");
             // Falls back to the brief info's pay type when no detail has been loaded; this assumes
             // HviVodBriefInfo is set in that case.
             int payType = (data.CurrentVodInfo != null) ? data.CurrentVodInfo.payType : data.HviVodBriefInfo.payType;
-            Utils.AuthFailedNotice(ech, payType);
+            Utils.AuthFailedNotice(retCode, payType);
         }
         else
         {

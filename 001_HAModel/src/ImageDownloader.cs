@@ -107,18 +107,18 @@ public class ImageDownloader : MonoBehaviour
         VRLogger.LogDebug(TAG + "Download:" + task.Url);
         // Each callback stops the timeout coroutine, so a task that finishes before the timeout is
         // not failed again.
-        Coroutine DelXS = this.StartCoroutine(DeleteOvertimeTask(task));
+        Coroutine timeoutCoroutine = this.StartCoroutine(DeleteOvertimeTask(task));
         task.ActionUrlTex += TaskSuccessOnComplete;
         task.ActionUrlTex += (string x, Texture y) =>
         {
             VRLogger.LogDebug(TAG + "ActionUrlTex：StopCoroutine");
-            this.StopCoroutine(DelXS);
+            this.StopCoroutine(timeoutCoroutine);
         };
         task.ActionFailure += TaskFailureOnComplete;
         task.ActionFailure += (string x) =>
         {
             VRLogger.LogDebug(TAG + "ActionFailure：StopCoroutine");
-            this.StopCoroutine(DelXS);
+            this.StopCoroutine(timeoutCoroutine);
         };
         // Only http(s) urls go to the remote downloader and only absolute paths to the local
         // thumbnail lookup; anything else fails at once.

@@ -140,12 +140,12 @@ public class NoticeParams : IEventParams
     /// <summary>
     /// 两个按钮,多余文本的形式
     /// </summary>
-    public NoticeParams(string contextCode, string con, Action ok = null, Action cancel = null, string okBtnTextCode = "OK", string cancelBtnTextCode = "Cancel", bool showCancelBtn = true, Func<bool> okBtncloseEvent = null, Func<bool> cancelBtncloseEvent = null, int priority = 10, Action onBack = null)
+    public NoticeParams(string contextCode, string extraContent, Action ok = null, Action cancel = null, string okBtnTextCode = "OK", string cancelBtnTextCode = "Cancel", bool showCancelBtn = true, Func<bool> okBtncloseEvent = null, Func<bool> cancelBtncloseEvent = null, int priority = 10, Action onBack = null)
 
     {
-        // The resource text and con are concatenated with no separator, and there is no fallback
-        // to the key; if the lookup finds nothing, only con is shown.
-        this.content = ConvertToStringResource(contextCode, true) + con;
+        // The resource text and extraContent are concatenated with no separator, and there is no
+        // fallback to the key; if the lookup finds nothing, only extraContent is shown.
+        this.content = ConvertToStringResource(contextCode, true) + extraContent;
         this.okAction = ok;
         this.cancelAction = cancel;
         this.cancelBtnText = ConvertToStringResource(cancelBtnTextCode);

@@ -192,17 +192,17 @@ public class NoticeView : ViewBase, INoticeView
             return;
         }
 
-        NoticeParams nce = ie as NoticeParams;
+        NoticeParams noticeParams = ie as NoticeParams;
 
         //if cur view priority is High then vipe new view
-        if (this.curPriority > nce.priority)
+        if (this.curPriority > noticeParams.priority)
         {
             VRLogger.Log(TAG + "new noticeview priority small than current noticeview.");
             return;
         }
 
         // if noticeview is runing and content is the not notice again
-        if (this.gameObject.activeSelf && this.mText.text == nce.content)
+        if (this.gameObject.activeSelf && this.mText.text == noticeParams.content)
         {
             VRLogger.Log(TAG + "new noticeview content is same with current noticeview.");
             return;
@@ -212,34 +212,34 @@ public class NoticeView : ViewBase, INoticeView
         CloseViewInstaImmed();
         CancelInvoke("IE_AutoClose");
 
-        this.onBack = nce.onBackAction;
-        this.curPriority = nce.priority;
+        this.onBack = noticeParams.onBackAction;
+        this.curPriority = noticeParams.priority;
         startListenCloseEvent = false;
         InitAssets();
         // The background is reset before SetText, because SetText only ever grows it.
         bg.GetComponent<RectTransform>().sizeDelta = startSize;
-        okBtnCloseEvent = nce.okBtnCloseEvent;
-        cancelBtnCloseEvent = nce.cancelBtnCloseEvent;
-        mText.alignment = nce.isMiddleLeft ? TextAnchor.MiddleLeft : TextAnchor.MiddleCenter;
+        okBtnCloseEvent = noticeParams.okBtnCloseEvent;
+        cancelBtnCloseEvent = noticeParams.cancelBtnCloseEvent;
+        mText.alignment = noticeParams.isMiddleLeft ? TextAnchor.MiddleLeft : TextAnchor.MiddleCenter;
 
-        if (nce.autoClose)
+        if (noticeParams.autoClose)
         {
             loading.gameObject.SetActive(false);
             uiCanvas.gameObject.SetActive(true);
             cancelBtn.gameObject.SetActive(false);
             okBtn.gameObject.SetActive(false);
-            SetText(nce.content);
+            SetText(noticeParams.content);
             mText.rectTransform.localPosition = Vector3.zero;
             // A timed notice has no buttons, so its height fits the text plus 30; with 60 of text
             // the height becomes 90.
             bg.GetComponent<RectTransform>().sizeDelta = new Vector2(startSize.x, mText.preferredHeight + 30);
             // Invoke resolves the method by its name, so renaming IE_AutoClose silently breaks the
             // auto close.
-            Invoke("IE_AutoClose", nce.closeTime);
+            Invoke("IE_AutoClose", noticeParams.closeTime);
         }
         else
         {
-            if (nce.loadingIconOnly)
+            if (noticeParams.loadingIconOnly)
             {
                 //提示loading
                 noticeViewType = ENoticeViewType.Loading;
@@ -247,7 +247,7 @@ public class NoticeView : ViewBase, INoticeView
                 uiCanvas.gameObject.SetActive(true);
                 cancelBtn.gameObject.SetActive(false);
                 okBtn.gameObject.SetActive(false);
-                SetText(nce.content);
+                SetText(noticeParams.content);
                 mText.rectTransform.localPosition = textPosInLoading;
                 // FixedUpdate only polls the close check while this flag is set, which happens
                 // only for loading notices.
@@ -258,16 +258,16 @@ public class NoticeView : ViewBase, INoticeView
                 //提示
                 loading.gameObject.SetActive(false);
                 uiCanvas.gameObject.SetActive(true);
-                okBtnAction = nce.okAction;
-                cancelBtnAction = nce.cancelAction;
-                SetText(nce.content);
+                okBtnAction = noticeParams.okAction;
+                cancelBtnAction = noticeParams.cancelAction;
+                SetText(noticeParams.content);
                 // The text is moved up by the same offset the loading layout moves it down,
                 // leaving room for the buttons.
                 this.mText.transform.localPosition = -textPosInLoading;
-                okBtnText.text = nce.okBtnText;
-                cancelBtnText.text = nce.cancelBtnText;
+                okBtnText.text = noticeParams.okBtnText;
+                cancelBtnText.text = noticeParams.cancelBtnText;
                 okBtn.gameObject.SetActive(true);
-                if (!nce.showCancelBtn)
+                if (!noticeParams.showCancelBtn)
                 {
                     noticeViewType = ENoticeViewType.SingleButton;
                     cancelBtn.gameObject.SetActive(false);
@@ -363,10 +363,10 @@ public class NoticeView : ViewBase, INoticeView
     /// <summary>
     /// 按键事件
     /// </summary>
-    /// <param name="nct"></param>
-    public void OnClickEvent(ButtonContentType nct)
+    /// <param name="buttonType"></param>
+    public void OnClickEvent(ButtonContentType buttonType)
     {
-        switch (nct)
+        switch (buttonType)
         {
             case ButtonContentType.Cancel:
                 if (cancelBtnCloseEvent == null || cancelBtnCloseEvent())

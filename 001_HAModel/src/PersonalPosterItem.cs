@@ -422,13 +422,13 @@ public class PersonalPosterItem : ToggleItem, ImageDownloadListener
     /// </summary>
     private void UpdatePlayHistoryProcess(LanroVel.VodInfo vodInfo = null, string volumId = "", int playTime = 0)
     {
-        int durationMinute = 0;
+        int durationSeconds = 0;
         if (vodInfo != null)
         {
-            durationMinute = HistoryLogic.GetHistoryDuration(vodInfo, volumId);
+            durationSeconds = HistoryLogic.GetHistoryDuration(vodInfo, volumId);
         }
 
-        float currentProcess = HistoryLogic.GetPlayProcessPrecent(playTime, durationMinute);
+        float currentProcess = HistoryLogic.GetPlayProcessPrecent(playTime, durationSeconds);
 
         historyProcessSlider.value = currentProcess;
         historyProcessSlider.gameObject.SetActive(true);

@@ -670,9 +670,9 @@ public class PlayEventManager
     {
         // The cast throws if this event is dispatched with any parameter type other than
         // IntEventParam.
-        IntEventParam ieptmp = (IntEventParam)param;
-        VRLogger.LogDebug("PlayEventActionScene：" + ieptmp.value);
-        PlayEventMessage.Instance.NotifyPlayEventActionScene(ieptmp.value);
+        IntEventParam actionSceneParam = (IntEventParam)param;
+        VRLogger.LogDebug("PlayEventActionScene：" + actionSceneParam.value);
+        PlayEventMessage.Instance.NotifyPlayEventActionScene(actionSceneParam.value);
     }
     /// <summary>
     /// 网络类型修改回调

@@ -9,7 +9,7 @@ public class SetUpButton : CheckButtonBase
     private TvSeriesEpisodesGroup anthologyView;
     private bool isLocal;
 
-    public void Init(SetUpView s, TvSeriesEpisodesGroup a, bool local)
+    public void Init(SetUpView setUpView, TvSeriesEpisodesGroup anthologyView, bool isLocal)
     {
         // Every Init starts unchecked. The views are assigned only the first time, while isLocal
         // is replaced on every call.
@@ -28,15 +28,15 @@ public class SetUpButton : CheckButtonBase
                 AssetsMgr.Instance.TVScreenViewVideoUISetting);
         }
 
-        if (setUpView == null)
+        if (this.setUpView == null)
         {
-            setUpView = s;
+            this.setUpView = setUpView;
         }
-        if (anthologyView == null)
+        if (this.anthologyView == null)
         {
-            anthologyView = a;
+            this.anthologyView = anthologyView;
         }
-        isLocal = local;
+        this.isLocal = isLocal;
     }
 
     public void Open(bool Checked)

@@ -182,9 +182,9 @@ public class Utils
             "TryAgainLater", true, null, null, 20, null, false));
     }
 
-    public static void PlayViewLoginFailedNotice(Action retry, Action local)
+    public static void PlayViewLoginFailedNotice(Action retry, Action back)
     {
-        UIMgr.Instance.OpenView(AllView.NoticeView, new NoticeParams("LoginTimeout", retry, local, "Relogin",
+        UIMgr.Instance.OpenView(AllView.NoticeView, new NoticeParams("LoginTimeout", retry, back, "Relogin",
             "Return", true, null, null, 20, null, false));
     }
 
