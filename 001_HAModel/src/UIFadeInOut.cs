@@ -34,10 +34,11 @@ public class UIFadeInOut : MonoBehaviour
         // sharedMaterial is changed in place, so every renderer that uses this material fades with
         // it.
         material = transform.GetComponent<Renderer>().sharedMaterial;
-        // Starts fully black at render queue 3100, so the screen stays covered until the first
-        // fade In.
+        // Starts fully black at render queue 3100.
         Init();
-        // Placeholder tween that gives SetInOut something to stop on its first call.
+        // Placeholder tween that gives SetInOut something to stop on its first call. It fades the
+        // black to clear over one second, so a view opened with no fade of its own (the
+        // agreement at start) is seen.
         alphaTween = material.AlphaTo(1, 0);
     }
     /// <summary>
