@@ -1026,7 +1026,7 @@ public class AlvoviaEPGViewPresenter : ViewPresenterBase<IEPGView, IHviEPGModel>
 			Array.ConstrainedCopy(firstRootCategories.catalogList, 0, firstRootCategories.catalogList, 0, MAX_CATEGORY_COUNT);
 		}
 		if(extraCategoryInfo != null) {
-			catalogListDatas = SetExtraRootCategory(catalogListDatas, extraCategoryInfo, firstRootCategories.catalogList);
+			catalogListDatas = SetExtraRootCategory(catalogListDatas, extraCategoryInfo);
 		}
 		// GetCategoryIndex and neighbour preloading read this list, so it must match exactly what
 		// the category bar shows.
@@ -1060,8 +1060,7 @@ public class AlvoviaEPGViewPresenter : ViewPresenterBase<IEPGView, IHviEPGModel>
 	}
 
 	private List<PageItemData> SetExtraRootCategory(List<PageItemData> catalogListDatas,
-	                                                RootCategoryInfo extraCategoryInfo,
-	                                                CatalogBrief[] catalogBriefs)
+	                                                RootCategoryInfo extraCategoryInfo)
     {
 		// 目录定位判断
 		bool alreadyShown = false;

@@ -267,12 +267,7 @@ public class HistoryItem : AudioComponent, ImageDownloadListener
         this.image.texture = UIMgr.Instance.DefaultTexture;
         this.noImage.gameObject.SetActive(true);
         data = null;
-
-        if (imageDownloadTask != null)
-        {
-            imageDownloadTask.StopListen();
-            imageDownloadTask = null;
-        }
+        StopPosterDownloadTask();
     }
 
     public void ResetLayout()

@@ -65,7 +65,7 @@ public class PersonalCenterDeleteBtn : HoverTextButtonCom
     protected override void OnEnter()
     {
         base.OnEnter();
-        // Set on every hover, because Init leaves the caption empty when no data was set.
+        // Set on every hover too, so the caption is there even before SetData.
         textCom.text = StringResource.Get("Delete");
     }
 

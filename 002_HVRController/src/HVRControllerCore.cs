@@ -258,21 +258,11 @@ namespace HVRController
                 float angle;
                 // x is nonzero here, so the division is defined.
                 angle = Mathf.Atan(y /x);
-                if (angle > 0.0f)
+                if (x < 0.0f)
                 {
-                    if (x < 0.0f)
-                    {
-                        // atan only covers (-π/2, π/2). Adding π moves the result into the left
-                        // half-plane when x is negative.
-                        angle += kPi;
-                    }
-                }
-                else
-                {
-                    if (x < 0.0f)
-                    {
-                        angle += kPi;
-                    }
+                    // atan only covers (-π/2, π/2). Adding π moves the result into the left
+                    // half-plane when x is negative.
+                    angle += kPi;
                 }
                 return angle;
             }
