@@ -96,6 +96,8 @@ public class PlayTests
         // The second by the choice, the third at the second's end.
         int ends = output.IndexOf("> wait 245");
         Assert.True(first >= 0 && second > first && second < ends);
+        // The play events carry the episode's volume (PlayEventManager.GetVolumInfo).
+        Assert.Contains(" VOLUME_ID=s-starfall-2,", output);
         Assert.True(third > output.IndexOf("MSG_COMPLETION", ends));
         Assert.DoesNotContain("videoId=s-starfall-4}", output);
         Assert.Contains("ContentText: Playback is not authorized. Please try again later.", screens[1]);

@@ -186,8 +186,8 @@ public class PlayEventManager
         }
 
         GetVodInfo(data);//获取视频相关信息
-        GetVolumInfo(data);//获取分集相关信息
         GetVodBriefInfo(data);//获取剧集相关信息
+        GetVolumInfo(data);//获取分集相关信息
 
         data.playStartTime = DateTime.UtcNow.ToString("yyyyMMddHHmmss");
         SetAttr(PlayEventMappingKey.PLAY_START_TIME, data.playStartTime);
