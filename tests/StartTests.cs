@@ -115,6 +115,20 @@ public class StartTests
         Assert.DoesNotContain("> screen", output);
         Assert.DoesNotContain("updateAgreement", output);
         Assert.DoesNotContain("loginAuto", output);
+
+        // ProjectMgr.OnApplicationPause: a resume before agreeing leaves the start's check to open
+        // the home page; once logged in, a resume checks the agreement again.
+        output = Session.Run(@"wait 20
+            pause
+            resume
+            click MyProject/UserProtocolView/AgreeBtn
+            wait 10
+            pause
+            resume
+            wait 3");
+
+        Assert.Contains("OnEnterView EPGView", output);
+        Assert.Contains("check protocol already.", output.Substring(output.LastIndexOf("> resume")));
     }
 
     [Fact]

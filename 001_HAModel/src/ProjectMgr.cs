@@ -82,14 +82,14 @@ public class ProjectMgr : MonoBehaviour
                 VRLogger.Log("[ProjectMgr]:not account relogin.");
 
                 applicationPauseNum++;
-                // The first resume after a normal launch brings the count to 2, so agreement and
-                // notice checks run from then on; a launch from another app only reaches 2 on its
-                // second resume.
+                // The resume Unity sends at start brings a normal launch's count to 2; a launch
+                // from another app only reaches 2 on its first resume after that.
                 if (applicationPauseNum > 1)
                 {
-                    // The agreement and notice chain runs on resume only when another app brought
-                    // this one forward, and ends by showing the UI that app asked for.
-                    if (IntentManager.JudgeIntentPull())
+                    // The agreement and notice chain runs on resume when another app brought this
+                    // one forward, or once the app has logged in; before that, the start's own check
+                    // is still open. It ends by showing the UI another app asked for.
+                    if (IntentManager.JudgeIntentPull() || LoginManager.Instance.IsLoginSuccessed)
                     {
                         UserProtocolMgr.GetInstance().ResetCheckTermChangeFlag();
                         //切换到前台需判定应该弹出挽留还是版本协议;  2018 02 06;
