@@ -12,7 +12,7 @@ public class TextAlphaTweenTarget : IAlphaTweenTarget
 
     public float GetAlpha()
     {
-        return text.material.color.a;
+        return text.color.a;
     }
 
     public void SetAlpha(float value)
@@ -20,8 +20,8 @@ public class TextAlphaTweenTarget : IAlphaTweenTarget
         // Unity's overloaded equality also treats a destroyed Text as null.
         if (text != null)
         {
-            // Red, green and blue are copied unchanged from the material colour.
-            text.material.color = new Color(text.material.color.r, text.material.color.g, text.material.color.b, value);
+            // Red, green and blue are copied unchanged from the text colour.
+            text.color = new Color(text.color.r, text.color.g, text.color.b, value);
         }
         else
         {
