@@ -461,9 +461,9 @@ public class CommonListMgr : MonoBehaviour
 
     private GameObject GetCommonPageList()
     {
-        // The pool is matched by layout type only. A reused instance keeps the prefab and grid
-        // settings it was built with.
-        PageInstance pageInstance = cycledPageInstances.Find(a=> a.PosterType == curPosterListType);
+        // The pool is matched by layout type and item prefab. A reused instance keeps the grid
+        // settings it was built with, which follow from the layout type.
+        PageInstance pageInstance = cycledPageInstances.Find(a=> a.PosterType == curPosterListType && a.PageObject.GetComponent<AbstractBaseListPage>().ItemPrefab == commonPosterPrefab);
         if(pageInstance != null)
         {
             pageInstance.PageObject.SetActive(true);
